@@ -1,0 +1,157 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class BiSaiLingJIangUI : UIBase
+{
+    public static readonly string uiname = "bisailingjiangjiemian";
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        for (int i = 0; i < 8; i++)
+        {
+            UILabel label = mBind.getUI<UILabel>(i);
+            label.gameObject.SetActive(false); ;
+        }
+        mBind.getUI<UISprite>(8).gameObject.SetActive(false);
+        ArrayList arr = null;
+        if (ZhujiemianUI.Instance.mData.ContainsKey("bisai"))
+        {
+            arr = ZhujiemianUI.Instance.mData["bisai"] as ArrayList;
+        }
+        OnMsgBack(arr);
+    }
+
+    public void RefreshData()
+    {
+        if (mBind)
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                UILabel label = mBind.getUI<UILabel>(i);
+                label.gameObject.SetActive(false); ;
+            }
+            mBind.getUI<UISprite>(8).gameObject.SetActive(false);
+            ArrayList arr = null;
+            if (ZhujiemianUI.Instance.mData.ContainsKey("bisai"))
+            {
+                arr = ZhujiemianUI.Instance.mData["bisai"] as ArrayList;
+            }
+            OnMsgBack(arr);
+        }
+    }
+
+    void OnMsgBack(ArrayList arr)
+    {
+        int paiming = 0;
+        ArrayList rechargePlayerRank = arr[2] as ArrayList;
+        int counts = 0;
+        for(;counts < 5;counts++)
+        {
+            if (counts < rechargePlayerRank.Count)
+            {
+                ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
+				UILabel label = mBind.getUI<UILabel> (counts);
+				label.gameObject.SetActive (true);
+				label.text = "第" + (counts + 1) + "名";
+				Transform labelTf = label.transform;
+				labelTf.GetChild (0).GetComponent<UILabel> ().text = tmp [1] as string;
+				labelTf.GetChild (1).GetComponent<UILabel> ().text = "第" + System.Convert.ToInt32 (tmp [2]).ToString() + "关";
+
+                if (Role.Instance.DBID == System.Convert.ToInt32(tmp[0]))
+                {
+                    paiming = counts + 1;
+                }
+            }
+        }
+
+        if (paiming != 0)
+        { 
+            
+        }
+        else
+        {
+            counts = 5;
+            for (; counts < rechargePlayerRank.Count; counts++)
+            {
+                ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
+                if (Role.Instance.DBID == System.Convert.ToInt32(tmp[0]))
+                {
+                    paiming = counts;
+                }
+            }
+            if (counts == 5)  // 排行数据不够 则显示前8名
+            {
+                int num = rechargePlayerRank.Count > 8 ? 8 : rechargePlayerRank.Count;
+                for (; counts < num; counts++)
+                {
+                    ArrayList tmp = rechargePlayerRank[counts - 1] as ArrayList;
+                    UILabel label = mBind.getUI<UILabel>(counts);
+                    label.gameObject.SetActive(true);
+                    label.text = "第" + (counts + 1) + "名";
+                    Transform labelTf = label.transform;
+                    labelTf.GetChild(0).GetComponent<UILabel>().text = tmp[1] as string;
+                    labelTf.GetChild(1).GetComponent<UILabel>().text = "第" + System.Convert.ToInt32(tmp[2]).ToString() + "关";
+                }
+            }
+            else
+            {
+                counts = paiming - 1;
+                int num = rechargePlayerRank.Count > (counts + 3) ? (counts + 3) : rechargePlayerRank.Count;
+                for (; counts < num; counts++)
+                {
+                    ArrayList tmp = rechargePlayerRank[counts - 1] as ArrayList;
+                    UILabel label = mBind.getUI<UILabel>(counts);
+                    label.gameObject.SetActive(true);
+                    label.text = "第" + (counts + 1) + "名";
+                    Transform labelTf = label.transform;
+                    labelTf.GetChild(0).GetComponent<UILabel>().text = tmp[1] as string;
+                    labelTf.GetChild(1).GetComponent<UILabel>().text = "第" + System.Convert.ToInt32(tmp[2]).ToString() + "关";
+                }
+            }
+        }
+
+        UISprite sprite = mBind.getUI<UISprite>(8);
+        sprite.gameObject.SetActive(true);
+        sprite.transform.GetChild(0).GetComponent<UILabel>().text = "本次比赛排名：[6ec9f7]" + paiming + "[-]";
+        List<Dictionary<string, string>> data = GameConfig.Instance.getBiSaiData();
+        counts = 0;
+        for (; counts < 11; counts++)
+        {
+            string[] str1 = data[counts]["rang"].Split(',');
+            if (int.Parse(str1[0]) <= paiming && int.Parse(str1[1]) >= paiming)
+            {
+                sprite.transform.GetChild(1).GetComponent<UILabel>().text = string.Empty;
+                jiangLi = getJianLi(data[counts]["get"]);
+                sprite.transform.GetChild(2).GetComponent<UILabel>().text = jiangLi.ToString();
+              
+            }
+        }
+    }
+
+    int getJianLi(string str)
+    {
+        string[] sh = str.Split(':');
+        return int.Parse(sh[1]);
+    }
+
+    public void OnYes()
+    {
+        GNetWork.Instance.sendMsg(8014,0, new CallBack0_Arg2<object, int>(OnMsgBack));
+    }
+
+
+    int jiangLi;
+    void OnMsgBack(object msg, int backID)
+    {
+        Role.Instance.Zhuanshi += jiangLi;
+        ArrayList arr = msg as ArrayList;
+        if (arr != null)
+        {
+            ZhujiemianUI.Instance.mData["bisai"] = arr;
+            ZhujiemianUI.Instance.ShowBisai();
+            OnClose();
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// One ranking row; list holds [?, name, value] and num is the zero-based rank.
+/// </summary>
+public class PaihangbangItem : UIBase {
+
+	ArrayList list;
+	int num;
+
+	public void Init(ArrayList list,int num)
+	{
+		this.list = list;
+		this.num = num;
+		RefreshData();
+		
+	}
+
+	protected override void  OnStart()
+	{
+		// Rank is shown one-based, e.g. num 0 shows "1".
+		mBind.getUI<UILabel>(0).text = (num +1).ToString();
+		mBind.getUI<UILabel>(1).text = list[1].ToString();
+		mBind.getUI<UILabel>(2).text = list[2].ToString();
+		RefreshData();
+	}
+
+    public override void RefreshData()
+    {
+		if(mBind)
+		{
+			// Ranks 1 to 3 get their own background, all others share the fourth.
+			if(num+1 ==1)
+			{
+				mBind.getUI<UISprite>(3).spriteName = "panghangbangdise1";
+			}
+			else if(num +1 == 2)
+			{
+				mBind.getUI<UISprite>(3).spriteName = "panghangbangdise2";
+			}
+			else if(num +1 == 3)
+			{
+				mBind.getUI<UISprite>(3).spriteName = "panghangbangdise3";
+			}
+			else
+			{
+				mBind.getUI<UISprite>(3).spriteName = "panghangbangdise4";
+			}
+				
+		}
+    }
+}

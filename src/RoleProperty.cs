@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to BaseProperty.
+/// </summary>
+public class RoleProperty : BaseProperty {
+
+}

@@ -1,0 +1,7 @@
+public class SummonHero : MyState<HeroItem> {
+    /// <summary>
+    /// Does nothing.
+    /// </summary>
+    public override void Excute(HeroItem t) {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class xilianyuanhunjiemianUI : UIBase
+{
+
+    protected override void OnStart()
+    {
+
+    }
+}
