@@ -184,7 +184,7 @@ private float resurgencetime;
             {
                 // Schedules the attack effect after "effecttime" seconds. timerdata is cleared
                 // straight away, so every attack schedules its own effect.
-                timerdata = mTimer.register(PlayerEffectTime(), PlayEffect);
+                timerdata = mTimer.register(PlayerEffectTime(), new CallBack0(PlayEffect));
                 timerdata = null;
             }
 			return true;
@@ -267,7 +267,7 @@ private float resurgencetime;
 
         // Each distinct yuanhun holding this hero multiplies attack by 1 + Attack/1000 × count.
         // For example, 50 with a count of 3 gives ×1.15.
-        List<Yuanhun> yuanhuns = Common.Unique<Yuanhun>(Role.Instance.mYuanhunList);
+        List<Yuanhun> yuanhuns = new List<Yuanhun>(Common.Unique<Yuanhun>(Role.Instance.mYuanhunList));
         foreach (Yuanhun yuanhun in yuanhuns)
         {
             if (yuanhun.hasYuanhun(ID) && yuanhun.Yuanhun_num != 0)

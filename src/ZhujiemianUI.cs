@@ -755,7 +755,7 @@ public class ZhujiemianUI : UIBase
 		// changes, not for every monster.
 		if (this.preBigGuan != this.mGuanKaPro.mCurBigGuanKa)
 		{
-			AchievementData1.Instance.Checkpoint = new BigNumber((float)this.mGuanKaPro.mCurBigGuanKa);
+			AchievementData1.Instance.Checkpoint = new BigNumber(this.mGuanKaPro.mCurBigGuanKa);
 			this.preBigGuan = this.mGuanKaPro.mCurBigGuanKa;
 			int mapID = this.mGuanKaPro.getMapID();
 			this.mBind.getUI<UITexture>(29).mainTexture = (Resources.Load<Texture>("map/" + mapID));
@@ -814,7 +814,7 @@ public class ZhujiemianUI : UIBase
 		this.enemyobj.transform.localPosition = new Vector3(0f, 0f, 0f);
 		TweenScale.Begin(this.enemyobj, 0.2f, new Vector3(this.mGuanKaPro.GetGuaiwuSize(), this.mGuanKaPro.GetGuaiwuSize(), 98f));
 		this.enemy = this.enemyobj.GetComponentInChildren<BaseController>();
-		if (this.mGuanKaPro.IsBoss() && this.mGuanKaPro.State == CheckpointProperty.TYPE.Normal)
+		if (this.mGuanKaPro.IsBoss() && this.mGuanKaPro.State == CheckpointProperty.TYPE.TYPE_CHONGGUAN)
 		{
 			ZhujiemianUI.Instance.SHowBossNameAnim();
 		}
@@ -1116,7 +1116,7 @@ public class ZhujiemianUI : UIBase
 	{
 		this.jinbi_label.text = Role.Instance.Money.ToString();
 		this.xiala_jinbilable.text = Role.Instance.Money.ToString();
-		this.xial_shenqilable.text = new BigNumber((float)Role.Instance.ShengWuMoney).ToString();
+		this.xial_shenqilable.text = new BigNumber(Role.Instance.ShengWuMoney).ToString();
 		this.xiala_zhuanshilable.text = Role.Instance.Zhuanshi.ToString();
 		if (Role.Instance.getNextShowHero() == null)
 		{
@@ -1173,7 +1173,7 @@ public class ZhujiemianUI : UIBase
 				float num = 1f;
 				// A map is unlocked by finishing the last small stage of a big stage that is a
 				// multiple of five, in the normal state.
-				if (this.mGuanKaPro.mCurSmallGuanKa >= this.mGuanKaPro.GuanKaScale && this.mGuanKaPro.mCurBigGuanKa > 1 && this.mGuanKaPro.mCurBigGuanKa % 5 == 0 && this.mGuanKaPro.State == CheckpointProperty.TYPE.Normal)
+				if (this.mGuanKaPro.mCurSmallGuanKa >= this.mGuanKaPro.GuanKaScale && this.mGuanKaPro.mCurBigGuanKa > 1 && this.mGuanKaPro.mCurBigGuanKa % 5 == 0 && this.mGuanKaPro.State == CheckpointProperty.TYPE.TYPE_CHONGGUAN)
 				{
 					MainUIGameObjectManage.Instance.ShowUI<QiehuanUI>(QiehuanUI.uiname).GetComponent<QiehuanUI>().Init(string.Format(this.mGuanKaPro.mapNames[this.mGuanKaPro.getNextMapID()], Mathf.FloorToInt((float)(this.mGuanKaPro.mCurBigGuanKa / (5 * this.mGuanKaPro.maxMap)) + 1f)), "解锁");
 					ArrayList arrayList = null;
