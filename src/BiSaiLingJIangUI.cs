@@ -78,7 +78,7 @@ public class BiSaiLingJIangUI : UIBase
                 ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
                 if (Role.Instance.DBID == System.Convert.ToInt32(tmp[0]))
                 {
-                    paiming = counts;
+                    paiming = counts + 1;
                 }
             }
             if (counts == 5)  // 排行数据不够 则显示前8名

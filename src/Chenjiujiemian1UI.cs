@@ -94,7 +94,6 @@ public class Chenjiujiemian1UI : UIBase {
     /// </summary>
     public void DestroyGrid2()
     {
-        chengjiuItemList.Clear();
         for (int i = 0; i < grid2.transform.childCount; i++)
         {
             poolManger.instance.Reture(grid2.transform.GetChild(i).gameObject);

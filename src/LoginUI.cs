@@ -23,7 +23,9 @@ public class LoginUI : UIBase {
 	}
     //连接服务器
     void ConnectServer() {
-        GNetWork.Instance.Connect("203.0.113.10", 8886);
+        // The address is the setting config/server.txt, "ip:port".
+        string[] address = (Resources.Load("config/server") as TextAsset).text.Trim().Split(':');
+        GNetWork.Instance.Connect(address[0], int.Parse(address[1]));
         // A timeout check is armed for every connect; OnTimeOut re-arms itself while still
         // unconnected.
         mTimer.register(5, new CallBack0(OnTimeOut));

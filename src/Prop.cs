@@ -223,9 +223,7 @@ public class Prop : BaseProp
                     Debug.Log(getDec());
                     break;
                 case 1004:
-                    // This sets 2 again, the same value as on start, so the doubling is not undone
-                    // here.
-                    Role.Instance.doubleCoin = 2;
+                    Role.Instance.doubleCoin = 1;
                     break;
                 case 1005:
                     Debug.Log(getDec());

@@ -151,6 +151,7 @@ public class SkillItem : UIBase
             }
             else
             {
+                Role.Instance.Money -= skillrole.getMoney();
                 skillrole.Level++;
                 Common.CreateUIEffect(Common.SkillEffect, "UI_shenji_texiao", skillHead.transform);
                 RefreshData();

@@ -32,9 +32,9 @@ public class TopRightContrl : UIBase
     public void OnTiaoZhan()
     {
         Debug.Log("OnTiaoZhan");
-        // In loop mode the button only reassigns the same state; the switch to challenge mode
-        // happens in the else branch.
-        if (mGuanKa.State == CheckpointProperty.TYPE.TYPE_XUNHUAN)
+        // In challenge mode the button retreats to the farming loop; in the loop it shows the boss
+        // banner and goes back to challenging the boss.
+        if (mGuanKa.State == CheckpointProperty.TYPE.TYPE_CHONGGUAN)
         {
 
             mGuanKa.State = CheckpointProperty.TYPE.TYPE_XUNHUAN;

@@ -922,9 +922,6 @@ public class ZhujiemianUI : UIBase
 		this.mbDateChange = true;
 		this.IsShowNewSprite();
 		MainUIGameObjectManage.Instance.ShowUI<QiehuanUI>(QiehuanUI.uiname).GetComponent<QiehuanUI>().Init("蜕变", string.Empty);
-		// Replacing the timer discards every earlier registration: the DPS, autosave, user ID and
-		// sprite timers. Only the end-of-rebirth callback is left on the new timer.
-		this.timer = new GameTimer();
 		this.timer.register(2f, new CallBack0(new CallBack0.EventHandler(this.OnTuiBianEnd)));
 	}
 
@@ -1603,7 +1600,7 @@ public class ZhujiemianUI : UIBase
 		if (this.mCurItemType == ZhujiemianUI.ItemType.yingxiong)
 		{
 			this.xialadianjigongjili_lable.text = string.Format("{0}[808080]DPS(每秒攻击力)[-]", Role.Instance.getAllHeroAttack().ToString());
-			AchievementData.Instance.GetAllHeroAttack = Role.Instance.getAllHeroAttack();
+			AchievementData1.Instance.AttackBySeconds = Role.Instance.getAllHeroAttack();
 			return;
 		}
 		if (this.mCurItemType == ZhujiemianUI.ItemType.shenqi)

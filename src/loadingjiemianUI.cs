@@ -47,7 +47,8 @@ public class loadingjiemianUI : UIBase
         }
         else 
         {
-            Common.ShowUIPer(string.Empty);
+            // Loading is over: the login screen, already running in the scene, is what is left.
+            Destroy(gameObject);
         }
     }
 
