@@ -223,7 +223,11 @@ namespace GameServer
                         Console.WriteLine("bad {0}: {1}", type, e.Message);
                     }
                     Console.WriteLine("{0} acc={1} cb={2} -> {3}", type, account == null ? "-" : account.Acc, cb, Text(reply));
-                    s.Write(Codec.Frame(cb, 0, reply));
+                    if (cb != 0)
+                    {
+                        // A reply's type is the request's callback id; type 0 is only the identity frame.
+                        s.Write(Codec.Frame(cb, 0, reply));
+                    }
                 }
             }
             catch (IOException)
@@ -282,6 +286,10 @@ namespace GameServer
                 // Version check: the client sends [channel, version].
                 ArrayList v = body as ArrayList;
                 return v != null && v.Count == 2;
+            }
+            if (type == 8017)
+            {
+                return (int)Clock();
             }
             if (a == null)
             {
@@ -350,8 +358,6 @@ namespace GameServer
                 case 8016:
                     // [owned count, artifactID, refund, diamond price]: smelt an owned artifact.
                     return a.Owned.Remove(Convert.ToInt32(list[1]));
-                case 8017:
-                    return (int)Clock();
                 case 8019:
                     return TopUp(a, Convert.ToInt32(body));
                 case 8020:
