@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Starts the game once as a player would, through the Player's own frame loop: first with no
+/// server (the login screen's error), then with the server stand-in up: splash, loading to 100%,
+/// login screen, login tap, main screen. Tests in the "Game" collection play on from there.
+/// </summary>
+public class GameFixture : IDisposable
+{
+    public const string Unreachable = "连接服务器失败，请打开网络再重试";
+    public readonly Player Player = new Player(20f);
+    public readonly GameServer.Server Server;
+    public bool SawUnreachable, SawSplash, LoadingGone, LoginAfterLoading;
+    public float LoadingFill;
+
+    public GameFixture()
+    {
+        TestScene.Fresh();
+        poolManger.pool.Clear();
+        Player.Start();
+        SawSplash = Active("GongsiUI") != null;
+        for (float t = 0; t < 11f && !SawUnreachable; t += Player.Step)
+        {
+            Player.Wait(Player.Step);
+            SawUnreachable = Label("LoginUI", 0) == Unreachable;
+        }
+
+        Server = GameServer.Server.FromConfig(Path.Combine(AppContext.BaseDirectory, "Resources", "config"));
+        Server.Start();
+        for (float t = 0; t < 30f && !(LoadingFill == 1f && Active("loadingjiemian(Clone)") == null); t += Player.Step)
+        {
+            Player.Wait(Player.Step);
+            GameObject loading = Active("loadingjiemian(Clone)");
+            if (loading != null) LoadingFill = loading.GetComponent<UIBind>().getUI<UISprite>(0).fillAmount;
+        }
+        LoadingGone = Active("loadingjiemian(Clone)") == null;
+        LoginAfterLoading = Active("LoginUI") != null && Active("GongsiUI") == null;
+
+        Player.Do("tap denglu");
+        for (int i = 0; i < 2000 && !(ZhujiemianUI.Instance && ZhujiemianUI.Instance.gameObject.activeInHierarchy); i++)
+            Player.Wait(Player.Step);
+        Player.Wait(0.5f);
+    }
+
+    public static GameObject Active(string name) { return Host.ActiveObjects().Find(g => g.name == name); }
+
+    public static string Label(string panel, int slot)
+    {
+        GameObject g = Active(panel);
+        return g == null ? null : g.GetComponent<UIBind>().getUI<UILabel>(slot).text;
+    }
+
+    /// <summary>Runs frames until the condition holds (or 10 s of play pass).</summary>
+    public void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++) Player.Wait(Player.Step);
+    }
+
+    public void Dispose() { Server.Stop(); }
+}
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture> { }
