@@ -16,8 +16,17 @@ public class GameFixture : IDisposable
     public bool SawUnreachable, SawSplash, LoadingGone, LoginAfterLoading;
     public float LoadingFill;
 
+    readonly FileStream portLock;
+
     public GameFixture()
     {
+        // One test run at a time owns the server port of config/server.txt.
+        string lockFile = Path.Combine(Path.GetTempPath(), "game-tests.lock");
+        for (int i = 0; portLock == null; i++)
+        {
+            try { portLock = new FileStream(lockFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
+            catch (IOException) when (i < 600) { System.Threading.Thread.Sleep(500); }
+        }
         TestScene.Fresh();
         poolManger.pool.Clear();
         Player.Start();
@@ -59,7 +68,7 @@ public class GameFixture : IDisposable
         for (int i = 0; i < 300 && !done(); i++) Player.Wait(Player.Step);
     }
 
-    public void Dispose() { Server.Stop(); }
+    public void Dispose() { Server.Stop(); portLock.Dispose(); }
 }
 
 [CollectionDefinition("Game")]

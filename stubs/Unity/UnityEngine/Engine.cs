@@ -46,6 +46,8 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationQuit to every live behaviour.</summary>
         public static void Quit() { Engine.Broadcast("OnApplicationQuit", null); Application.quitRequested = true; }
         public static bool QuitRequested { get { return Application.quitRequested; } }
+        /// <summary>Every exception a message threw (each is also printed).</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Every active object in the scene.</summary>
         public static List<GameObject> ActiveObjects() { return Engine.objects.FindAll(g => g.activeInHierarchy); }
         /// <summary>Removes every scene object and pending call, as loading a new scene would.</summary>
@@ -95,6 +97,7 @@ namespace UnityEngine
             {
                 while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
                 Console.WriteLine("Exception: " + e);
+                Host.Errors.Add(e);
             }
         }
 

@@ -1,0 +1,57 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class NetTests
+{
+    readonly GameFixture game;
+    public NetTests(GameFixture game) { this.game = game; }
+
+    [Fact]
+    public void ARequestsReply_IsRoutedToItsOwnCallback()
+    {
+        object first = null, second = null;
+        GNetWork.Instance.sendMsg(8017, 1, new CallBack0_Arg2<object, int>((m, id) => first = m));
+        GNetWork.Instance.sendMsg(8020, Role.Instance.mServerVar, new CallBack0_Arg2<object, int>((m, id) => second = m));
+        game.Until(() => first != null && second != null);
+
+        Assert.InRange(Convert.ToInt64(first), DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+        Assert.IsType<bool>(second);
+    }
+}
+
+[Collection("Game")]
+public class BillingTests
+{
+    readonly GameFixture game;
+    public BillingTests(GameFixture game) { this.game = game; }
+
+    [Fact]
+    public void AVipTopUp_EndsUnpaid_AndOnlyAPaymentTheTestAllowsSends8019AndCreditsTheReply()
+    {
+        game.Player.Do("tap btn_vip");
+        GameObject buy = Host.ActiveObjects().FindAll(g => g.GetComponent<VipItem>() != null)[1]
+            .GetComponent<UIBind>().mEventTarget[0].gameObject;
+        int diamonds = Role.Instance.Zhuanshi, topUp = Role.Instance.Chongzhi;
+
+        UICamera.Tap(buy);
+        game.Player.Wait(0.5f);
+        Assert.Equal(diamonds, Role.Instance.Zhuanshi);
+        Assert.Equal(topUp, Role.Instance.Chongzhi);
+
+        try
+        {
+            CmBillingAndroid.Instance.Pay(true);
+            UICamera.Tap(buy);
+            game.Until(() => Role.Instance.Chongzhi != topUp);
+            Assert.Equal(topUp + 6, Role.Instance.Chongzhi);
+            Assert.NotEqual(diamonds, Role.Instance.Zhuanshi);
+        }
+        finally
+        {
+            CmBillingAndroid.Instance.Pay(false);
+            game.Player.Do("tap vipchongzhijiemian_close");
+        }
+    }
+}
