@@ -8,6 +8,7 @@ static class TestScene
     public static string Fresh()
     {
         Host.Reset();
+        poolManger.pool.Clear();
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         return dir;
