@@ -28,23 +28,20 @@ public class GameFixture : IDisposable
             catch (IOException) when (i < 600) { System.Threading.Thread.Sleep(500); }
         }
         TestScene.Fresh();
-        poolManger.pool.Clear();
         Player.Start();
         SawSplash = Active("GongsiUI") != null;
-        for (float t = 0; t < 11f && !SawUnreachable; t += Player.Step)
+        // The socket thread also writes its own error to that label, so the check runs over
+        // several of the screen's 5 s retries.
+        for (float t = 0; t < 31f && !SawUnreachable; t += Player.Step)
         {
-            Player.Wait(Player.Step);
+            Frame();
             SawUnreachable = Label("LoginUI", 0) == Unreachable;
         }
 
         Server = GameServer.Server.FromConfig(Path.Combine(AppContext.BaseDirectory, "Resources", "config"));
         Server.Start();
         for (float t = 0; t < 30f && !(LoadingFill == 1f && Active("loadingjiemian(Clone)") == null); t += Player.Step)
-        {
-            Player.Wait(Player.Step);
-            GameObject loading = Active("loadingjiemian(Clone)");
-            if (loading != null) LoadingFill = loading.GetComponent<UIBind>().getUI<UISprite>(0).fillAmount;
-        }
+            Frame();
         LoadingGone = Active("loadingjiemian(Clone)") == null;
         LoginAfterLoading = Active("LoginUI") != null && Active("GongsiUI") == null;
 
@@ -52,6 +49,13 @@ public class GameFixture : IDisposable
         for (int i = 0; i < 2000 && !(ZhujiemianUI.Instance && ZhujiemianUI.Instance.gameObject.activeInHierarchy); i++)
             Player.Wait(Player.Step);
         Player.Wait(0.5f);
+    }
+
+    void Frame()
+    {
+        Player.Wait(Player.Step);
+        GameObject loading = Active("loadingjiemian(Clone)");
+        if (loading != null) LoadingFill = loading.GetComponent<UIBind>().getUI<UISprite>(0).fillAmount;
     }
 
     public static GameObject Active(string name) { return Host.ActiveObjects().Find(g => g.name == name); }

@@ -1,0 +1,197 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 11: the seven mended slips, each through its job on the live main screen.</summary>
+[Collection("Game")]
+public class SlipTests
+{
+    readonly GameFixture game;
+    public SlipTests(GameFixture game) { this.game = game; }
+
+    void Tap(GameObject go)
+    {
+        Assert.True(UICamera.Tap(go));
+        game.Player.Wait(Player.Step);
+    }
+
+    /// <summary>The button of the active row that shows this name.</summary>
+    static GameObject RowButton(string name, string button)
+    {
+        GameObject label = Host.ActiveObjects().Find(g => g.GetComponent<UILabel>() != null && g.GetComponent<UILabel>().text == name);
+        return label.transform.parent.FindChild(button).gameObject;
+    }
+
+    static int ActiveChildren(GameObject go)
+    {
+        int n = 0;
+        foreach (Transform t in go.transform) if (t.gameObject.activeSelf) n++;
+        return n;
+    }
+
+    [Fact]
+    public void TheBossButton_InTheLoopChallengesTheBossUnderItsBanner_AndInAChallengeRetreats()
+    {
+        Host.Errors.Clear();
+        CheckpointProperty stage = ZhujiemianUI.Instance.mGuanKaPro;
+        int small = stage.mCurSmallGuanKa;
+        CheckpointProperty.TYPE state = stage.State;
+        stage.mCurSmallGuanKa = stage.GuanKaScale;
+        stage.GuanKaLoss();
+        game.Player.Wait(1.5f);
+
+        game.Player.Do("tap topright_tiaozhan");
+        Assert.Equal(CheckpointProperty.TYPE.TYPE_CHONGGUAN, stage.State);
+        game.Player.Wait(0.5f);
+        Assert.Equal(-150f, GameFixture.Active("boss_mingzi_1").transform.localPosition.x);
+
+        game.Player.Do("tap topright_tiaozhan");
+        Assert.Equal(CheckpointProperty.TYPE.TYPE_XUNHUAN, stage.State);
+        Assert.Empty(Host.Errors);
+
+        stage.mCurSmallGuanKa = small;
+        stage.State = state;
+        game.Player.Wait(1.5f);
+    }
+
+    [Fact]
+    public void LevellingARoleSkill_TakesItsPrice()
+    {
+        Host.Errors.Clear();
+        BigNumber money = Role.Instance.Money;
+        int roleLevel = Role.Instance.Level;
+        Role.Instance.Level = Math.Max(roleLevel, 5);
+        SkillRole skill = Role.Instance.mSkill.Find(s => s.ID == 11001);
+        int level = skill.Level;
+        BigNumber price = skill.getMoney();
+        Role.Instance.Money = price * 2f;
+        game.Player.Do("tap btn_zhujue");
+
+        Tap(RowButton(skill.getName(), "jineng_btn"));
+        Assert.Equal(level + 1, skill.Level);
+        Assert.Equal(price.ToString(), Role.Instance.Money.ToString());
+        Assert.Empty(Host.Errors);
+
+        game.Player.Do("tap xiala_fanhui");
+        Role.Instance.Money = money;
+        Role.Instance.Level = roleLevel;
+    }
+
+    [Fact]
+    public void TheDoubleCoinsProp_DoublesTheDropUntilItsTimeEnds_ThenCoinsAreSingleAgain()
+    {
+        Host.Errors.Clear();
+        int zhuanshi = Role.Instance.Zhuanshi;
+        Role.Instance.Zhuanshi = 1000;
+        Prop prop = Role.Instance.mProplist.Find(p => p.getId() == 9);
+        game.Player.Do("tap btn_shangdian");
+
+        Tap(RowButton(prop.getName(), "shop_btn"));
+        game.Until(() => Role.Instance.doubleCoin == 2);
+        Assert.Equal(2, Role.Instance.doubleCoin);
+
+        // The prop's 300 s pass on the game clock.
+        GameTime.Instance.SetTime(GameTime.Instance.GetTime() + (int)prop.Resurgencetime + 1);
+        game.Player.Wait(Player.Step);
+        Assert.Equal(1, Role.Instance.doubleCoin);
+        Assert.False(prop.IsUse);
+        Assert.Empty(Host.Errors);
+
+        game.Player.Do("tap xiala_fanhui");
+        Role.Instance.Zhuanshi = zhuanshi;
+    }
+
+    [Fact]
+    public void Rebirth_KeepsTheMainTimer_DpsUserIdAndAutosaveGoOn()
+    {
+        Host.Errors.Clear();
+        BigNumber money = Role.Instance.Money;
+        int level = Role.Instance.Level;
+        Role.Instance.Level = Math.Max(level, 30);
+        game.Player.Do("tap btn_zhujue");
+        Tap(RowButton("蜕变", "jineng_btn"));
+        game.Player.Do("tap tuibianTIPS_ok");
+        game.Until(() => Role.Instance.Level == 1);
+        Assert.Equal(1, Role.Instance.Level);
+        game.Player.Do("tap xiala_fanhui");
+        game.Player.Wait(2.5f);
+
+        game.Player.Do("tap panel_dianji");
+        game.Until(() => ZhujiemianUI.Instance.getCurDPS() > 0);
+        Assert.True(ZhujiemianUI.Instance.getCurDPS() > 0);
+        game.Player.Wait(2.1f);
+        Assert.Equal("0", ZhujiemianUI.Instance.getCurDPS().ToString());
+
+        string save = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_PATH"), "data.data");
+        DateTime saved = File.GetLastWriteTimeUtc(save);
+        UILabel userId = GameFixture.Active("user_id").GetComponent<UILabel>();
+        userId.text = "";
+        game.Player.Wait(61f);
+        Assert.Equal("用户ID：" + Role.Instance.DBID, userId.text);
+        Assert.True(File.GetLastWriteTimeUtc(save) > saved);
+        Assert.Empty(Host.Errors);
+
+        Role.Instance.Level = level;
+        Role.Instance.Money = money;
+    }
+
+    [Fact]
+    public void TheHeroTab_FeedsAchievement7_AndReopenedAchievementsRefreshAfterARewardPreview()
+    {
+        Host.Errors.Clear();
+        BigNumber money = Role.Instance.Money;
+        game.Player.Do("tap btn_chengjiu");
+        GameObject rows = GameFixture.Active("chenjiujiemian1_grid");
+        GameObject row7 = rows.transform.GetChild(6).gameObject;
+        Tap(row7.transform.FindChild("chenjiujiemian1_row_icon").gameObject);
+        Assert.NotEqual(0, ActiveChildren(GameFixture.Active("chenjiujiemian1_jiangli_grid")));
+        game.Player.Do("tap chenjiujiemian1_close");
+
+        Role.Instance.Money = new BigNumber(1f, 9);
+        game.Player.Do("tap btn_yingxiong");
+        Hero next = Role.Instance.getNextShowHero();
+        Tap(RowButton(next.getName(), "hero_btn"));
+        game.Player.Wait(0.2f);
+        BigNumber attack = Role.Instance.getAllHeroAttack();
+        Assert.True(attack > 0);
+        Assert.Equal(attack.ToString(), AchievementData1.Instance.AttackBySeconds.ToString());
+        game.Player.Do("tap xiala_fanhui");
+
+        game.Player.Do("tap btn_chengjiu");
+        Assert.StartsWith(attack + "/", row7.transform.FindChild("chenjiujiemian1_row_progress").GetComponent<UILabel>().text);
+        Assert.Empty(Host.Errors);
+        game.Player.Do("tap chenjiujiemian1_close");
+        Role.Instance.Money = money;
+    }
+
+    [Fact]
+    public void AContestEndedPast5th_ShowsTheOneBasedRank_AndPaysItsBracket()
+    {
+        Host.Errors.Clear();
+        Hashtable data = ZhujiemianUI.Instance.mData;
+        object bisai = data["bisai"];
+        int zhuanshi = Role.Instance.Zhuanshi;
+        ArrayList rows = new ArrayList();
+        for (int i = 1; i <= 5; i++) rows.Add(new ArrayList { Role.Instance.DBID + i, "p" + i, 50 - i });
+        rows.Add(new ArrayList { Role.Instance.DBID, "me", 40 });
+        data["bisai"] = new ArrayList { 20000, 20000 * 86400, rows };
+        ZhujiemianUI.Instance.ShowBisai();
+        // Its first opening: a pooled screen keeps the contest it was first opened with.
+        poolManger.pool.Remove("bisailingjiangjiemian(Clone)");
+
+        game.Player.Do("tap btn_bisai");
+        Transform mine = GameFixture.Active("bisailingjiangjiemian_mine").transform;
+        Assert.Equal("本次比赛排名：[6ec9f7]6[-]", mine.GetChild(0).GetComponent<UILabel>().text);
+        Assert.Equal("100", mine.GetChild(2).GetComponent<UILabel>().text);
+        game.Player.Do("tap bisailingjiangjiemian_yes");
+        game.Until(() => GameFixture.Active("bisailingjiangjiemian(Clone)") == null);
+        Assert.Equal(zhuanshi + 100, Role.Instance.Zhuanshi);
+        Assert.Empty(Host.Errors);
+
+        data["bisai"] = bisai;
+        ZhujiemianUI.Instance.ShowBisai();
+        Role.Instance.Zhuanshi = zhuanshi;
+    }
+}
