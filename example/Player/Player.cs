@@ -86,5 +86,7 @@ public class Player
         string line;
         while ((line = Console.ReadLine()) != null && player.Do(line)) { }
         if (!Host.QuitRequested) Host.Quit();
+        // The game's network thread would keep the process alive, as the player ends it.
+        Environment.Exit(0);
     }
 }
