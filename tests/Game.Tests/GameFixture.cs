@@ -66,6 +66,13 @@ public class GameFixture : IDisposable
         return g == null ? null : g.GetComponent<UIBind>().getUI<UILabel>(slot).text;
     }
 
+    /// <summary>Taps an object (it must be tappable) and runs a frame.</summary>
+    public void Tap(GameObject go)
+    {
+        Assert.True(UICamera.Tap(go));
+        Player.Wait(Player.Step);
+    }
+
     /// <summary>Runs frames until the condition holds (or 10 s of play pass).</summary>
     public void Until(Func<bool> done)
     {

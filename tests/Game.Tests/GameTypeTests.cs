@@ -9,12 +9,6 @@ public class GameTypeTests
     readonly GameFixture game;
     public GameTypeTests(GameFixture game) { this.game = game; }
 
-    void Tap(GameObject go)
-    {
-        Assert.True(UICamera.Tap(go));
-        game.Player.Wait(Player.Step);
-    }
-
     /// <summary>The role's bonus to hero attack from its slots (per mille): ChongFeng 32 raised by
     /// ChongFengHuiChen 10, RelicAttack 9, PlayerAttackInt 6.</summary>
     static float RoleBonus(List<int> p)
@@ -31,18 +25,18 @@ public class GameTypeTests
         Role.Instance.Money = new BigNumber(1f, 12);
         game.Player.Do("tap btn_yingxiong");
         Transform row = Host.ActiveObjects().Find(g => g.name == "hero_name" && g.GetComponent<UILabel>().text == "剑士").transform.parent;
-        if (Role.Instance.mHeroList.Count == 0) Tap(row.FindChild("hero_btn").gameObject);
+        if (Role.Instance.mHeroList.Count == 0) game.Tap(row.FindChild("hero_btn").gameObject);
         Hero hero = Role.Instance.mHeroList.Find(h => h.ID == 1);
         Assert.Equal(0, hero.mSkill[0].Level);
         // Hero 1 (CD 1) past level 200, so its numbers are large enough to keep BigNumber's rounding small.
         game.Player.Do("tap xiala_all");
-        Tap(row.FindChild("hero_btn100").gameObject);
-        Tap(row.FindChild("hero_btn100").gameObject);
+        game.Tap(row.FindChild("hero_btn100").gameObject);
+        game.Tap(row.FindChild("hero_btn100").gameObject);
         List<int> before = new List<int>(Role.Instance.getAllEffectProperty().mPro);
         float attack = hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level);
 
         // Skill 101 "2=500": CrorAttack, +500 per mille.
-        Tap(row.FindChild("hero_btn").gameObject);
+        game.Tap(row.FindChild("hero_btn").gameObject);
         game.Player.Wait(0.1f);
         Assert.Equal(1, hero.mSkill[0].Level);
         Assert.Equal(attack * 1.5f, hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
@@ -59,7 +53,7 @@ public class GameTypeTests
         // Levelling on gives the hero the new role sum (right after a buy Role.DataChange still
         // hands it the old one, see the report).
         game.Player.Do("tap btn_yingxiong");
-        Tap(row.FindChild("hero_btn10").gameObject);
+        game.Tap(row.FindChild("hero_btn10").gameObject);
         game.Player.Wait(0.1f);
         List<int> after = Role.Instance.getAllEffectProperty().mPro;
         Assert.Equal(50, after[15] - before[15]);
@@ -90,14 +84,14 @@ public class GameTypeTests
         Assert.Equal(skill.getName(), GameFixture.Active("state_skill_label").GetComponent<UILabel>().text);
 
         BigNumber used = AchievementData1.Instance.UseSkillCount;
-        Tap(GameFixture.Active("roleskill3_icon"));
+        game.Tap(GameFixture.Active("roleskill3_icon"));
         Assert.Equal(0f, skill.getRunTime());
         Assert.Equal(used.ToString(), AchievementData1.Instance.UseSkillCount.ToString());
 
         game.Player.Wait(card.getTime() + 0.2f);
         Assert.False(BaoxiangStateItem.Instance.IsUserCurrentSkill(skill));
         Assert.Null(GameFixture.Active("state_skill_label"));
-        Tap(GameFixture.Active("roleskill3_icon"));
+        game.Tap(GameFixture.Active("roleskill3_icon"));
         Assert.True(skill.getRunTime() > 0);
         Assert.Equal((used + new BigNumber(1f, 0)).ToString(), AchievementData1.Instance.UseSkillCount.ToString());
         Assert.Empty(Host.Errors);

@@ -11,12 +11,6 @@ public class SlipTests
     readonly GameFixture game;
     public SlipTests(GameFixture game) { this.game = game; }
 
-    void Tap(GameObject go)
-    {
-        Assert.True(UICamera.Tap(go));
-        game.Player.Wait(Player.Step);
-    }
-
     /// <summary>The button of the active row that shows this name.</summary>
     static GameObject RowButton(string name, string button)
     {
@@ -69,7 +63,7 @@ public class SlipTests
         Role.Instance.Money = price * 2f;
         game.Player.Do("tap btn_zhujue");
 
-        Tap(RowButton(skill.getName(), "jineng_btn"));
+        game.Tap(RowButton(skill.getName(), "jineng_btn"));
         Assert.Equal(level + 1, skill.Level);
         Assert.Equal(price.ToString(), Role.Instance.Money.ToString());
         Assert.Empty(Host.Errors);
@@ -88,7 +82,7 @@ public class SlipTests
         Prop prop = Role.Instance.mProplist.Find(p => p.getId() == 9);
         game.Player.Do("tap btn_shangdian");
 
-        Tap(RowButton(prop.getName(), "shop_btn"));
+        game.Tap(RowButton(prop.getName(), "shop_btn"));
         game.Until(() => Role.Instance.doubleCoin == 2);
         Assert.Equal(2, Role.Instance.doubleCoin);
 
@@ -111,7 +105,7 @@ public class SlipTests
         int level = Role.Instance.Level;
         Role.Instance.Level = Math.Max(level, 30);
         game.Player.Do("tap btn_zhujue");
-        Tap(RowButton("蜕变", "jineng_btn"));
+        game.Tap(RowButton("蜕变", "jineng_btn"));
         game.Player.Do("tap tuibianTIPS_ok");
         game.Until(() => Role.Instance.Level == 1);
         Assert.Equal(1, Role.Instance.Level);
@@ -145,14 +139,14 @@ public class SlipTests
         game.Player.Do("tap btn_chengjiu");
         GameObject rows = GameFixture.Active("chenjiujiemian1_grid");
         GameObject row7 = rows.transform.GetChild(6).gameObject;
-        Tap(row7.transform.FindChild("chenjiujiemian1_row_icon").gameObject);
+        game.Tap(row7.transform.FindChild("chenjiujiemian1_row_icon").gameObject);
         Assert.NotEqual(0, ActiveChildren(GameFixture.Active("chenjiujiemian1_jiangli_grid")));
         game.Player.Do("tap chenjiujiemian1_close");
 
         Role.Instance.Money = new BigNumber(1f, 9);
         game.Player.Do("tap btn_yingxiong");
         Hero next = Role.Instance.getNextShowHero();
-        Tap(RowButton(next.getName(), "hero_btn"));
+        game.Tap(RowButton(next.getName(), "hero_btn"));
         game.Player.Wait(0.2f);
         BigNumber attack = Role.Instance.getAllHeroAttack();
         Assert.True(attack > 0);
