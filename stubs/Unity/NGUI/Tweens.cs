@@ -30,14 +30,12 @@ public abstract class UITweener : MonoBehaviour
         if (duration <= 0f) t.Update();
         return t;
     }
-
-    protected static Vector3 Lerp(Vector3 a, Vector3 b, float f) { return a + (b - a) * f; }
 }
 
 public class TweenPosition : UITweener
 {
     public Vector3 from, to;
-    protected override void OnUpdate(float f) { transform.localPosition = Lerp(from, to, f); }
+    protected override void OnUpdate(float f) { transform.localPosition = Vector3.Lerp(from, to, f); }
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
         TweenPosition t = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
@@ -50,7 +48,7 @@ public class TweenPosition : UITweener
 public class TweenScale : UITweener
 {
     public Vector3 from = Vector3.one, to = Vector3.one;
-    protected override void OnUpdate(float f) { transform.localScale = Lerp(from, to, f); }
+    protected override void OnUpdate(float f) { transform.localScale = Vector3.Lerp(from, to, f); }
     public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
     {
         TweenScale t = go.GetComponent<TweenScale>() ?? go.AddComponent<TweenScale>();
@@ -63,7 +61,7 @@ public class TweenScale : UITweener
 public class TweenRotation : UITweener
 {
     public Vector3 from, to;
-    protected override void OnUpdate(float f) { transform.localEulerAngles = Lerp(from, to, f); }
+    protected override void OnUpdate(float f) { transform.localEulerAngles = Vector3.Lerp(from, to, f); }
 }
 
 /// <summary>Fades the alpha of the widget on its object, if any; `value` holds the current alpha.</summary>
