@@ -32,12 +32,15 @@ public class TopRightContrl : UIBase
     public void OnTiaoZhan()
     {
         Debug.Log("OnTiaoZhan");
-        // In challenge mode the button retreats to the farming loop; in the loop it shows the boss
-        // banner and goes back to challenging the boss.
+        // In challenge mode the button retreats from a boss fight to the farming loop (at an ordinary
+        // stage it leaves the state as it is); in the loop it shows the boss banner and goes back to
+        // challenging the boss.
         if (mGuanKa.State == CheckpointProperty.TYPE.TYPE_CHONGGUAN)
         {
-
-            mGuanKa.State = CheckpointProperty.TYPE.TYPE_XUNHUAN;
+            if (mGuanKa.IsBoss())
+            {
+                mGuanKa.State = CheckpointProperty.TYPE.TYPE_XUNHUAN;
+            }
         }
         else
         {

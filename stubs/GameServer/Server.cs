@@ -36,8 +36,7 @@ namespace GameServer
     {
         static void Main(string[] args)
         {
-            // Optional argument: the config folder; by default src/Resources/config is looked up.
-            string dir = args.Length > 0 ? args[0] : FindConfigDir();
+            string dir = FindConfigDir();
             Server server = FromConfig(dir);
             server.Start();
             Console.WriteLine("game server listening on {0}:{1} ({2} artifacts, config {3})", server.Ip, server.Port, server.artifacts.Count, dir);
@@ -47,8 +46,7 @@ namespace GameServer
         /// <summary>Unix seconds now; tests may replace it.</summary>
         public Func<long> Clock = () => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         public readonly string Ip;
-        /// <summary>The port asked for; after Start, the port bound (0 asks for a free one).</summary>
-        public int Port;
+        public readonly int Port;
 
         readonly List<int> artifacts;
         readonly List<Dictionary<string, string>> vipRows;
@@ -60,13 +58,13 @@ namespace GameServer
         TcpListener listener;
 
         /// <param name="artifactIds">the ID column of the client's shengwu table, in row order</param>
-        /// <param name="vipRows">rows of the client's Vip table (billingId, monery, ID), for 8019; may be null</param>
-        public Server(string ip, int port, IEnumerable<int> artifactIds, IEnumerable<Dictionary<string, string>> vipRows = null)
+        /// <param name="vipRows">rows of the client's Vip table (billingId, monery, ID), for 8019</param>
+        public Server(string ip, int port, IEnumerable<int> artifactIds, IEnumerable<Dictionary<string, string>> vipRows)
         {
             Ip = ip;
             Port = port;
             artifacts = artifactIds.ToList();
-            this.vipRows = vipRows == null ? new List<Dictionary<string, string>>() : vipRows.ToList();
+            this.vipRows = vipRows.ToList();
         }
 
         /// <summary>Reads server.txt ("ip:port"), shengwu.txt and Vip.txt from a config folder.</summary>
@@ -96,16 +94,10 @@ namespace GameServer
             throw new DirectoryNotFoundException(rel);
         }
 
-        /// <summary>A config table as the client reads it: tab-separated, row 0 headers, row 1 skipped.
-        /// A missing file gives no rows.</summary>
+        /// <summary>A config table as the client reads it: tab-separated, row 0 headers, row 1 skipped.</summary>
         public static List<Dictionary<string, string>> ReadTable(string path)
         {
             List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-            if (!File.Exists(path))
-            {
-                Console.WriteLine("no " + path);
-                return rows;
-            }
             string[] lines = File.ReadAllText(path).Split('\n');
             string[] keys = lines[0].TrimEnd('\r').Split('\t');
             for (int i = 2; i < lines.Length; i++)
@@ -129,7 +121,6 @@ namespace GameServer
         {
             listener = new TcpListener(IPAddress.Parse(Ip), Port);
             listener.Start();
-            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             new Thread(Accept) { IsBackground = true }.Start();
         }
 
@@ -544,7 +535,8 @@ namespace GameServer
             return new ArrayList { (int)id, a.ContestT };
         }
 
-        // The "bisai" entry: [0] no contest, [id, T] running, [id, T, top 5 rows] ended and unclaimed.
+        // The "bisai" entry: [0] no contest, [id, T] running, [id, T, rows] ended and unclaimed: the
+        // top rows with the player among them, at most 8 (the reward panel's 8 rank labels).
         ArrayList Contest(Account a)
         {
             if (a.ContestId == 0)
@@ -555,7 +547,7 @@ namespace GameServer
             {
                 return new ArrayList { (int)a.ContestId, a.ContestT };
             }
-            return new ArrayList { (int)a.ContestId, a.ContestT, ContestRows(a.ContestId, null, 5) };
+            return new ArrayList { (int)a.ContestId, a.ContestT, ContestRows(a.ContestId, a, 8) };
         }
 
         // Rows [DBID, name, stage] best first, at most max; when self is ranked past max it takes the
@@ -564,7 +556,7 @@ namespace GameServer
         {
             List<KeyValuePair<Account, int>> sorted = contests[id].OrderByDescending(p => p.Value).ThenBy(p => p.Key.DBID).ToList();
             List<KeyValuePair<Account, int>> shown = sorted.Take(max).ToList();
-            if (self != null && !shown.Any(p => p.Key == self))
+            if (!shown.Any(p => p.Key == self))
             {
                 shown[max - 1] = sorted.First(p => p.Key == self);
             }

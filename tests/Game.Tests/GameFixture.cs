@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -45,10 +47,57 @@ public class GameFixture : IDisposable
         LoadingGone = Active("loadingjiemian(Clone)") == null;
         LoginAfterLoading = Active("LoginUI") != null && Active("GongsiUI") == null;
 
+        Login();
+    }
+
+    void Login()
+    {
         Player.Do("tap denglu");
         for (int i = 0; i < 2000 && !(ZhujiemianUI.Instance && ZhujiemianUI.Instance.gameObject.activeInHierarchy); i++)
             Player.Wait(Player.Step);
         Player.Wait(0.5f);
+    }
+
+    /// <summary>Quits and starts the game again on the same save, as a second start does: splash,
+    /// loading, login.</summary>
+    public void Restart()
+    {
+        Host.Quit();
+        Host.Reset();
+        poolManger.pool.Clear();
+        Player.Start();
+        Player.Wait(15f);
+        Login();
+    }
+
+    /// <summary>Another client of the server stand-in: binds the account acc, logs in with the record
+    /// (if any), sends one request and returns its reply.</summary>
+    public object Ask(string acc, Hashtable record, int type, object body)
+    {
+        using (TcpClient c = new TcpClient(Server.Ip, Server.Port))
+        {
+            NetworkStream s = c.GetStream();
+            s.Write(GameServer.Codec.Frame(8004, 0, new Hashtable { { "acc", acc } }));
+            Reply(s);
+            if (record != null)
+            {
+                s.Write(GameServer.Codec.Frame(8005, 1, record));
+                Reply(s);
+            }
+            s.Write(GameServer.Codec.Frame(type, 2, body));
+            return Reply(s);
+        }
+    }
+
+    static object Reply(NetworkStream s)
+    {
+        byte[] b = new byte[2];
+        s.ReadExactly(b, 0, 2);
+        Array.Resize(ref b, b[0] | b[1] << 8);
+        s.ReadExactly(b, 2, b.Length - 2);
+        int pos = 6;
+        GameServer.Codec.Read(b, ref pos);
+        return GameServer.Codec.Read(b, ref pos);
     }
 
     void Frame()

@@ -107,20 +107,19 @@ public class GameTypeTests
         Host.Errors.Clear();
         game.Until(() => GameFixture.Label("zhujiemianUI", 3) != "0HP");
         GameObject monster = GameFixture.Active("panel_dianji");
-        HUDText hits = GameFixture.Active("makehanghai").GetComponent<HUDText>();
-        ZhujiemianUI.Instance.mGuanKaPro.mCurMonsterHp = Role.Instance.getAllLevelAttack();
-        int shown = hits.texts.Count;
+        CheckpointProperty stage = ZhujiemianUI.Instance.mGuanKaPro;
+        stage.mCurMonsterHp = Role.Instance.getAllLevelAttack();
         Assert.True(UICamera.Tap(monster));
-        Assert.Equal(shown + 1, hits.texts.Count);
         Assert.Equal("0HP", GameFixture.Label("zhujiemianUI", 3));
 
         // Next frame the monster plays its death; a tap is taken but hits nothing.
         game.Player.Wait(Player.Step);
-        shown = hits.texts.Count;
+        BigNumber hp = Role.Instance.getAllLevelAttack() * 2f;
+        stage.mCurMonsterHp = hp;
         BigNumber taps = AchievementData1.Instance.OnclickCount;
         Assert.True(UICamera.Tap(monster));
         Assert.Equal((taps + new BigNumber(1f, 0)).ToString(), AchievementData1.Instance.OnclickCount.ToString());
-        Assert.Equal(shown, hits.texts.Count);
+        Assert.Equal(hp.ToString(), stage.mCurMonsterHp.ToString());
         Assert.Empty(Host.Errors);
         game.Player.Wait(2f);
     }

@@ -26,12 +26,21 @@ public class SlipTests
     }
 
     [Fact]
-    public void TheBossButton_InTheLoopChallengesTheBossUnderItsBanner_AndInAChallengeRetreats()
+    public void TheBossButton_InTheLoopChallengesTheBossUnderItsBanner_AtABossRetreats_AndAtAnOrdinaryStageChangesNothing()
     {
         Host.Errors.Clear();
         CheckpointProperty stage = ZhujiemianUI.Instance.mGuanKaPro;
         int small = stage.mCurSmallGuanKa;
         CheckpointProperty.TYPE state = stage.State;
+        // At an ordinary stage of a challenge the button leaves the stage advancing.
+        stage.State = CheckpointProperty.TYPE.TYPE_CHONGGUAN;
+        stage.mCurSmallGuanKa = 1;
+        game.Player.Wait(0.5f);
+        game.Tap(GameFixture.Active("topright_tiaozhan"));
+        Assert.Equal(CheckpointProperty.TYPE.TYPE_CHONGGUAN, stage.State);
+        stage.GuanKaWin();
+        Assert.Equal(2, stage.mCurSmallGuanKa);
+
         stage.mCurSmallGuanKa = stage.GuanKaScale;
         stage.GuanKaLoss();
         game.Player.Wait(1.5f);
@@ -164,16 +173,14 @@ public class SlipTests
     public void AContestEndedPast5th_ShowsTheOneBasedRank_AndPaysItsBracket()
     {
         Host.Errors.Clear();
-        Hashtable data = ZhujiemianUI.Instance.mData;
-        object bisai = data["bisai"];
         int zhuanshi = Role.Instance.Zhuanshi;
-        ArrayList rows = new ArrayList();
-        for (int i = 1; i <= 5; i++) rows.Add(new ArrayList { Role.Instance.DBID + i, "p" + i, 50 - i });
-        rows.Add(new ArrayList { Role.Instance.DBID, "me", 40 });
-        data["bisai"] = new ArrayList { 20000, 20000 * 86400, rows };
-        ZhujiemianUI.Instance.ShowBisai();
-        // Its first opening: a pooled screen keeps the contest it was first opened with.
-        poolManger.pool.Remove("bisailingjiangjiemian(Clone)");
+        // Five others reach further in today's contest than the player.
+        for (int i = 1; i <= 5; i++)
+            game.Ask("contest" + i, new Hashtable { { "RoleName", "p" + i } }, 8011, 1000 + i);
+        game.Ask(SystemInfo.deviceUniqueIdentifier, null, 8011, 1);
+        Func<long> clock = game.Server.Clock;
+        game.Server.Clock = () => clock() + 86400;
+        game.Restart();
 
         game.Player.Do("tap btn_bisai");
         Transform mine = GameFixture.Active("bisailingjiangjiemian_mine").transform;
@@ -184,8 +191,8 @@ public class SlipTests
         Assert.Equal(zhuanshi + 100, Role.Instance.Zhuanshi);
         Assert.Empty(Host.Errors);
 
-        data["bisai"] = bisai;
-        ZhujiemianUI.Instance.ShowBisai();
+        game.Server.Clock = clock;
         Role.Instance.Zhuanshi = zhuanshi;
+        game.Restart();
     }
 }

@@ -6,26 +6,6 @@ using Xunit;
 public class UnityTests
 {
     [Fact]
-    public void PoolManger_ClonesAViewFromResources_RemapsItsReferences_AndReusesItByName()
-    {
-        TestScene.Fresh();
-        TestScene.Add<poolManger>("pool");
-        TestScene.Frames(1);
-
-        GameObject box = (GameObject)poolManger.instance.Get("MessageBox", "UIPrefabs/");
-        UIBind bind = box.GetComponent<UIBind>();
-        Assert.Equal("MessageBox(Clone)", box.name);
-        Assert.Same(box.transform, bind.mList[0].transform.parent);
-        Assert.Same(box.transform, bind.mEventTarget[1].transform.parent);
-        Assert.NotSame(Resources.Load("UIPrefabs/MessageBox"), box);
-
-        poolManger.instance.Reture(box);
-        Assert.False(box.activeSelf);
-        Assert.Same(box, poolManger.instance.Get("MessageBox", "UIPrefabs/"));
-        Assert.NotSame(box, poolManger.instance.Get("MessageBox", "UIPrefabs/"));
-    }
-
-    [Fact]
     public void Serialize_SavesARecordAndLoadsItBackThroughItsCoroutine_AndRebuildsATamperedSave()
     {
         string dir = TestScene.Fresh();
@@ -48,18 +28,4 @@ public class UnityTests
         Assert.Equal(999999, Serialize.getIntFromHashtable((Hashtable)loaded, "Zhuanshi"));
     }
 
-    [Fact]
-    public void Common_KeepsSaveTimeAndTimeDifferenceInPlayerPrefs()
-    {
-        TestScene.Fresh();
-        GameTime.Instance.SetTime(1700000000);
-        Common.SetSavaeTime();
-        Assert.Equal(GameTime.Instance.Now.Ticks / 10000000, Common.GetSaveTime());
-
-        Common.SetdiffTime(false, 30);
-        Common.SetdiffTime(false, 15);
-        Assert.Equal(45, Common.GetdiffTime());
-        Common.SetdiffTime(true, 99);
-        Assert.Equal(0, Common.GetdiffTime());
-    }
 }

@@ -68,7 +68,6 @@ public class UIGrid : UIWidget
     public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public int maxPerLine = 0;
 
     public void Reposition()
     {
@@ -76,10 +75,9 @@ public class UIGrid : UIWidget
         foreach (Transform t in transform)
         {
             if (!t.gameObject.activeSelf) continue;
-            int line = maxPerLine > 0 ? i / maxPerLine : 0, cell = maxPerLine > 0 ? i % maxPerLine : i;
             t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cell * cellWidth, -line * cellHeight, t.localPosition.z)
-                : new Vector3(line * cellWidth, -cell * cellHeight, t.localPosition.z);
+                ? new Vector3(i * cellWidth, 0, t.localPosition.z)
+                : new Vector3(0, -i * cellHeight, t.localPosition.z);
             i++;
         }
     }
@@ -87,11 +85,10 @@ public class UIGrid : UIWidget
     public Transform GetChild(int index) { return transform.GetChild(index); }
 }
 
-/// <summary>A scrolling list; its content offset goes back to the start on ResetPosition.</summary>
+/// <summary>A scrolling list; nothing scrolls here, so ResetPosition has nothing to reset.</summary>
 public class UIScrollView : MonoBehaviour
 {
-    public Vector3 offset;
-    public void ResetPosition() { offset = Vector3.zero; }
+    public void ResetPosition() { }
 }
 
 public class UIDragScrollView : MonoBehaviour

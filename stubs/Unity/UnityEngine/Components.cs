@@ -28,8 +28,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class AnimationState { public float speed = 1f; }
@@ -60,7 +59,6 @@ namespace UnityEngine
             bools[name] = value;
             if (value) state = name; else if (state == name) state = "idle";
         }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = state }; }
     }
 

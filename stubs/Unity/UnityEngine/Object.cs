@@ -56,15 +56,12 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return go.GetComponent(t); }
         public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
 
         internal virtual bool isEnabled { get { return true; } }
 
@@ -127,7 +124,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -167,13 +163,6 @@ namespace UnityEngine
         {
             foreach (Component c in components) if (t.IsInstanceOfType(c)) return c;
             return null;
-        }
-        internal List<T> GetComponentsInChildren<T>() where T : Component
-        {
-            var list = new List<T>();
-            foreach (Component c in components) if (c is T) list.Add((T)c);
-            foreach (Transform child in transform.children) list.AddRange(child.gameObject.GetComponentsInChildren<T>());
-            return list;
         }
         public T GetComponentInChildren<T>() where T : Component
         {

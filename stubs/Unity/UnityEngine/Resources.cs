@@ -21,7 +21,7 @@ namespace UnityEngine
     public static class Resources
     {
         /// <summary>The folder the assets are read from (Resources/ beside the program).</summary>
-        public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }

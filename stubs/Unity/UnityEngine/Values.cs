@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public struct Vector2 { public float x, y; public Vector2(float x, float y) { this.x = x; this.y = y; } }
+    public struct Vector2 { public float x, y; }
 
     public struct Vector3
     {
@@ -87,7 +87,7 @@ namespace UnityEngine
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
