@@ -281,7 +281,7 @@ namespace UnityEngine
             }
             return t;
         }
-        public void Translate(Vector3 v) { localPosition += v; }
+        public void Translate(Vector3 v) { position += v; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 }
