@@ -1,6 +1,6 @@
 // Plays Unity's part and no more: sets the data folder, instantiates the start view, runs frames
 // at a fixed step and reads typed lines:
-//   tap NAME | wait SECONDS | escape | background | foreground | print | quit
+//   tap NAME[@TEXT] | hold SECONDS | type NAME TEXT | wait SECONDS | escape | background | foreground | print | quit
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,8 +40,15 @@ public class Player
         switch (words[0].ToLowerInvariant())
         {
             case "tap":
-                GameObject go = Host.ActiveObjects().Find(g => g.name == arg);
-                if (!UICamera.Tap(go)) Console.WriteLine("nothing to tap named " + arg);
+                if (!UICamera.Tap(Find(arg))) Console.WriteLine("nothing to tap named " + arg);
+                break;
+            case "hold": Host.HoldMouse(true); Wait(float.Parse(arg)); Host.HoldMouse(false); break;
+            case "type":
+                string[] field = arg.Split(new[] { ' ' }, 2);
+                GameObject box = Find(field[0]);
+                UIInput input = box ? box.GetComponent<UIInput>() : null;
+                if (input == null) Console.WriteLine("nothing to type into named " + field[0]);
+                else input.value = field.Length > 1 ? field[1] : "";
                 break;
             case "wait": Wait(float.Parse(arg)); return !Host.QuitRequested;
             case "escape": Host.PressKey(KeyCode.Escape); break;
@@ -50,10 +57,27 @@ public class Player
             case "print": Console.Write(Screen()); break;
             case "quit": Host.Quit(); return false;
             case "": break;
-            default: Console.WriteLine("tap NAME | wait SECONDS | escape | background | foreground | print | quit"); break;
+            default: Console.WriteLine("tap NAME[@TEXT] | hold SECONDS | type NAME TEXT | wait SECONDS | escape | background | foreground | print | quit"); break;
         }
         Wait(Step);
         return !Host.QuitRequested;
+    }
+
+    /// <summary>The active object NAME; for NAME@TEXT, the one under the nearest parent of a label
+    /// reading TEXT that has an active NAME under it.</summary>
+    static GameObject Find(string arg)
+    {
+        string[] at = arg.Split(new[] { '@' }, 2);
+        List<GameObject> all = Host.ActiveObjects();
+        if (at.Length == 1) return all.Find(g => g.name == arg);
+        foreach (GameObject l in all)
+            if (l.GetComponent<UILabel>() != null && l.GetComponent<UILabel>().text == at[1])
+                for (Transform row = l.transform.parent; row != null; row = row.parent)
+                {
+                    GameObject go = all.Find(g => g.name == at[0] && Under(g.transform, row));
+                    if (go != null) return go;
+                }
+        return null;
     }
 
     /// <summary>The active panels (objects whose UIBase has no UIBase above it) with their labels' texts.</summary>

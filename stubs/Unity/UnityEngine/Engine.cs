@@ -41,6 +41,8 @@ namespace UnityEngine
         /// <summary>Runs one frame of deltaTime seconds.</summary>
         public static void Step(float deltaTime) { Engine.Step(deltaTime); }
         public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
+        /// <summary>Holds the mouse button down (Input.GetMouseButton(0)) until called with false.</summary>
+        public static void HoldMouse(bool down) { Input.held = down; }
         /// <summary>Sends OnApplicationFocus(focus) to every live behaviour, as going to the background and back does.</summary>
         public static void Focus(bool focus) { Engine.Broadcast("OnApplicationFocus", focus); }
         /// <summary>Sends OnApplicationQuit to every live behaviour.</summary>

@@ -93,7 +93,8 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
-        public static bool GetMouseButton(int button) { return false; }
+        internal static bool held;
+        public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0); } }
     }
 
