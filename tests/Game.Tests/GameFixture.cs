@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +64,10 @@ public class GameFixture : IDisposable
     public void Restart()
     {
         Host.Quit();
+        // A second start is a new process: the game's state that outlives a scene begins anew.
+        foreach (Type t in new[] { typeof(Role), typeof(AchievementData), typeof(AchievementData1), typeof(GameTime), typeof(VipTequanMgr) })
+            t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        BaseProperty.GlobalPropEvent = null;
         Host.Reset();
         poolManger.pool.Clear();
         Player.Start();
