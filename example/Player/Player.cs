@@ -65,7 +65,7 @@ public class Player
 
     /// <summary>The active object NAME; for NAME@TEXT, the one under the nearest parent of a label
     /// reading TEXT that has an active NAME under it.</summary>
-    static GameObject Find(string arg)
+    public static GameObject Find(string arg)
     {
         string[] at = arg.Split(new[] { '@' }, 2);
         List<GameObject> all = Host.ActiveObjects();

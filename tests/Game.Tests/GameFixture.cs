@@ -127,6 +127,16 @@ public class GameFixture : IDisposable
         Player.Wait(Player.Step);
     }
 
+    /// <summary>Rebirth through the role tab's 蜕变 row (at role level 30 or more), until the role is back at level 1.</summary>
+    public void Rebirth()
+    {
+        Role.Instance.Level = Math.Max(Role.Instance.Level, 30);
+        Player.Do("tap btn_zhujue");
+        Tap(Player.Find("jineng_btn@蜕变"));
+        Player.Do("tap tuibianTIPS_ok");
+        Until(() => Role.Instance.Level == 1);
+    }
+
     /// <summary>Runs frames until the condition holds (or 10 s of play pass).</summary>
     public void Until(Func<bool> done)
     {

@@ -15,9 +15,6 @@ public class RewardTests
         return Host.ActiveObjects().Find(g => g.GetComponent<UILabel>() != null && g.GetComponent<UILabel>().text == text);
     }
 
-    /// <summary>The child of the active row that shows this text.</summary>
-    static GameObject Row(string text, string child) { return Shown(text).transform.parent.FindChild(child).gameObject; }
-
     static int Stock(int id) { return Math.Max(0, Role.Instance.getmProVarInt(id)); }
 
     /// <summary>On the open VIP screen, buys row i with a payment this test allows, then closes the screen.</summary>
@@ -42,7 +39,7 @@ public class RewardTests
         int[] stock = { Stock(4), Stock(5), Stock(6) };
         Role.Instance.VipLevel = 0;
         game.Player.Do("tap btn_shangdian");
-        GameObject claim = Row("每日福利", "shop_btn");
+        GameObject claim = Player.Find("shop_btn@每日福利");
         game.Tap(claim);
         Assert.NotNull(GameFixture.Active("chengweiVIPjiemian(Clone)"));
         game.Player.Do("tap chengweiVIPjiemian_queding");
@@ -77,7 +74,7 @@ public class RewardTests
         Host.Errors.Clear();
         int zhuanshi = Role.Instance.Zhuanshi;
         game.Player.Do("tap btn_shangdian");
-        GameObject claim = Row("周卡", "shop_btn");
+        GameObject claim = Player.Find("shop_btn@周卡");
         game.Tap(claim);
         Assert.NotNull(GameFixture.Active("vipchongzhijiemian(Clone)"));
         PaidTopUp(0);
@@ -105,7 +102,7 @@ public class RewardTests
         string pack = Role.Instance.mProplist.Find(p => p.proptype == Prop.PropType.YiyuanLibao).getName();
         int[] stock = { Stock(4), Stock(5), Stock(6) };
         game.Player.Do("tap btn_shangdian");
-        game.Tap(Row(pack, "shop_btn"));
+        game.Tap(Player.Find("shop_btn@" + pack));
         game.Until(() => GameFixture.Active("fulijiemian(Clone)") != null);
         game.Player.Wait(Player.Step);
         game.Player.Do("tap fulijiemian_lingqu");
@@ -140,11 +137,7 @@ public class RewardTests
         Assert.Equal(price - 1, Role.Instance.ShengWuMoney);
 
         // A rebirth pays at least 2 artifact money.
-        Role.Instance.Level = Math.Max(level, 30);
-        game.Player.Do("tap btn_zhujue");
-        game.Tap(Row("蜕变", "jineng_btn"));
-        game.Player.Do("tap tuibianTIPS_ok");
-        game.Until(() => Role.Instance.Level == 1);
+        game.Rebirth();
         game.Player.Wait(2.5f);
         int earned = Role.Instance.ShengWuMoney;
         Assert.True(earned > price);
@@ -156,11 +149,11 @@ public class RewardTests
         ShengWu bought = Role.Instance.mShengWu[owned];
         Assert.Equal(earned - price, Role.Instance.ShengWuMoney);
         // Every artifact's first upgrade costs 1 (shengwu column).
-        game.Tap(Row(bought.getName(), "shenqiitem_btn"));
+        game.Tap(Player.Find("shenqiitem_btn@" + bought.getName()));
         game.Until(() => bought.Level == 2);
         Assert.Equal(earned - price - 1, Role.Instance.ShengWuMoney);
 
-        game.Tap(Row(bought.getName(), "shenqiitem_icon"));
+        game.Tap(Player.Find("shenqiitem_icon@" + bought.getName()));
         int smelt = int.Parse(GameFixture.Label("shengqiTIPS(Clone)", 9));
         game.Player.Do("tap shengqiTIPS_smelt");
         game.Until(() => !Role.Instance.mShengWu.Contains(bought));
@@ -183,15 +176,15 @@ public class RewardTests
         Host.Errors.Clear();
         int zhuanshi = Role.Instance.Zhuanshi, stock = Stock(4);
         game.Player.Do("tap btn_qiandao");
-        game.Tap(Row("1天", "lianxudenglujiemian_row_icon"));
+        game.Tap(Player.Find("lianxudenglujiemian_row_icon@1天"));
         // qiandao day 1: 100-10, ten diamonds.
         Assert.Equal(zhuanshi + 10, Role.Instance.Zhuanshi);
         game.Player.Do("tap lianxujianglibuchang_close");
         game.Player.Do("tap lianxudenglujiemian_close");
 
         game.Player.Do("tap btn_qiandao");
-        game.Tap(Row("1天", "lianxudenglujiemian_row_icon"));
-        game.Tap(Row("2天", "lianxudenglujiemian_row_icon"));
+        game.Tap(Player.Find("lianxudenglujiemian_row_icon@1天"));
+        game.Tap(Player.Find("lianxudenglujiemian_row_icon@2天"));
         Assert.Equal(zhuanshi + 10, Role.Instance.Zhuanshi);
         Assert.Equal(stock, Stock(4));
         Assert.Empty(Host.Errors);

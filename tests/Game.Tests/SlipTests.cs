@@ -11,13 +11,6 @@ public class SlipTests
     readonly GameFixture game;
     public SlipTests(GameFixture game) { this.game = game; }
 
-    /// <summary>The button of the active row that shows this name.</summary>
-    static GameObject RowButton(string name, string button)
-    {
-        GameObject label = Host.ActiveObjects().Find(g => g.GetComponent<UILabel>() != null && g.GetComponent<UILabel>().text == name);
-        return label.transform.parent.FindChild(button).gameObject;
-    }
-
     static int ActiveChildren(GameObject go)
     {
         int n = 0;
@@ -72,7 +65,7 @@ public class SlipTests
         Role.Instance.Money = price * 2f;
         game.Player.Do("tap btn_zhujue");
 
-        game.Tap(RowButton(skill.getName(), "jineng_btn"));
+        game.Tap(Player.Find("jineng_btn@" + skill.getName()));
         Assert.Equal(level + 1, skill.Level);
         Assert.Equal(price.ToString(), Role.Instance.Money.ToString());
         Assert.Empty(Host.Errors);
@@ -91,7 +84,7 @@ public class SlipTests
         Prop prop = Role.Instance.mProplist.Find(p => p.getId() == 9);
         game.Player.Do("tap btn_shangdian");
 
-        game.Tap(RowButton(prop.getName(), "shop_btn"));
+        game.Tap(Player.Find("shop_btn@" + prop.getName()));
         game.Until(() => Role.Instance.doubleCoin == 2);
         Assert.Equal(2, Role.Instance.doubleCoin);
 
@@ -112,11 +105,7 @@ public class SlipTests
         Host.Errors.Clear();
         BigNumber money = Role.Instance.Money;
         int level = Role.Instance.Level;
-        Role.Instance.Level = Math.Max(level, 30);
-        game.Player.Do("tap btn_zhujue");
-        game.Tap(RowButton("蜕变", "jineng_btn"));
-        game.Player.Do("tap tuibianTIPS_ok");
-        game.Until(() => Role.Instance.Level == 1);
+        game.Rebirth();
         Assert.Equal(1, Role.Instance.Level);
         game.Player.Do("tap xiala_fanhui");
         game.Player.Wait(2.5f);
@@ -155,7 +144,7 @@ public class SlipTests
         Role.Instance.Money = new BigNumber(1f, 9);
         game.Player.Do("tap btn_yingxiong");
         Hero next = Role.Instance.getNextShowHero();
-        game.Tap(RowButton(next.getName(), "hero_btn"));
+        game.Tap(Player.Find("hero_btn@" + next.getName()));
         game.Player.Wait(0.2f);
         BigNumber attack = Role.Instance.getAllHeroAttack();
         Assert.True(attack > 0);
