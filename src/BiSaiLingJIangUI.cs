@@ -86,7 +86,7 @@ public class BiSaiLingJIangUI : UIBase
                 int num = rechargePlayerRank.Count > 8 ? 8 : rechargePlayerRank.Count;
                 for (; counts < num; counts++)
                 {
-                    ArrayList tmp = rechargePlayerRank[counts - 1] as ArrayList;
+                    ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
                     UILabel label = mBind.getUI<UILabel>(counts);
                     label.gameObject.SetActive(true);
                     label.text = "第" + (counts + 1) + "名";
@@ -101,7 +101,7 @@ public class BiSaiLingJIangUI : UIBase
                 int num = rechargePlayerRank.Count > (counts + 3) ? (counts + 3) : rechargePlayerRank.Count;
                 for (; counts < num; counts++)
                 {
-                    ArrayList tmp = rechargePlayerRank[counts - 1] as ArrayList;
+                    ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
                     UILabel label = mBind.getUI<UILabel>(counts);
                     label.gameObject.SetActive(true);
                     label.text = "第" + (counts + 1) + "名";

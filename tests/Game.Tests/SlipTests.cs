@@ -175,6 +175,10 @@ public class SlipTests
         Transform mine = GameFixture.Active("bisailingjiangjiemian_mine").transform;
         Assert.Equal("本次比赛排名：[6ec9f7]6[-]", mine.GetChild(0).GetComponent<UILabel>().text);
         Assert.Equal("100", mine.GetChild(2).GetComponent<UILabel>().text);
+        Transform sixth = GameFixture.Active("bisailingjiangjiemian_rank5").transform;
+        Assert.Equal("第6名", sixth.GetComponent<UILabel>().text);
+        Assert.Equal(Role.Instance.getName(), sixth.GetChild(0).GetComponent<UILabel>().text);
+        Assert.Equal("第1关", sixth.GetChild(1).GetComponent<UILabel>().text);
         game.Player.Do("tap bisailingjiangjiemian_yes");
         game.Until(() => GameFixture.Active("bisailingjiangjiemian(Clone)") == null);
         Assert.Equal(zhuanshi + 100, Role.Instance.Zhuanshi);
