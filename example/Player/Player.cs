@@ -1,9 +1,10 @@
 // Plays Unity's part and no more: sets the data folder, instantiates the start view, runs frames
 // at a fixed step and reads typed lines:
-//   tap NAME[@TEXT] | hold SECONDS | type NAME TEXT | wait SECONDS | escape | background | foreground | print | quit
+//   tap NAME[@TEXT|#N] | hold SECONDS | type NAME TEXT | wait SECONDS | escape | background | foreground | print | quit
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -57,18 +58,20 @@ public class Player
             case "print": Console.Write(Screen()); break;
             case "quit": Host.Quit(); return false;
             case "": break;
-            default: Console.WriteLine("tap NAME[@TEXT] | hold SECONDS | type NAME TEXT | wait SECONDS | escape | background | foreground | print | quit"); break;
+            default: Console.WriteLine("tap NAME[@TEXT|#N] | hold SECONDS | type NAME TEXT | wait SECONDS | escape | background | foreground | print | quit"); break;
         }
         Wait(Step);
         return !Host.QuitRequested;
     }
 
     /// <summary>The active object NAME; for NAME@TEXT, the one under the nearest parent of a label
-    /// reading TEXT that has an active NAME under it.</summary>
+    /// reading TEXT that has an active NAME under it; for NAME#N, the N-th active NAME.</summary>
     public static GameObject Find(string arg)
     {
         string[] at = arg.Split(new[] { '@' }, 2);
         List<GameObject> all = Host.ActiveObjects();
+        string[] nth = arg.Split('#');
+        if (nth.Length == 2) return all.FindAll(g => g.name == nth[0]).ElementAtOrDefault(int.Parse(nth[1]) - 1);
         if (at.Length == 1) return all.Find(g => g.name == arg);
         foreach (GameObject l in all)
             if (l.GetComponent<UILabel>() != null && l.GetComponent<UILabel>().text == at[1])
