@@ -132,14 +132,22 @@ public class GNetWork
     public void sendMsg(int Type, object Msg, CallBackBase_Arg2<object, int> fun = null)
     {
         // Not connected: the message is parked as the type 0 handler, which resends it once the
-        // server answers type 0, and a reconnect is requested. Only one message can wait this way;
-        // a later one overwrites the earlier.
+        // server answers type 0, and a reconnect is requested. The handler it replaces is put back
+        // and run first on that answer, so earlier parked messages go out before it, and none of
+        // them is sent again by a later type 0 answer.
         if (connectState && ClientSocket.Connected)     //增加断线重连时发送数据恢复机制
         { }
         else
         {
             // ReSendMsg also sets bCheckIdentity, which lets the send queue drain again.
-            GNetWork.Instance.RegistMsg(0, new CallBack3_Arg2<int, object, CallBackBase_Arg2<object, int>, object, int>(ReSendMsg, Type, Msg, fun));
+            CallBackBase_Arg2<object, int> earlier = m_staticMsgDict.ContainsKey(0) ? m_staticMsgDict[0] : new CallBack0_Arg2<object, int>(OnCheckIdentityBack);
+            CallBackBase_Arg2<object, int> resend = new CallBack3_Arg2<int, object, CallBackBase_Arg2<object, int>, object, int>(ReSendMsg, Type, Msg, fun);
+            GNetWork.Instance.RegistMsg(0, new CallBack0_Arg2<object, int>(delegate(object msg, int backID)
+            {
+                RegistMsg(0, earlier);
+                earlier.excute(msg, backID);
+                resend.excute(msg, backID);
+            }));
             ReConnect();
             return;
         }

@@ -19,6 +19,28 @@ public class NetTests
         Assert.InRange(Convert.ToInt64(first), DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
         Assert.IsType<bool>(second);
     }
+
+    [Fact]
+    public void MessagesSentWhileDisconnected_GoOutOnceEach_AfterTheReconnect()
+    {
+        // A timed-out request drops the link this way, and the next requests wait for the reconnect.
+        int first = 0, second = 0;
+        GNetWork.Instance.DisConnect();
+        GNetWork.Instance.sendMsg(8017, 1, new CallBack0_Arg2<object, int>((m, id) => first++));
+        GNetWork.Instance.sendMsg(8017, 1, new CallBack0_Arg2<object, int>((m, id) => second++));
+        game.Until(() => first + second == 2);
+
+        // A later reconnect's type 0 answer sends neither again.
+        object later = null;
+        GNetWork.Instance.DisConnect();
+        GNetWork.Instance.ReConnect();
+        game.Until(() => GNetWork.Instance.bCheckIdentity);
+        GNetWork.Instance.sendMsg(8017, 1, new CallBack0_Arg2<object, int>((m, id) => later = m));
+        game.Until(() => later != null);
+
+        Assert.NotNull(later);
+        Assert.Equal((1, 1), (first, second));
+    }
 }
 
 [Collection("Game")]
