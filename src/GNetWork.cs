@@ -250,7 +250,8 @@ public class GNetWork
             }
             else
             {
-                if (i.CompareTo(127) == 1 || i.CompareTo(-128) == -1)
+                // Negatives go as 'H' too: 'B' carries one unsigned byte.
+                if (i.CompareTo(127) == 1 || i.CompareTo(0) == -1)
                 { // 超出 byte型范围，以 short类型处理
                     dos.WriteByte(Convert.ToByte('H'));
                     WriteShort(dos, Convert.ToInt16(i));

@@ -11,13 +11,16 @@ public class NetTests
     [Fact]
     public void ARequestsReply_IsRoutedToItsOwnCallback()
     {
-        object first = null, second = null;
+        object first = null, second = null, third = null;
         GNetWork.Instance.sendMsg(8017, 1, new CallBack0_Arg2<object, int>((m, id) => first = m));
         GNetWork.Instance.sendMsg(8020, Role.Instance.mServerVar, new CallBack0_Arg2<object, int>((m, id) => second = m));
-        game.Until(() => first != null && second != null);
+        // A small negative number packs too (a top-up of billing id "0" sends -1).
+        GNetWork.Instance.sendMsg(8017, -1, new CallBack0_Arg2<object, int>((m, id) => third = m));
+        game.Until(() => first != null && second != null && third != null);
 
         Assert.InRange(Convert.ToInt64(first), DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
         Assert.IsType<bool>(second);
+        Assert.NotNull(third);
     }
 
     [Fact]
