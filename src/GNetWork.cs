@@ -22,6 +22,7 @@ public class GNetWork
     private int mPort;
     private static GNetWork instance = null;
     private bool connectState = false;
+    private Thread mRunThread;
     private CallBackBase_Arg1<string> mConnectFun;
     public static SocketConnectEventHandler SocketConnetcFun;
     public bool bCheckIdentity = false;
@@ -64,9 +65,12 @@ public class GNetWork
             Debug.Log(SystemInfo.deviceUniqueIdentifier);
 
             // The actual connect happens on this thread. The method returns true before any
-            // connection exists.
-            var thread = new Thread(this.Run);
-            thread.Start();
+            // connection exists. One thread serves every later connect, since Run never ends.
+            if (mRunThread == null)
+            {
+                mRunThread = new Thread(this.Run);
+                mRunThread.Start();
+            }
 
             ClientSocket.SendBufferSize = 65536;
             ClientSocket.ReceiveBufferSize = 65536;
