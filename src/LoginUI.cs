@@ -94,6 +94,9 @@ public class LoginUI : UIBase {
         if (!Serialize.Instance.haveData("data.data"))
         {
             //没有本地数据
+            // The screen's message 0 and error callbacks go with it, as ChaneDataToServerBack does.
+            GNetWork.Instance.RemoveMsg(0);
+            GNetWork.Instance.setConnectFun(null);
             DestroyImmediate(gameObject);
             mBind.getObject<GameObject>(0).SetActive(true);
         }
