@@ -160,16 +160,19 @@ public class GNetWork
         int backid = 0;
         if (fun != null)
         {
-            backid = getDyMsgID();
-            m_dyMsgDict[backid] = fun;
+            lock (m_dyMsgDict)
+            {
+                backid = getDyMsgID();
+                m_dyMsgDict[backid] = fun;
+            }
         }
         PackOne(Stream, backid);
         PackOne(Stream, Msg);
         MemoryStream LenStream = new MemoryStream();
         // Frame layout: 2-byte little-endian total length, then 4-byte type, packed callback id,
-        // packed body. The length counts itself: a 10-byte payload is sent as 12. Convert.ToInt16
-        // throws if the total passes 32767.
-        WriteShort(LenStream, Convert.ToInt16(Stream.Length + 2));
+        // packed body. The length counts itself: a 10-byte payload is sent as 12. It is read
+        // unsigned, so Convert.ToUInt16 throws only if the total passes 65535.
+        WriteShort(LenStream, (short)Convert.ToUInt16(Stream.Length + 2));
         LenStream.Write(Stream.ToArray(), 0, Convert.ToInt32(Stream.Length));
         Stream.Close();
         lock (m_Sendqueue)
@@ -184,13 +187,16 @@ public class GNetWork
         int backid = 0;
         if (fun != null)
         {
-            backid = getDyMsgID();
-            m_dyMsgDict[backid] = fun;
+            lock (m_dyMsgDict)
+            {
+                backid = getDyMsgID();
+                m_dyMsgDict[backid] = fun;
+            }
         }
         PackOne(Stream, backid);
         PackOne(Stream, Msg);
         MemoryStream LenStream = new MemoryStream();
-        WriteShort(LenStream, Convert.ToInt16(Stream.Length + 2));
+        WriteShort(LenStream, (short)Convert.ToUInt16(Stream.Length + 2));
         LenStream.Write(Stream.ToArray(), 0, Convert.ToInt32(Stream.Length));
         Stream.Close();
         return LenStream;
@@ -426,21 +432,21 @@ public class GNetWork
                 {
                     lock (m_Sendqueue)
                     {
-                        MemoryStream Stream = m_Sendqueue.Dequeue();
+                        // A frame leaves the queue only once sent, so a failed one stays at the
+                        // head, ahead of anything queued after it.
+                        MemoryStream Stream = m_Sendqueue.Peek();
                         Byte[] bytes = Stream.ToArray();
                         int pended = 0;
                         try
                         {
                             ClientSocket.Send(bytes, pended, bytes.Length - pended, SocketFlags.None);
+                            m_Sendqueue.Dequeue();
                             Stream.Close();
                         }
                         catch(Exception)
                         {
                             Debug.Log("失去连接!");
                             DisConnect();
-                            // A failed frame goes back to the tail, behind anything queued after
-                            // it.
-                            m_Sendqueue.Enqueue(Stream);
                             ReConnect();
                         }
                     }
@@ -519,6 +525,7 @@ public class GNetWork
     public void Update()
     {
         lock (m_Recvqueue)
+        lock (m_dyMsgDict)
         {
             // Only one message is handled per call, on the caller's thread rather than the socket
             // thread.
