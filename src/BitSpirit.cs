@@ -54,12 +54,14 @@ public class BitSpirit : UIBase
     void Update()
     {
         timer.update(Time.deltaTime);
-        if (this.gameObject.activeSelf == true)
+        if (this.gameObject.activeSelf == true && isEnable)
         {
             myTimer -= Time.deltaTime;
             if (myTimer <= 0)
             {
                 myTimer = 12; ;
+                // Cleared as a tap clears it, so the exit runs once and a tap during it opens no chest.
+                isEnable = false;
                 MoveOut();
             }
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -57,5 +58,26 @@ public class NguiTests
         // A skill reward may offer the skill card; put it away.
         GameObject card = GameFixture.Active("shenfujiemian_close");
         if (card != null) UICamera.Tap(card);
+    }
+
+    [Fact]
+    public void ASpriteLeavingAfterItsTwelveSeconds_OpensNoChestWhenTappedOnItsWayOut()
+    {
+        Host.Errors.Clear();
+        GameObject sprite = null;
+        // The sprite timer's cooldown is at most 120 s.
+        for (int i = 0; i < 500 && sprite == null; i++)
+        {
+            game.Player.Wait(0.25f);
+            sprite = GameFixture.Active("jingling_template(Clone)");
+        }
+        int chests = Host.ActiveObjects().Count(g => g.GetComponent<BaoxiangItem>() != null);
+        game.Player.Wait(12.2f);
+        Assert.True(UICamera.Tap(sprite));
+        game.Player.Wait(Player.Step);
+        Assert.Equal(chests, Host.ActiveObjects().Count(g => g.GetComponent<BaoxiangItem>() != null));
+        game.Player.Wait(1f);
+        Assert.False(sprite);
+        Assert.Empty(Host.Errors);
     }
 }
