@@ -58,7 +58,7 @@ public class BuyMessageBox : UIBase
 
     public static void showMessage(string tile,string contex,CallBackBase_Arg1<bool> fun)
     { 
-        MessageBox messageBox = MainUIGameObjectManage.Instance.ShowUI<MessageBox>(uiname);
+        BuyMessageBox messageBox = MainUIGameObjectManage.Instance.ShowUI<BuyMessageBox>(uiname);
         messageBox.Title = tile;
         messageBox.Contex = contex;
         messageBox.mFun = fun;
