@@ -53,6 +53,7 @@ public class yingxiongfuhuoTipUI : UIBase
         }
         else
         {
+            DestoryItem();
             JudgeIsDieHero();
         }
     }

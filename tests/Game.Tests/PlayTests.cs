@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -146,7 +148,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void AHeroTheBossRollKills_ShowsTheRevivePopup_WhoseReviveTakesDiamonds_AndTheHeroHitsAgain()
+    public void AHeroTheBossRollKills_ShowsTheRevivePopup_WhoseReviveTakesDiamonds_AndTheHeroHitsAgain_AndARunOutPopupReturnsItsRows()
     {
         Host.Errors.Clear();
         int zhuanshi = Role.Instance.Zhuanshi;
@@ -189,6 +191,24 @@ public class PlayTests
         Assert.NotNull(GameFixture.Active("yingxiongfuhuojiemian(Clone)"));
         game.Player.Do("tap yingxiongfuhuojiemian_queding");
         Assert.Null(GameFixture.Active("yingxiongfuhuojiemian(Clone)"));
+
+        // A popup whose countdown runs out returns its loss rows to the pool as it closes.
+        stage.mCurSmallGuanKa = 100000;
+        stage.State = CheckpointProperty.TYPE.TYPE_CHONGGUAN;
+        game.Player.Wait(Player.Step);
+        Hero dead = Role.Instance.mDieHeroQueue.Peek();
+        stage.mCurSmallGuanKa = small;
+        stage.State = state;
+        game.Player.Wait(Player.Step);
+        Transform grid = GameFixture.Active("yingxiongfuhuoTIPS_grid").transform;
+        Func<int> rows = () => grid.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+        Assert.NotEqual(0, rows());
+        GameTime.Instance.SetTime(GameTime.Instance.GetTime() + (int)dead.Resurgencetime + 1);
+        game.Player.Wait(1.1f);
+        Assert.False(dead.IsDead);
+        Assert.False(grid.gameObject.activeInHierarchy);
+        Assert.Equal(0, rows());
+        game.Player.Do("tap yingxiongfuhuojiemian_queding");
         Assert.Empty(Host.Errors);
         Role.Instance.Zhuanshi = zhuanshi;
         Common.isShowFuhuoHero = notice;
