@@ -124,6 +124,11 @@ public class yingxiongfuhuoTipUI : UIBase
             hero.RunRetime = 0L;
             Role.Instance.mResHeroQueue.Enqueue(hero);
         }
+        else
+        {
+            // Too few diamonds: the dialog stays, as a dead hero's own row does nothing then.
+            return;
+        }
         //清空
         DestoryItem();
         JudgeIsDieHero();
