@@ -25,6 +25,12 @@ public class Chengjiu1Item : UIBase {
         ac1.adEvent += OnClick;
         RefreshData();
     }
+
+    void OnDestroy()
+    {
+        ac1.adEvent -= RefreshData;
+        ac1.adEvent -= OnClick;
+    }
     
     public void Init(Achievement1 ac1,CallBack0_Arg1<Achievement1> fun)
     {

@@ -27,6 +27,11 @@ public class YuanhunItem : UIBase {
 		RefreshData();
 	}
 	
+	void OnDestroy()
+	{
+		yuanhun.YuanhunEvent -=RefreshData;
+	}
+	
 	public void Init(Yuanhun yuanhun , CallBack0_Arg1<Yuanhun> fun)
 	{
 		callback = fun;

@@ -62,6 +62,14 @@ public class yuanhunjiemianUI : UIBase
         RefreshData();
     }
 
+    void OnDestroy()
+    {
+        foreach (Yuanhun item in Role.Instance.mYuanhunList)
+        {
+            item.YuanhunEvent -= this.RefreshData;
+        }
+    }
+
     public override void RefreshData()
     {
         if (mBind)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop and MonoBehaviour: messages (Awake, Start, Update, LateUpdate,
-// OnApplicationFocus, OnApplicationQuit), Invoke, coroutines and SendMessage, driven by the host's
-// calls to Host.Step.
+// OnApplicationFocus, OnApplicationQuit, OnDestroy), Invoke, coroutines and SendMessage, driven by
+// the host's calls to Host.Step.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -68,6 +68,7 @@ namespace UnityEngine
         internal void DestroyNow()
         {
             if (destroyed) return;
+            if (awoken) Engine.Send(this, "OnDestroy");
             destroyed = true;
             go.components.Remove(this);
         }
@@ -220,7 +221,7 @@ namespace UnityEngine
             if (destroyed) return;
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             destroyed = true;
-            foreach (Component c in components) c.destroyed = true;
+            foreach (Component c in components) { if (c.awoken) Engine.Send(c, "OnDestroy"); c.destroyed = true; }
             transform.SetParentRaw(null);
             Engine.objects.Remove(this);
         }
