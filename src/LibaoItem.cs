@@ -28,6 +28,11 @@ public class LibaoItem : UIBase {
 		RefreshData();
 	}
 
+	void OnDestroy()
+	{
+		Role.Instance.VipMoneryEvent -= RefreshData;
+	}
+
 
 	void OnBuy()
 	{

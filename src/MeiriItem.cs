@@ -29,6 +29,11 @@ public class MeiriItem : UIBase {
 		RefreshData();
 	}
 
+	void OnDestroy()
+	{
+		Role.Instance.VipMoneryEvent -= new BaseProperty.VipChongzhiEventHandler(RefreshData);
+	}
+
 	public void Init(Prop prop)
 	{
 		this.prop = prop;

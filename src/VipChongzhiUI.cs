@@ -28,6 +28,11 @@ public class VipChongzhiUI : UIBase {
 		RefreshData();
 	}
 	
+	void OnDestroy()
+	{
+		Role.Instance.VipMoneryEvent-=RefreshData;
+	}
+	
 	public override void RefreshData ()
 	{
 		if(mBind)

@@ -36,6 +36,11 @@ public class ZhouKaItem : UIBase
         RefreshData();
     }
 
+    void OnDestroy()
+    {
+        Role.Instance.ZhoukaEvent -= this.RefreshData;
+    }
+
     public void Init(Prop prop)
     {
         this.prop = prop;
