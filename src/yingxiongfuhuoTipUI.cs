@@ -53,6 +53,7 @@ public class yingxiongfuhuoTipUI : UIBase
         }
         else
         {
+            DestoryItem();
             JudgeIsDieHero();
         }
     }
@@ -122,6 +123,11 @@ public class yingxiongfuhuoTipUI : UIBase
             hero.IsDead = false;
             hero.RunRetime = 0L;
             Role.Instance.mResHeroQueue.Enqueue(hero);
+        }
+        else
+        {
+            // Too few diamonds: the dialog stays, as a dead hero's own row does nothing then.
+            return;
         }
         //清空
         DestoryItem();
