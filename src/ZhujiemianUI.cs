@@ -1437,12 +1437,11 @@ public class ZhujiemianUI : UIBase
 	}
 
 	/// <summary>
-	/// Assumes focus events alternate. The first call is taken as going to the background, and the
-	/// next as returning.
+	/// Losing focus is going to the background, and gaining it is returning (also sent once at launch).
 	/// </summary>
-	private void OnApplicationFocus()
+	private void OnApplicationFocus(bool focus)
 	{
-		if (this.mbOnLine)
+		if (!focus)
 		{
 			this.OnRunBack();
 		}
@@ -1450,7 +1449,7 @@ public class ZhujiemianUI : UIBase
 		{
 			this.OnRunFont();
 		}
-		this.mbOnLine = !this.mbOnLine;
+		this.mbOnLine = focus;
 	}
 
 	private void OnApplicationQuit()
@@ -1476,7 +1475,7 @@ public class ZhujiemianUI : UIBase
 		this.ShowBisai();
 		UnityEngine.Debug.Log("进入前台");
 		// Away less than a minute: the offline time is cleared only if the reward banner is hidden
-		// and nothing is pending. Longer absences store the seconds away.
+		// and nothing is pending. Longer absences add the seconds away once: the save time moves on.
 		if (Common.GetTimenow() - Common.GetSaveTime() < 60L)
 		{
 			if (!this.mBind.getObject<GameObject>(12).activeSelf)
@@ -1490,6 +1489,7 @@ public class ZhujiemianUI : UIBase
 		else
 		{
 			Common.SetdiffTime(false, Convert.ToInt32(Common.GetTimenow() - Common.GetSaveTime()));
+			Common.SetSavaeTime();
 		}
 		this.lixianMonerty = this.mGuanKaPro.GetOfflineCoin(Common.GetdiffTime());
 		// The offline banner shows only when the earned amount is not zero.

@@ -66,15 +66,23 @@ public class ScreenTests
         Func<long> clock = game.Server.Clock;
         // A banner an earlier test's clock left is collected first.
         if (GameFixture.Active("lixian_coin") != null) game.Player.Do("tap lixian_coin");
+        // The engine also sends a focus-gained event while the game is in front, as at launch.
+        game.Player.Do("foreground");
         foreach (int away in new[] { 30, 120 })
         {
             int left = GameTime.Instance.GetTime();
             game.Player.Do("background");
+            // Whatever leaving sends is answered before the time away passes.
+            game.Player.Wait(1f);
             game.Server.Clock = () => left + away;
             game.Player.Do("foreground");
             game.Until(() => GameTime.Instance.GetTime() >= left + away);
             Assert.Equal(away > 60, GameFixture.Active("lixian_coin") != null);
         }
+        // A second focus-gained event counts the same time away no second time.
+        game.Player.Do("foreground");
+        game.Player.Wait(1f);
+        Assert.Equal(120, Common.GetdiffTime());
         // 120 s at 1 s or less a monster pays at least 100 monsters' gold.
         BigNumber money = Role.Instance.Money;
         BigNumber paid = money + ZhujiemianUI.Instance.mGuanKaPro.getMonsterMoney() * 100f;
