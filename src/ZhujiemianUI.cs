@@ -1285,6 +1285,7 @@ public class ZhujiemianUI : UIBase
 		if (Time.time - this.inputtime > 1f)
 		{
 			Role.Instance.roleController.UpdateSpeed(2.5f);
+			this.speedtime = 2.5f;
 		}
 		else
 		{
@@ -1669,7 +1670,7 @@ public class ZhujiemianUI : UIBase
 			else
 			{
 				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.GetComponent<CoinItem>().Init(v);
+				gameObject2.GetComponent<CoinItem>().Init(bigNumber);
 				gameObject2.GetComponent<CoinItem>().Execte();
 			}
 		}
