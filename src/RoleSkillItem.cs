@@ -90,9 +90,9 @@ public class RoleSkillItem : UIBase {
                     mBind.getUI<UILabel>(5).gameObject.SetActive(true);
                 }
 
-                int rt_minute = Mathf.FloorToInt(mSkill.getRunTime() / 60);
+                int rt_minute = Mathf.CeilToInt(mSkill.getRunTime()) / 60;
 
-                int rt_second = Mathf.CeilToInt(mSkill.getRunTime() % 60);
+                int rt_second = Mathf.CeilToInt(mSkill.getRunTime()) % 60;
 
                 mBind.getUI<UILabel>(5).text = string.Format("{0:D2}:{1:D2}", rt_minute, rt_second);
             }
@@ -126,9 +126,9 @@ public class RoleSkillItem : UIBase {
                     mBind.getUI<UILabel>(5).gameObject.SetActive(true);
                 }
 
-                int cd_minute = Mathf.FloorToInt(mSkill.getRunCD() / 60);
+                int cd_minute = Mathf.CeilToInt(mSkill.getRunCD()) / 60;
 
-                int cd_second = Mathf.CeilToInt(mSkill.getRunCD() % 60);
+                int cd_second = Mathf.CeilToInt(mSkill.getRunCD()) % 60;
 
                 mBind.getUI<UILabel>(5).text = string.Format("{0:D2}:{1:D2}", cd_minute, cd_second);
 

@@ -107,7 +107,7 @@ public class SkillItem : UIBase
                     mBind.getUI<UILabel>(7).text = "等级提升";
                     skillnextdmg.enabled = true;
                     newsprite.SetActive(false);
-                    ZhujiemianUI.Instance.newsprite2.SetActive(false);
+                    ZhujiemianUI.Instance.IsShowNewSprite();
 
                 }
                 skillnextdmg.gameObject.SetActive(skillrole.Level > 0);

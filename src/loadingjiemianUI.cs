@@ -31,7 +31,7 @@ public class loadingjiemianUI : UIBase
 
     void RandomgetString()
     {
-        loadingstring.text = randomString[Random.Range(0, 3)];
+        loadingstring.text = randomString[Random.Range(0, randomString.Length)];
     }
 
     void Update()
