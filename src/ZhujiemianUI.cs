@@ -1285,6 +1285,7 @@ public class ZhujiemianUI : UIBase
 		if (Time.time - this.inputtime > 1f)
 		{
 			Role.Instance.roleController.UpdateSpeed(2.5f);
+			this.speedtime = 2.5f;
 		}
 		else
 		{
@@ -1437,12 +1438,11 @@ public class ZhujiemianUI : UIBase
 	}
 
 	/// <summary>
-	/// Assumes focus events alternate. The first call is taken as going to the background, and the
-	/// next as returning.
+	/// Losing focus is going to the background, and gaining it is returning (also sent once at launch).
 	/// </summary>
-	private void OnApplicationFocus()
+	private void OnApplicationFocus(bool focus)
 	{
-		if (this.mbOnLine)
+		if (!focus)
 		{
 			this.OnRunBack();
 		}
@@ -1450,7 +1450,7 @@ public class ZhujiemianUI : UIBase
 		{
 			this.OnRunFont();
 		}
-		this.mbOnLine = !this.mbOnLine;
+		this.mbOnLine = focus;
 	}
 
 	private void OnApplicationQuit()
@@ -1476,7 +1476,7 @@ public class ZhujiemianUI : UIBase
 		this.ShowBisai();
 		UnityEngine.Debug.Log("进入前台");
 		// Away less than a minute: the offline time is cleared only if the reward banner is hidden
-		// and nothing is pending. Longer absences store the seconds away.
+		// and nothing is pending. Longer absences add the seconds away once: the save time moves on.
 		if (Common.GetTimenow() - Common.GetSaveTime() < 60L)
 		{
 			if (!this.mBind.getObject<GameObject>(12).activeSelf)
@@ -1490,6 +1490,7 @@ public class ZhujiemianUI : UIBase
 		else
 		{
 			Common.SetdiffTime(false, Convert.ToInt32(Common.GetTimenow() - Common.GetSaveTime()));
+			Common.SetSavaeTime();
 		}
 		this.lixianMonerty = this.mGuanKaPro.GetOfflineCoin(Common.GetdiffTime());
 		// The offline banner shows only when the earned amount is not zero.
@@ -1669,7 +1670,7 @@ public class ZhujiemianUI : UIBase
 			else
 			{
 				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.GetComponent<CoinItem>().Init(v);
+				gameObject2.GetComponent<CoinItem>().Init(bigNumber);
 				gameObject2.GetComponent<CoinItem>().Execte();
 			}
 		}
