@@ -440,11 +440,11 @@ public class CheckpointProperty
             perGuaiTime = 1;
         }
 
-        // This blends GuanKaScale normal monsters with ratio-weighted boss value. The effect terms
-        // are int divisions by 1000, so values below 1000 add nothing.
-        float tempScale = (this.GuanKaScale * (1 + effect.mPro[20] / 1000) + ratio * (1 + effect.mPro[21] / 1000)) / (this.GuanKaScale + ratio) * (difftime / perGuaiTime) * (1 + effect.mPro[16] / 1000);
+        // This blends GuanKaScale normal monsters with ratio-weighted boss value; the effect terms
+        // are per mille. The bonuses are applied here, so the base money of the stage is scaled.
+        float tempScale = (this.GuanKaScale * (1 + effect.mPro[20] / 1000f) + ratio * (1 + effect.mPro[21] / 1000f)) / (this.GuanKaScale + ratio) * (difftime / perGuaiTime) * (1 + effect.mPro[16] / 1000f);
 
-        return this.getMonsterMoney() * tempScale;
+        return this.getLevelMoney(this.mCurBigGuanKa) * tempScale;
     }
 	
 		//英雄死亡概率

@@ -82,8 +82,34 @@ public class ScreenTests
         game.Until(() => Role.Instance.Money >= paid);
         Assert.True(Role.Instance.Money >= paid);
         Assert.Null(GameFixture.Active("lixian_coin"));
+
+        // Away at a boss fight pays what away from an ordinary monster of the stage pays: the
+        // boss's share is in the blend already. At stage 50 every monster takes the 1 s cap.
+        CheckpointProperty stage = ZhujiemianUI.Instance.mGuanKaPro;
+        int big = stage.mCurBigGuanKa, small = stage.mCurSmallGuanKa;
+        CheckpointProperty.TYPE state = stage.State;
+        stage.mCurBigGuanKa = 50;
+        stage.State = CheckpointProperty.TYPE.TYPE_CHONGGUAN;
+        string[] gains = new string[2];
+        for (int i = 0; i < 2; i++)
+        {
+            stage.mCurSmallGuanKa = i * stage.GuanKaScale;
+            Role.Instance.Money = new BigNumber(0, 0);
+            int left = GameTime.Instance.GetTime();
+            game.Player.Do("background");
+            game.Server.Clock = () => left + 120;
+            game.Player.Do("foreground");
+            game.Until(() => GameTime.Instance.GetTime() >= left + 120);
+            game.Player.Do("tap lixian_coin");
+            game.Player.Wait(5f);
+            gains[i] = Role.Instance.Money.ToString();
+        }
+        Assert.Equal(gains[0], gains[1]);
         Assert.Empty(Host.Errors);
 
+        stage.mCurBigGuanKa = big;
+        stage.mCurSmallGuanKa = small;
+        stage.State = state;
         game.Server.Clock = clock;
         Role.Instance.Money = money;
     }
