@@ -42,13 +42,14 @@ public class BigNumber
     }
 
     /// <summary>
-    /// Expects "head,zeros", for example "1.5,6"; it throws when the comma is absent.
+    /// Expects "head,zeros", for example "1.5,6"; it throws when the comma is absent. The head is
+    /// read with a dot as decimal point whatever the device culture.
     /// </summary>
     public BigNumber(string v)
     {
         char[] c = new char[] { ',' };
         string[] s = v.Split(c);
-        mHeadNumber = float.Parse(s[0]);
+        mHeadNumber = float.Parse(s[0], System.Globalization.CultureInfo.InvariantCulture);
         mZeroNumber = int.Parse(s[1]);
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 /// <summary>
 /// One hero: its config row, skills, level, attack cooldown, death and revive timing, and cached
@@ -89,9 +90,9 @@ private float resurgencetime;
         mBaseAttack = new BigNumber(dict["baseattack"]);
         basemoney = new BigNumber(dict["basemoney"]);
 
-        baseattackscale = float.Parse(dict["baseattackscale"]);
-        basemoneyscale = float.Parse(dict["basemoneyscale"]);
-        cd = float.Parse(dict["CD"]);
+        baseattackscale = float.Parse(dict["baseattackscale"], CultureInfo.InvariantCulture);
+        basemoneyscale = float.Parse(dict["basemoneyscale"], CultureInfo.InvariantCulture);
+        cd = float.Parse(dict["CD"], CultureInfo.InvariantCulture);
 		resurgencetime = float.Parse (dict ["resurgencetime"]);
         cdTime = cd;
         // A comma-separated list of hero skill IDs. An empty field fails int.Parse.
@@ -137,9 +138,9 @@ private float resurgencetime;
 		mBaseAttack = new BigNumber(dict["baseattack"]);
 		basemoney = new BigNumber(dict["basemoney"]);
 		
-		baseattackscale = float.Parse(dict["baseattackscale"]);
-		basemoneyscale = float.Parse(dict["basemoneyscale"]);
-		cd = float.Parse(dict["CD"]);
+		baseattackscale = float.Parse(dict["baseattackscale"], CultureInfo.InvariantCulture);
+		basemoneyscale = float.Parse(dict["basemoneyscale"], CultureInfo.InvariantCulture);
+		cd = float.Parse(dict["CD"], CultureInfo.InvariantCulture);
 		resurgencetime = float.Parse (dict ["resurgencetime"]);
 		cdTime = cd;
 		string[] skillIds = dict["skill"].Split(',');
@@ -366,7 +367,7 @@ private float resurgencetime;
 
        public float PlayerEffectTime()
     {
-        return float.Parse(dict["effecttime"]);
+        return float.Parse(dict["effecttime"], CultureInfo.InvariantCulture);
     }
        public void PlayEffect()
        {

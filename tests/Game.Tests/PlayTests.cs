@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -139,6 +140,13 @@ public class PlayTests
         Assert.Equal(11, hero.Level);
         Assert.Equal(left.ToString(), Role.Instance.Money.ToString());
         Assert.Empty(Host.Errors);
+
+        // On a device whose culture writes a decimal comma the table's growth 1.07 reads alike.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Hero german = Role.Instance.getNextShowHero();
+        CultureInfo.CurrentCulture = culture;
+        Assert.Equal(Role.Instance.getNextShowHero().getLevelMoneyFromRange(1, 11).ToString(), german.getLevelMoneyFromRange(1, 11).ToString());
 
         game.Player.Do("tap xiala_all");
         game.Player.Do("tap xiala_fanhui");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -67,6 +68,16 @@ public class SlipTests
 
         game.Tap(Player.Find("jineng_btn@" + skill.getName()));
         Assert.Equal(level + 1, skill.Level);
+        Assert.Equal(price.ToString(), Role.Instance.Money.ToString());
+
+        // On a device whose culture writes a decimal comma the table's price growth 1.5 reads alike.
+        price = skill.getMoney();
+        Role.Instance.Money = price * 2f;
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        game.Tap(Player.Find("jineng_btn@" + skill.getName()));
+        CultureInfo.CurrentCulture = culture;
+        Assert.Equal(level + 2, skill.Level);
         Assert.Equal(price.ToString(), Role.Instance.Money.ToString());
         Assert.Empty(Host.Errors);
 
