@@ -22,7 +22,7 @@ public class  GameConfigData
 		string[] keys = headLine.Split (splitChar);
         for (int i = 2; i < lineCount; i++)
 		{
-			string line = lines [i];
+			string line = lines [i].TrimEnd(crChar);
             // A blank line is expected only as the last one, from a trailing newline. Elsewhere it
             // is logged and skipped.
             if (line.Length == 0)
@@ -32,8 +32,6 @@ public class  GameConfigData
 				continue;
 			}
 
-			line = line.TrimEnd(crChar);	
-				
 			string [] values = line.Split(splitChar);
 			// A row whose column count differs from the header stops parsing. Rows already added
 			// are kept and all later rows are dropped.
