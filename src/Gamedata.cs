@@ -54,12 +54,15 @@ public class Gamedata {
     }
 
     /// <summary>
-    /// Writes nothing to clear old bytes, so a shorter name leaves the tail of the old one behind.
-    /// Nothing stops a name longer than its field from running into the next one.
+    /// Zeroes the len-byte field first, so a shorter name leaves no tail of the old one, and cuts a
+    /// longer name at the last whole character that fits, so it never runs into the next field.
     /// </summary>
-    public void WriteString(String s, int pos) {
+    public void WriteString(String s, int pos, int len) {
         byte[] b = UTF8Encoding.UTF8.GetBytes(s);
-        Array.Copy(b, 0, _buffer, pos, b.Length);
+        int n = Math.Min(b.Length, len);
+        while (n < b.Length && (b[n] & 0xC0) == 0x80) n--;
+        Array.Clear(_buffer, pos, len);
+        Array.Copy(b, 0, _buffer, pos, n);
     }
 
 
@@ -123,7 +126,7 @@ public class Gamedata {
             return GetString(32, 4);
         }
         set {
-            WriteString(value, 4);
+            WriteString(value, 4, 32);
         }
     }
 
