@@ -11,13 +11,6 @@ public class Serialize :MonoBehaviour{
     public static String LOCAL_RES_PATH;
     public static String LOCAL_RES_URL;
 
-    public Serialize() {
-        // The paths are set in the constructor, so they exist before Awake needs them to check for
-        // the save file.
-        LOCAL_RES_PATH = Application.persistentDataPath + "/";
-        LOCAL_RES_URL = "file://" + LOCAL_RES_PATH;
-    }
-
     private static Serialize instance;
 
     public static Serialize Instance
@@ -27,7 +20,10 @@ public class Serialize :MonoBehaviour{
 
     void Awake()
     {
-       
+        // The paths are set here, not in the constructor, where Unity allows no call to its API;
+        // they must exist before haveData checks for the save file.
+        LOCAL_RES_PATH = Application.persistentDataPath + "/";
+        LOCAL_RES_URL = "file://" + LOCAL_RES_PATH;
         // Instance is assigned before haveData is called through it, or that call would hit null.
         instance = this;
         if (!Instance.haveData("data.data")) {
