@@ -89,12 +89,11 @@ public class SkillRole {
 	}
 	
 	/// <summary>
-	/// Adds mLevelPro*mLevel on top of mPro, which already holds level bonuses; e.g. level 3 yields
-	/// base plus five steps.
+	/// mPro already holds the level bonuses that the Level setter folded in.
 	/// </summary>
 	public EffectProperty Pro {
 		get{
-			return mPro + (mLevelPro * mLevel);
+			return mPro;
 		}
 	}
 	
