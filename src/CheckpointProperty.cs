@@ -83,7 +83,7 @@ public class CheckpointProperty
 
     public int getNextMapID()
     {
-        int id = (this.mCurBigGuanKa + 1) / 5 % this.maxMap;
+        int id = this.mCurBigGuanKa / 5 % this.maxMap;
         return id + 1;
     }
 
