@@ -121,9 +121,9 @@ public class BigNumber
         }
         else if (v0.mHeadNumber < 1)
         {
-            // Shifts down one step of 1000 when the head drops below 1; results below 1 with no
-            // exponent become 0, so the result never goes negative.
-            if (v0.mZeroNumber > 0)
+            // Shifts down one step of 1000 when the head drops below 1; negative results and
+            // results below 1 with no exponent become 0, so the result never goes negative.
+            if (v0.mZeroNumber > 0 && v0.mHeadNumber > 0)
             {
                 v0.mHeadNumber *= 1000;
                 v0.mZeroNumber -= 3;

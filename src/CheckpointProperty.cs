@@ -364,9 +364,8 @@ public class CheckpointProperty
     /// <returns></returns>
     public float GetGuaiwuSize()
     {
-        // This uses integer division, so the growth term stays 0 until stage 500; the base size is
-        // capped at 0.8.
-        float s = 0.4f + this.mCurBigGuanKa / 500;
+        // The base size grows by 1/500 per big stage and is capped at 0.8.
+        float s = 0.4f + this.mCurBigGuanKa / 500f;
         if (s > 0.8f)
         {
             s = 0.8f;

@@ -290,8 +290,8 @@ private float resurgencetime;
 
 
     /// <summary>
-    /// Returns 0 while dead. The lazy path adds CrorAttack to SFXJ, and AttackIntro to ChongFeng,
-    /// inside single factors, where DataChange multiplies them. It also applies no yuanhun bonus.
+    /// Returns 0 while dead. The lazy path multiplies the bonuses as DataChange does, but applies no
+    /// yuanhun bonus.
     /// </summary>
     public BigNumber getAllLevelAttack()
     {
@@ -305,8 +305,8 @@ private float resurgencetime;
             EffectProperty heroPro = getAllEffectProperty();
 
             mAttack = getAllLevelAttack(Level) * cd
-                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
-                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f) * (1 + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
+                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
                 * (1 + rolePro.mPro[(int)EffectDataType.RelicAttack] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
         
         }
@@ -321,8 +321,8 @@ private float resurgencetime;
             EffectProperty heroPro = getAllEffectProperty();
 
             mNextLevelAttack = getLevelAttack(Level + 1) * cd
-                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
-                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f) * (1 + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
+                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
                 * (1 + rolePro.mPro[(int)EffectDataType.RelicAttack] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
         }
         return mNextLevelAttack;

@@ -48,7 +48,8 @@ public class VipTequanMgr
 		GetVipTequan (Role.Instance.VipLevel);
 		string strPro = getPropStr();
 
-		// Parses into the shared VipProp and returns that same object.
+		// Parses into a fresh VipProp, so no slot keeps a value from an earlier level, and returns it.
+		VipProp = new VipProperty ();
 		VipProp.Parse (strPro);
 		return VipProp;
 	}
