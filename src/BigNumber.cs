@@ -42,13 +42,14 @@ public class BigNumber
     }
 
     /// <summary>
-    /// Expects "head,zeros", for example "1.5,6"; it throws when the comma is absent.
+    /// Expects "head,zeros", for example "1.5,6"; it throws when the comma is absent. The head is
+    /// read with a dot as decimal point whatever the device culture.
     /// </summary>
     public BigNumber(string v)
     {
         char[] c = new char[] { ',' };
         string[] s = v.Split(c);
-        mHeadNumber = float.Parse(s[0]);
+        mHeadNumber = float.Parse(s[0], System.Globalization.CultureInfo.InvariantCulture);
         mZeroNumber = int.Parse(s[1]);
     }
 
@@ -120,9 +121,9 @@ public class BigNumber
         }
         else if (v0.mHeadNumber < 1)
         {
-            // Shifts down one step of 1000 when the head drops below 1; results below 1 with no
-            // exponent become 0, so the result never goes negative.
-            if (v0.mZeroNumber > 0)
+            // Shifts down one step of 1000 when the head drops below 1; negative results and
+            // results below 1 with no exponent become 0, so the result never goes negative.
+            if (v0.mZeroNumber > 0 && v0.mHeadNumber > 0)
             {
                 v0.mHeadNumber *= 1000;
                 v0.mZeroNumber -= 3;

@@ -83,7 +83,7 @@ public class CheckpointProperty
 
     public int getNextMapID()
     {
-        int id = (this.mCurBigGuanKa + 1) / 5 % this.maxMap;
+        int id = this.mCurBigGuanKa / 5 % this.maxMap;
         return id + 1;
     }
 
@@ -364,9 +364,8 @@ public class CheckpointProperty
     /// <returns></returns>
     public float GetGuaiwuSize()
     {
-        // This uses integer division, so the growth term stays 0 until stage 500; the base size is
-        // capped at 0.8.
-        float s = 0.4f + this.mCurBigGuanKa / 500;
+        // The base size grows by 1/500 per big stage and is capped at 0.8.
+        float s = 0.4f + this.mCurBigGuanKa / 500f;
         if (s > 0.8f)
         {
             s = 0.8f;
@@ -440,11 +439,11 @@ public class CheckpointProperty
             perGuaiTime = 1;
         }
 
-        // This blends GuanKaScale normal monsters with ratio-weighted boss value. The effect terms
-        // are int divisions by 1000, so values below 1000 add nothing.
-        float tempScale = (this.GuanKaScale * (1 + effect.mPro[20] / 1000) + ratio * (1 + effect.mPro[21] / 1000)) / (this.GuanKaScale + ratio) * (difftime / perGuaiTime) * (1 + effect.mPro[16] / 1000);
+        // This blends GuanKaScale normal monsters with ratio-weighted boss value; the effect terms
+        // are per mille. The bonuses are applied here, so the base money of the stage is scaled.
+        float tempScale = (this.GuanKaScale * (1 + effect.mPro[20] / 1000f) + ratio * (1 + effect.mPro[21] / 1000f)) / (this.GuanKaScale + ratio) * (difftime / perGuaiTime) * (1 + effect.mPro[16] / 1000f);
 
-        return this.getMonsterMoney() * tempScale;
+        return this.getLevelMoney(this.mCurBigGuanKa) * tempScale;
     }
 	
 		//英雄死亡概率

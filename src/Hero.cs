@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 /// <summary>
 /// One hero: its config row, skills, level, attack cooldown, death and revive timing, and cached
@@ -89,9 +90,9 @@ private float resurgencetime;
         mBaseAttack = new BigNumber(dict["baseattack"]);
         basemoney = new BigNumber(dict["basemoney"]);
 
-        baseattackscale = float.Parse(dict["baseattackscale"]);
-        basemoneyscale = float.Parse(dict["basemoneyscale"]);
-        cd = float.Parse(dict["CD"]);
+        baseattackscale = float.Parse(dict["baseattackscale"], CultureInfo.InvariantCulture);
+        basemoneyscale = float.Parse(dict["basemoneyscale"], CultureInfo.InvariantCulture);
+        cd = float.Parse(dict["CD"], CultureInfo.InvariantCulture);
 		resurgencetime = float.Parse (dict ["resurgencetime"]);
         cdTime = cd;
         // A comma-separated list of hero skill IDs. An empty field fails int.Parse.
@@ -137,9 +138,9 @@ private float resurgencetime;
 		mBaseAttack = new BigNumber(dict["baseattack"]);
 		basemoney = new BigNumber(dict["basemoney"]);
 		
-		baseattackscale = float.Parse(dict["baseattackscale"]);
-		basemoneyscale = float.Parse(dict["basemoneyscale"]);
-		cd = float.Parse(dict["CD"]);
+		baseattackscale = float.Parse(dict["baseattackscale"], CultureInfo.InvariantCulture);
+		basemoneyscale = float.Parse(dict["basemoneyscale"], CultureInfo.InvariantCulture);
+		cd = float.Parse(dict["CD"], CultureInfo.InvariantCulture);
 		resurgencetime = float.Parse (dict ["resurgencetime"]);
 		cdTime = cd;
 		string[] skillIds = dict["skill"].Split(',');
@@ -289,8 +290,8 @@ private float resurgencetime;
 
 
     /// <summary>
-    /// Returns 0 while dead. The lazy path adds CrorAttack to SFXJ, and AttackIntro to ChongFeng,
-    /// inside single factors, where DataChange multiplies them. It also applies no yuanhun bonus.
+    /// Returns 0 while dead. The lazy path multiplies the bonuses as DataChange does, but applies no
+    /// yuanhun bonus.
     /// </summary>
     public BigNumber getAllLevelAttack()
     {
@@ -304,8 +305,8 @@ private float resurgencetime;
             EffectProperty heroPro = getAllEffectProperty();
 
             mAttack = getAllLevelAttack(Level) * cd
-                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
-                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f) * (1 + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
+                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
                 * (1 + rolePro.mPro[(int)EffectDataType.RelicAttack] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
         
         }
@@ -320,8 +321,8 @@ private float resurgencetime;
             EffectProperty heroPro = getAllEffectProperty();
 
             mNextLevelAttack = getLevelAttack(Level + 1) * cd
-                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
-                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+                * (1 + heroPro.mPro[(int)EffectDataType.CrorAttack] / 1000f) * (1 + heroPro.mPro[(int)EffectDataType.SFXJ] / 1000f)
+                * (1 + heroPro.mPro[(int)EffectDataType.AttackIntro] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + rolePro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
                 * (1 + rolePro.mPro[(int)EffectDataType.RelicAttack] / 1000f) * (1 + rolePro.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
         }
         return mNextLevelAttack;
@@ -366,7 +367,7 @@ private float resurgencetime;
 
        public float PlayerEffectTime()
     {
-        return float.Parse(dict["effecttime"]);
+        return float.Parse(dict["effecttime"], CultureInfo.InvariantCulture);
     }
        public void PlayEffect()
        {
