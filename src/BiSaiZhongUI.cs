@@ -7,6 +7,7 @@ public class BiSaiZhongUI : UIBase {
     public static readonly string uiname = "zhengzaibisaijiemian";
 
     GameTimer mTimer = new GameTimer();
+    GameTimerData mTimeOut;
     
     public BiSaiZhongUI() : base() { }
 
@@ -20,9 +21,9 @@ public class BiSaiZhongUI : UIBase {
         }
         mBind.getUI<UISprite>(9).gameObject.SetActive(false);
         GNetWork.Instance.sendMsg(8012, ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa, new CallBack0_Arg2<object, int>(OnMsgBack));
-        // Registers a 5-second callback that disconnects the network; RefreshData sends the same
-        // request without registering it again.
-        mTimer.register(5.0f, new CallBack0(OnMsgTimeOut));
+        // Registers a 5-second callback that disconnects the network unless the reply cancels it;
+        // RefreshData sends the same request without registering it again.
+        mTimeOut = mTimer.register(5.0f, new CallBack0(OnMsgTimeOut));
         OnTimer();
     }
 
@@ -39,6 +40,7 @@ public class BiSaiZhongUI : UIBase {
 
     //收到回应列表
     void OnMsgBack(object msg, int backID) {
+        mTimeOut.setEnable(false);
         ArrayList ret = msg as ArrayList;
         int mySelfMingci = 0;
         // Element 0 is the success flag; each row of element 1 holds the DBID, name and stage.

@@ -159,7 +159,7 @@ public class SlipTests
     }
 
     [Fact]
-    public void AContestEndedPast5th_ShowsTheOneBasedRank_AndPaysItsBracket()
+    public void AContestPast5th_WhileRunningKeepsTheConnection_WhenEndedShowsTheOneBasedRank_AndPaysItsBracket()
     {
         Host.Errors.Clear();
         int zhuanshi = Role.Instance.Zhuanshi;
@@ -167,6 +167,14 @@ public class SlipTests
         for (int i = 1; i <= 5; i++)
             game.Ask("contest" + i, new Hashtable { { "RoleName", "p" + i } }, 8011, 1000 + i);
         game.Ask(SystemInfo.deviceUniqueIdentifier, null, 8011, 1);
+        game.Restart();
+
+        // The running contest's screen shows the ranks, and its timeout goes with their reply.
+        game.Player.Do("tap btn_bisai");
+        game.Player.Wait(6f);
+        Assert.Equal("第6名", GameFixture.Label("zhengzaibisaijiemian(Clone)", 6));
+        Assert.True(GNetWork.Instance.Connected);
+        game.Player.Do("tap zhengzaibisaijiemian_jixu");
         Func<long> clock = game.Server.Clock;
         game.Server.Clock = () => clock() + 86400;
         game.Restart();
