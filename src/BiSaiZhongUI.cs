@@ -66,7 +66,7 @@ public class BiSaiZhongUI : UIBase {
                 curType = 6;
                 // The player is in the top five, so ranks 6 to 8 are filled, capped at the list
                 // length; with 7 entries, ranks 6 and 7 appear.
-                for (int iRang = list.Count > 9 ? 9 : list.Count + 1; curType < iRang; curType++) {
+                for (int iRang = list.Count > 8 ? 9 : list.Count + 1; curType < iRang; curType++) {
                     ArrayList item = list[curType - 1] as ArrayList;
                     UILabel label = mBind.getUI<UILabel>(curType);
                     label.gameObject.SetActive(true);
@@ -84,10 +84,11 @@ public class BiSaiZhongUI : UIBase {
                         mySelfMingci = curType;
                     }
                 }
-                // At rank 6 the fixed ranks 6 to 8 already contain the player.
-                if (mySelfMingci == 6) {
+                // At rank 6 the fixed ranks 6 to 8 already contain the player; a player not in the
+                // list sees them too.
+                if (mySelfMingci == 6 || mySelfMingci == 0) {
                     curType = 6;
-                    for (int iRang = list.Count > 9 ? 9 : list.Count + 1; curType < iRang; curType++) {
+                    for (int iRang = list.Count > 8 ? 9 : list.Count + 1; curType < iRang; curType++) {
                         ArrayList item = list[curType - 1] as ArrayList;
                         UILabel label = mBind.getUI<UILabel>(curType);
                         label.gameObject.SetActive(true);
@@ -97,11 +98,11 @@ public class BiSaiZhongUI : UIBase {
                     }
                 } else {
                     // Shows the rank just above the player through the rank just below, cut short
-                    // at the end of the list.
+                    // at the end of the list, in the rank labels 6 to 8.
                     curType = mySelfMingci - 1;
-                    for (int iRang = list.Count > curType + 3 ? curType + 3 : list.Count + 1; curType < iRang; curType++) {
+                    for (int iRang = list.Count > curType + 2 ? curType + 3 : list.Count + 1; curType < iRang; curType++) {
                         ArrayList item = list[curType - 1] as ArrayList;
-                        UILabel label = mBind.getUI<UILabel>(curType);
+                        UILabel label = mBind.getUI<UILabel>(curType - mySelfMingci + 7);
                         label.gameObject.SetActive(true);
                         label.text = "第" + curType + "名";
                         label.transform.GetChild(0).GetComponent<UILabel>().text = item[1] as string;
