@@ -81,8 +81,9 @@ public class BiSaiLingJIangUI : UIBase
                     paiming = counts + 1;
                 }
             }
-            if (counts == 5)  // 排行数据不够 则显示前8名
+            if (paiming == 0)  // 不在排行中 则显示前8名
             {
+                counts = 5;
                 int num = rechargePlayerRank.Count > 8 ? 8 : rechargePlayerRank.Count;
                 for (; counts < num; counts++)
                 {
@@ -102,7 +103,7 @@ public class BiSaiLingJIangUI : UIBase
                 for (; counts < num; counts++)
                 {
                     ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
-                    UILabel label = mBind.getUI<UILabel>(counts);
+                    UILabel label = mBind.getUI<UILabel>(counts - paiming + 6);  // 第6到8个名次栏
                     label.gameObject.SetActive(true);
                     label.text = "第" + (counts + 1) + "名";
                     Transform labelTf = label.transform;
