@@ -64,6 +64,10 @@ public class TuiBianUI : UIBase {
 	
 	private void PaihangePang(object msg ,int backID)
 	{
+		if(timerData != null)
+		{
+			timerData.setEnable(false);
+		}
 		timerData = null;
 		ZhujiemianUI.Instance.TuiBian();
 		OnClose();

@@ -107,6 +107,13 @@ public class SlipTests
         int level = Role.Instance.Level;
         game.Rebirth();
         Assert.Equal(1, Role.Instance.Level);
+        // The dialog opened again keeps the connection: the answered request's timeout is gone.
+        Role.Instance.Level = 30;
+        game.Tap(Player.Find("jineng_btn@蜕变"));
+        game.Player.Wait(6f);
+        Assert.True(GNetWork.Instance.Connected);
+        game.Player.Do("tap tuibianTIPS_no");
+        Role.Instance.Level = 1;
         game.Player.Do("tap xiala_fanhui");
         game.Player.Wait(2.5f);
 
