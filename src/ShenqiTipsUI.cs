@@ -160,6 +160,11 @@ public class ShenqiTipsUI : UIBase {
 				OnClose();
 			}
 		}else{
+			if(timerData != null)
+			{
+				timerData.setEnable(false);
+				timerData = null;
+			}
 			Debug.Log("熔炼失败");
 		}
 	}

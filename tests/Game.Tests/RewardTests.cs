@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -155,6 +156,12 @@ public class RewardTests
 
         game.Tap(Player.Find("shenqiitem_icon@" + bought.getName()));
         int smelt = int.Parse(GameFixture.Label("shengqiTIPS(Clone)", 9));
+        // The server refuses a smelt of an artifact it does not hold; once it holds it again, a retry goes through.
+        game.Ask(SystemInfo.deviceUniqueIdentifier, null, 8016, new ArrayList { 0, bought.ID, 0, 0 });
+        game.Player.Do("tap shengqiTIPS_smelt");
+        game.Player.Wait(0.5f);
+        Assert.Contains(bought, Role.Instance.mShengWu);
+        Assert.Equal(bought.ID, Convert.ToInt32(game.Ask(SystemInfo.deviceUniqueIdentifier, null, 8021, 0)));
         game.Player.Do("tap shengqiTIPS_smelt");
         game.Until(() => !Role.Instance.mShengWu.Contains(bought));
         // Smelting gives back what was paid for it: its price and the upgrade.
