@@ -19,10 +19,6 @@ public class PaihangbangItem : UIBase {
 
 	protected override void  OnStart()
 	{
-		// Rank is shown one-based, e.g. num 0 shows "1".
-		mBind.getUI<UILabel>(0).text = (num +1).ToString();
-		mBind.getUI<UILabel>(1).text = list[1].ToString();
-		mBind.getUI<UILabel>(2).text = list[2].ToString();
 		RefreshData();
 	}
 
@@ -30,6 +26,10 @@ public class PaihangbangItem : UIBase {
     {
 		if(mBind)
 		{
+			// Rank is shown one-based, e.g. num 0 shows "1".
+			mBind.getUI<UILabel>(0).text = (num +1).ToString();
+			mBind.getUI<UILabel>(1).text = list[1].ToString();
+			mBind.getUI<UILabel>(2).text = list[2].ToString();
 			// Ranks 1 to 3 get their own background, all others share the fourth.
 			if(num+1 ==1)
 			{
