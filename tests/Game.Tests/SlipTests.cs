@@ -118,6 +118,13 @@ public class SlipTests
         int level = Role.Instance.Level;
         game.Rebirth();
         Assert.Equal(1, Role.Instance.Level);
+        // The dialog opened again keeps the connection: the answered request's timeout is gone.
+        Role.Instance.Level = 30;
+        game.Tap(Player.Find("jineng_btn@蜕变"));
+        game.Player.Wait(6f);
+        Assert.True(GNetWork.Instance.Connected);
+        game.Player.Do("tap tuibianTIPS_no");
+        Role.Instance.Level = 1;
         game.Player.Do("tap xiala_fanhui");
         game.Player.Wait(2.5f);
 
@@ -170,7 +177,7 @@ public class SlipTests
     }
 
     [Fact]
-    public void AContestEndedPast5th_ShowsTheOneBasedRank_AndPaysItsBracket()
+    public void AContestPast5th_WhileRunningKeepsTheConnection_WhenEndedShowsTheOneBasedRank_AndPaysItsBracket()
     {
         Host.Errors.Clear();
         int zhuanshi = Role.Instance.Zhuanshi;
@@ -178,6 +185,14 @@ public class SlipTests
         for (int i = 1; i <= 5; i++)
             game.Ask("contest" + i, new Hashtable { { "RoleName", "p" + i } }, 8011, 1000 + i);
         game.Ask(SystemInfo.deviceUniqueIdentifier, null, 8011, 1);
+        game.Restart();
+
+        // The running contest's screen shows the ranks, and its timeout goes with their reply.
+        game.Player.Do("tap btn_bisai");
+        game.Player.Wait(6f);
+        Assert.Equal("第6名", GameFixture.Label("zhengzaibisaijiemian(Clone)", 6));
+        Assert.True(GNetWork.Instance.Connected);
+        game.Player.Do("tap zhengzaibisaijiemian_jixu");
         Func<long> clock = game.Server.Clock;
         game.Server.Clock = () => clock() + 86400;
         game.Restart();
