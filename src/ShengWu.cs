@@ -24,7 +24,7 @@ public class ShengWu
         mLevelUpPro = new EffectProperty();
         mLevelUpPro.Parse(dict["levelPro"]);//升级增加的属性
         shengwu = float.Parse(dict["shengwu"]);
-        shengwuscale = float.Parse(dict["shengwuscale"]);
+        shengwuscale = float.Parse(dict["shengwuscale"], System.Globalization.CultureInfo.InvariantCulture);
         shengwuadd = float.Parse(dict["shengwuadd"]);
         currentShengwu = 1;
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -143,16 +144,21 @@ public class RewardTests
         int earned = Role.Instance.ShengWuMoney;
         Assert.True(earned > price);
 
+        // Bought on a device whose culture writes a decimal comma.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         game.Player.Do("tap btn_shenqi");
         game.Player.Do("tap shenqi_goumai");
         game.Until(() => Role.Instance.mShengWu.Count > owned);
         game.Player.Wait(Player.Step);
+        CultureInfo.CurrentCulture = culture;
         ShengWu bought = Role.Instance.mShengWu[owned];
         Assert.Equal(earned - price, Role.Instance.ShengWuMoney);
-        // Every artifact's first upgrade costs 1 (shengwu column).
+        // Every artifact's first upgrade costs 1 (shengwu column), the next ceil(1 * 1.5) + 1.
         game.Tap(Player.Find("shenqiitem_btn@" + bought.getName()));
         game.Until(() => bought.Level == 2);
         Assert.Equal(earned - price - 1, Role.Instance.ShengWuMoney);
+        Assert.Equal(3, bought.getShengWu());
 
         game.Tap(Player.Find("shenqiitem_icon@" + bought.getName()));
         int smelt = int.Parse(GameFixture.Label("shengqiTIPS(Clone)", 9));
