@@ -83,9 +83,9 @@ public class ScreenTests
         game.Player.Do("foreground");
         game.Player.Wait(1f);
         Assert.Equal(120, Common.GetdiffTime());
-        // 120 s at 1 s or less a monster pays at least 100 monsters' gold.
+        // 120 s at 1 s or less a monster pays at least 100 of the stage's ordinary monsters' gold.
         BigNumber money = Role.Instance.Money;
-        BigNumber paid = money + ZhujiemianUI.Instance.mGuanKaPro.getMonsterMoney() * 100f;
+        BigNumber paid = money + ZhujiemianUI.Instance.mGuanKaPro.getLevelMoney(ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa) * 100f;
         game.Player.Do("tap lixian_coin");
         game.Until(() => Role.Instance.Money >= paid);
         Assert.True(Role.Instance.Money >= paid);
