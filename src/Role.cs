@@ -405,15 +405,15 @@ public class Role : BaseProperty
 
         // The hero total enters click damage only through mPro[5]. With mPro[5] = 100, heroes add
         // 10% of their summed attack; at 0 they add nothing.
-        float silushuanghui = effectPro.mPro[5] * 1.0f / 1000f;
+        float silushuanghui = effectPro.mPro[5] / 1000f;
         v *= silushuanghui;
 
-        // All bonuses are per-mille. If mPro[32] = 300 and mPro[10] = 500, that factor is 1 + 0.3
-        // × 1.5 = 1.45.
-        mAttack = (getAllLevelAttack(Level) + v) * (1 + mExtraAtttackScale * 1.0f / 1000f)
-                * (1 + effectPro.mPro[32] * 1.0f / 1000f * (1 + effectPro.mPro[10] * 1.0f / 1000f))
-                * (1 + effectPro.mPro[9] * 1.0f / 1000f)
-                * (1 + effectPro.mPro[6] * 1.0f / 1000f);
+        // All bonuses are per-mille. If ChongFeng = 300 and ChongFengHuiChen = 500, that factor is
+        // 1 + 0.3 × 1.5 = 1.45.
+        mAttack = (getAllLevelAttack(Level) + v) * (1 + mExtraAtttackScale / 1000f)
+                * (1 + effectPro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + effectPro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+                * (1 + effectPro.mPro[(int)EffectDataType.RelicAttack] / 1000f)
+                * (1 + effectPro.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
     }
     public BigNumber getAllLevelAttack()
     {
@@ -424,13 +424,13 @@ public class Role : BaseProperty
             EffectProperty effectPro1 = getAllEffectProperty();
             BigNumber v = getAllHeroAttack();
 
-            float silushuanghui = effectPro1.mPro[5] * 1.0f / 1000f;
+            float silushuanghui = effectPro1.mPro[5] / 1000f;
             v *= silushuanghui;
 
-            mAttack = (getAllLevelAttack(Level) + v) * (1 + mExtraAtttackScale * 1.0f / 1000f)
-                    * (1 + effectPro1.mPro[32] * 1.0f / 1000f * (1 + effectPro1.mPro[10] * 1.0f / 1000f))
-                    * (1 + effectPro1.mPro[9] * 1.0f / 1000f)
-                    * (1 + effectPro1.mPro[6] * 1.0f / 1000f);
+            mAttack = (getAllLevelAttack(Level) + v) * (1 + mExtraAtttackScale / 1000f)
+                    * (1 + effectPro1.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + effectPro1.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+                    * (1 + effectPro1.mPro[(int)EffectDataType.RelicAttack] / 1000f)
+                    * (1 + effectPro1.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
         }
         return mAttack;
     }
@@ -462,7 +462,7 @@ public class Role : BaseProperty
     }
     public float getExtraMoneyScale()
     {
-        return mExtraMoney * 1.0f / 1000f;
+        return mExtraMoney / 1000f;
     }
     public void setExtraAtttackScale(int v)
     {
@@ -488,7 +488,7 @@ public class Role : BaseProperty
         EffectProperty effectPro = getAllEffectProperty(); 
         // Only mPro[8] is divided by 1000, so the multiplier is 10 plus mPro[8]/1000. For example,
         // mPro[8] = 2000 gives 12.
-        return 10 + effectPro.mPro[8]*1.0f /1000f;
+        return 10 + effectPro.mPro[8] / 1000f;
     }
 
     public BigNumber getNextLevelAttack()
@@ -496,14 +496,14 @@ public class Role : BaseProperty
         EffectProperty effectPro = getAllEffectProperty();
         // Unlike the current attack, this leaves out heroes and mExtraAtttackScale.
         return getLevelAttack(Level + 1)
-            * (1 + effectPro.mPro[32] * 1.0f / 1000f * (1 + effectPro.mPro[10] * 1.0f / 1000f))
-            * (1 + effectPro.mPro[9] * 1.0f / 1000f)
-            * (1 + effectPro.mPro[6] * 1.0f / 1000f); ;
+            * (1 + effectPro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + effectPro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+            * (1 + effectPro.mPro[(int)EffectDataType.RelicAttack] / 1000f)
+            * (1 + effectPro.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f); ;
     }
     public BigNumber getNextLevelMoney()
     {
-        // mPro[15] is a per-mille discount. At 200 the next level costs 80% of the base.
-        return getLevelMoney(Level) * (1-Role.Instance.getAllEffectProperty().mPro[15]*1.0f/1000f);
+        // NextLevelHeroPrice is a per-mille discount. At 200 the next level costs 80% of the base.
+        return getLevelMoney(Level) * (1-Role.Instance.getAllEffectProperty().mPro[(int)EffectDataType.NextLevelHeroPrice] / 1000f);
     }
     public void AddHero(Hero hero)
     {
@@ -554,7 +554,7 @@ public class Role : BaseProperty
             effectPro += it.mPro;
         }
         //计算神物加攻击
-        return Mathf.FloorToInt(effectPro.mPro[32] * (1 + effectPro.mPro[10] * 1.0f / 1000f) / 10);
+        return Mathf.FloorToInt(effectPro.mPro[(int)EffectDataType.ChongFeng] * (1 + effectPro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f) / 10);
     }
 
     public EffectProperty getAllEffectProperty()
