@@ -132,8 +132,8 @@ public class Role : BaseProperty
 
         foreach (Dictionary<string, string> shoptype in shoplist)
         {
-            Prop prop1 = new Prop(shoptype);
-            mProplist.Add(prop1);
+            Prop prop = new Prop(shoptype);
+            mProplist.Add(prop);
         }
 
         //初始化元婚
@@ -148,9 +148,9 @@ public class Role : BaseProperty
         //初始化签到
         List<Dictionary<string, string>> qiandaoList = GameConfig.Instance.mQiandao.getLines();
 
-        foreach (Dictionary<string, string> list in qiandaoList)
+        foreach (Dictionary<string, string> qiandaotype in qiandaoList)
         {
-            Qiandao qiandao = new Qiandao(list);
+            Qiandao qiandao = new Qiandao(qiandaotype);
             mQiandaoList.Add(qiandao);
         }
     }
@@ -384,22 +384,22 @@ public class Role : BaseProperty
         {
             hero.DataChange();
         }
-        EffectProperty effectPro1 = new EffectProperty();
+        EffectProperty sum = new EffectProperty();
         foreach(ShengWu it in mShengWu)
         {
-            effectPro1 += it.mPro;
+            sum += it.mPro;
         }
 
         foreach (Hero hero in mHeroList)
         {
-            effectPro1 += hero.getAllEffectProperty();
+            sum += hero.getAllEffectProperty();
         }
         foreach(SkillRole skill in mSkill)
         {
             if(skill.bAtctive)
-                effectPro1 += skill.mPro;
+                sum += skill.mPro;
         }
-        effectPro = effectPro1;
+        effectPro = sum;
         //点击伤害计算公式
         BigNumber v = getAllHeroAttack();
 
@@ -421,16 +421,16 @@ public class Role : BaseProperty
         // mAttack, so this branch runs only before the first DataChange.
         if (mAttack == -1)
         {
-            EffectProperty effectPro1 = getAllEffectProperty();
+            EffectProperty sum = getAllEffectProperty();
             BigNumber v = getAllHeroAttack();
 
-            float silushuanghui = effectPro1.mPro[5] / 1000f;
+            float silushuanghui = sum.mPro[5] / 1000f;
             v *= silushuanghui;
 
             mAttack = (getAllLevelAttack(Level) + v) * (1 + mExtraAtttackScale / 1000f)
-                    * (1 + effectPro1.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + effectPro1.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
-                    * (1 + effectPro1.mPro[(int)EffectDataType.RelicAttack] / 1000f)
-                    * (1 + effectPro1.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
+                    * (1 + sum.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + sum.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+                    * (1 + sum.mPro[(int)EffectDataType.RelicAttack] / 1000f)
+                    * (1 + sum.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
         }
         return mAttack;
     }
@@ -538,12 +538,12 @@ public class Role : BaseProperty
 
     public BigNumber getAllHeroAttack()
     {
-        BigNumber num = new BigNumber(0, 0);
+        BigNumber allAttack = new BigNumber(0, 0);
         foreach(Hero hero in mHeroList)
         {
-            num += hero.getAllLevelAttack();
+            allAttack += hero.getAllLevelAttack();
         }
-        return num;
+        return allAttack;
     }
 
     public int getShenWuAttack()
@@ -563,22 +563,22 @@ public class Role : BaseProperty
         // Callers get the cached object itself, not a copy.
         if (effectPro == null)
         {
-            EffectProperty effectPro1 = new EffectProperty();
+            EffectProperty sum = new EffectProperty();
             foreach (ShengWu it in mShengWu)
             {
-                effectPro1 += it.mPro;
+                sum += it.mPro;
             }
 
             foreach (Hero hero in mHeroList)
             {
-                effectPro1 += hero.getAllEffectProperty();
+                sum += hero.getAllEffectProperty();
             }
             foreach (SkillRole skill in mSkill)
             {
                 if (skill.bAtctive)
-                    effectPro1 += skill.mPro;
+                    sum += skill.mPro;
             }
-            effectPro = effectPro1;
+            effectPro = sum;
         }
         return effectPro;
     }
@@ -601,14 +601,13 @@ public class Role : BaseProperty
 
     public int getNextShengWuMoney()
     {
-        int money = 0;
         if (mRemaindShengWu.Count > 0)
         {
             // The price depends on how many relics are already owned. It is 0 once the pool is
             // empty.
-            return money = GameConfig.Instance.getShuwuMoney(mShengWu.Count);
+            return GameConfig.Instance.getShuwuMoney(mShengWu.Count);
         }
-        return money;
+        return 0;
     }
     public ShengWu getOneShengWu()
     {
