@@ -40,15 +40,15 @@ public class BaseProperty
     /// <returns></returns>
     public BigNumber getAllLevelAttack(int level)
     {
-        BigNumber temp = new BigNumber(mBaseAttack);
-        BigNumber temp1 = new BigNumber(mBaseAttack);
+        BigNumber levelAttack = new BigNumber(mBaseAttack);
+        BigNumber allAttack = new BigNumber(mBaseAttack);
         // A level of 1 or less returns the base value unchanged.
         for (int i = 1; i < level; i++)
         {
-            temp *= this.baseattackscale;
-            temp1 += temp;
+            levelAttack *= this.baseattackscale;
+            allAttack += levelAttack;
         }
-        return temp1;
+        return allAttack;
     }
 
     /// <summary>
@@ -86,15 +86,15 @@ public class BaseProperty
     /// </summary>
     public BigNumber getLevelMoneyFromRange(int b, int e)
     {
-        BigNumber temp = getLevelMoney(b);
-        BigNumber temp1 = new BigNumber(temp);
+        BigNumber levelMoney = getLevelMoney(b);
+        BigNumber allMoney = new BigNumber(levelMoney);
         for (int i = b ;i < e; i++)
         {
-            temp *= this.basemoneyscale;
-            temp1 += temp;
+            levelMoney *= this.basemoneyscale;
+            allMoney += levelMoney;
 
         }
-        return temp1;
+        return allMoney;
     }
 
     public void changeMoney()
