@@ -248,20 +248,20 @@ public class CheckpointProperty
         {
             if (mCurSmallGuanKa >= this.GuanKaScale)
             {
-                m = getBossLevelMoney(mCurBigGuanKa) * ((float)(1 + Role.Instance.getAllEffectProperty().mPro[21] / 1000F)) * ((float)(1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F)) *
-                    ((float)(1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F));
+                m = getBossLevelMoney(mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[21] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
+                    (1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F);
             }
             else
             {
-                m = getLevelMoney(this.mCurBigGuanKa) * ((float)(1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F)) * ((float)(1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F)) *
-                    ((float)(1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F));
+                m = getLevelMoney(this.mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
+                    (1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F);
             }
 
         }
         else
         {
-            m = getLevelMoney(this.mCurBigGuanKa) * ((float)(1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F)) * ((float)(1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F)) *
-                    ((float)(1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F));
+            m = getLevelMoney(this.mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
+                    (1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F);
         }
 
         // Random.Range(1, 1000) yields 1 to 999, so mPro[19] is a tenfold chance in thousandths.
