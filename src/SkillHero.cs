@@ -45,7 +45,7 @@ public class SkillHero
     {
         // Slot 15 of the role's effects is a discount in thousandths; for example 200 makes the
         // price 0.8 times "needmoney".
-        return new BigNumber( mDict["needmoney"]) * (1f-Role.Instance.getAllEffectProperty().mPro[15]*1f/1000f);
+        return new BigNumber( mDict["needmoney"]) * (1f-Role.Instance.getAllEffectProperty().mPro[(int)EffectDataType.NextLevelHeroPrice]/1000f);
     }
     public string getDec()
     {

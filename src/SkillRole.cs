@@ -139,7 +139,7 @@ public class SkillRole {
 		EffectProperty allProp = Role.Instance.getAllEffectProperty();
 				
 		foreach(KeyValuePair<int,Dictionary<int,int>> it in allProp.mCDPro){
-			if(it.Key == 26 && it.Value.ContainsKey(ID)){
+			if(it.Key == (int)EffectDataType.MyCool && it.Value.ContainsKey(ID)){
 				prop = prop - it.Value[ID] * 1f/1000;
 			}
 		}
@@ -167,7 +167,7 @@ public class SkillRole {
 		EffectProperty allProp = Role.Instance.getAllEffectProperty();
 				
 		foreach(KeyValuePair<int,Dictionary<int,int>> it in allProp.mCDPro){
-			if(it.Key == 27 && it.Value.ContainsKey(ID)){
+			if(it.Key == (int)EffectDataType.OtherCool && it.Value.ContainsKey(ID)){
 				prop = prop + it.Value[ID] * 1f/1000;
 			}
 		}
@@ -187,11 +187,11 @@ public class SkillRole {
 	/// Cost is levelMoney*levelMoneyScale^Level, less mPro[15]/1000 of it.
 	/// </summary>
 	public BigNumber getMoney(){
-		BigNumber num = new BigNumber(mDict["levelMoney"]);
+		BigNumber money = new BigNumber(mDict["levelMoney"]);
 		for( int i = 0; i < Level; i++){
-			num *= new BigNumber(mDict["levelMoneyScale"]);
+			money *= new BigNumber(mDict["levelMoneyScale"]);
 		}
-		return num * (1f - Role.Instance.getAllEffectProperty().mPro[15] * 1f / 1000);
+		return money * (1f - Role.Instance.getAllEffectProperty().mPro[(int)EffectDataType.NextLevelHeroPrice] * 1f / 1000);
 	}
 	
 	public string getProString(){
