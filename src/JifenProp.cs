@@ -16,17 +16,17 @@ public class JifenProp
     public BaseProp getBaseProp()
     {
         string get = dic["get"];
-        string[] get1 = get.Split('=');
-        // Split never returns null, so a "get" without '=' fails at get1[1] instead of returning
+        string[] parts = get.Split('=');
+        // Split never returns null, so a "get" without '=' fails at parts[1] instead of returning
         // here.
-        if(get1 == null)
+        if(parts == null)
             return null;
-        int item = int.Parse(get1[0]);
-        int itemId = int.Parse(get1[1]);
+        int kind = int.Parse(parts[0]);
+        int itemId = int.Parse(parts[1]);
 
         // Any kind other than 1 or 2 leaves this null.
         BaseProp itemProp = null;
-        switch(item)
+        switch(kind)
         {
             case 1:
                 Dictionary<string, string> dic0 = GameConfig.Instance.getSpecialPropById(itemId);
