@@ -290,9 +290,9 @@ public class GNetWork
             dos.WriteByte(Convert.ToByte('L'));
             ArrayList array = (ArrayList)Msg;
             WriteShort(dos, Convert.ToInt16(array.Count));
-            foreach (object Msg1 in array)
+            foreach (object item in array)
             {
-                PackOne(dos, Msg1);
+                PackOne(dos, item);
             }
         }
         else if (Msg is Hashtable)
@@ -301,10 +301,10 @@ public class GNetWork
             Hashtable table = (Hashtable)Msg;
             WriteShort(dos, Convert.ToInt16(table.Count));
             // Pairs go out in Hashtable enumeration order, each key followed by its value.
-            foreach (DictionaryEntry map in table)
+            foreach (DictionaryEntry entry in table)
             {
-                PackOne(dos, map.Key);
-                PackOne(dos, map.Value);
+                PackOne(dos, entry.Key);
+                PackOne(dos, entry.Value);
             }
         }
     }
@@ -314,17 +314,17 @@ public class GNetWork
         if (bcheck)
         {
             Debug.Log("开始登录");
-            Hashtable jsonBuilder = new Hashtable();
-            jsonBuilder.Add("acc", SystemInfo.deviceUniqueIdentifier);
-            jsonBuilder.Add("pa", "test");
-            MemoryStream mm = GNetWork.Instance.MakeMsg(8004, jsonBuilder);
-            Byte[] bytes = mm.ToArray();
+            Hashtable login = new Hashtable();
+            login.Add("acc", SystemInfo.deviceUniqueIdentifier);
+            login.Add("pa", "test");
+            MemoryStream loginStream = GNetWork.Instance.MakeMsg(8004, login);
+            Byte[] bytes = loginStream.ToArray();
             int pended = 0;
             try
             {
                 // One Send with no retry loop. A partial write is not resumed.
                 ClientSocket.Send(bytes, pended, bytes.Length - pended, SocketFlags.None);
-                mm.Close();
+                loginStream.Close();
             }
             catch(Exception)
             {
@@ -369,12 +369,12 @@ public class GNetWork
                     IPEndPoint endPoint = new IPEndPoint(ips, mPort);
                     ClientSocket.Connect(endPoint);
                     connectState = true;
-                    ArrayList _array = new ArrayList();
-                    _array.Add(1);
-                    _array.Add(100000);
+                    ArrayList version = new ArrayList();
+                    version.Add(1);
+                    version.Add(100000);
                     // The version check goes out directly, since the queue is still closed. Its
                     // reply runs CheckCallBack, which sends the login.
-                    MemoryStream Stream = GNetWork.Instance.MakeMsg(6001, _array, new CallBack0_Arg2<object, int>(CheckCallBack));
+                    MemoryStream Stream = GNetWork.Instance.MakeMsg(6001, version, new CallBack0_Arg2<object, int>(CheckCallBack));
                     Byte[] bytes = Stream.ToArray();
                     int pended = 0;
                     while (pended != bytes.Length)
@@ -403,9 +403,9 @@ public class GNetWork
                 {
                     byte[] lenBuffer = new byte[sizeof(ushort)];
                     ClientSocket.Receive(lenBuffer, sizeof(ushort), SocketFlags.None);
-                    int templen = GetShort(lenBuffer);
-                    Debug.Log(templen);
-                    if (templen < sizeof(ushort))
+                    int frameLen = GetShort(lenBuffer);
+                    Debug.Log(frameLen);
+                    if (frameLen < sizeof(ushort))
                     {
                         Debug.Log("失去连接!");
                         recvlen = 0;
@@ -415,7 +415,7 @@ public class GNetWork
                     }
                     // A header of exactly 2 gives recvlen 0, so that empty frame is skipped and
                     // the next header is read.
-                    recvlen = templen - 2;
+                    recvlen = frameLen - 2;
                 }
                 else if (recvlen != 0 && ClientSocket.Available >= recvlen)
                 {
@@ -517,9 +517,9 @@ public class GNetWork
     /// </summary>
     public static ushort GetShort(byte[] buf)
     {
-        int firstByte = buf[1];
-        int secondByte = buf[0];
-        return (ushort)((((firstByte & 0xff) << 8) + (secondByte & 0xff)));
+        int highByte = buf[1];
+        int lowByte = buf[0];
+        return (ushort)((((highByte & 0xff) << 8) + (lowByte & 0xff)));
     }
 
     public void Update()
