@@ -263,14 +263,14 @@ public class BigNumber
 
     public static bool operator >(BigNumber lhs, int rhs)
     {
-        float tmp = (float)rhs / Mathf.Pow(10, lhs.mZeroNumber);
+        float tmp = rhs / Mathf.Pow(10, lhs.mZeroNumber);
 
         return lhs.mHeadNumber > tmp;
     }
 
     public static bool operator <(BigNumber lhs, int rhs)
     {
-        float tmp = (float)rhs / Mathf.Pow(10, lhs.mZeroNumber);
+        float tmp = rhs / Mathf.Pow(10, lhs.mZeroNumber);
 
         return lhs.mHeadNumber < tmp;
     }
@@ -307,14 +307,14 @@ public class BigNumber
 
     public static bool operator ==(BigNumber lhs, int rhs)
     {
-        float tmp = (float)rhs / Mathf.Pow(10, lhs.mZeroNumber);
+        float tmp = rhs / Mathf.Pow(10, lhs.mZeroNumber);
 
         return lhs.mHeadNumber == tmp;
     }
 
     public static bool operator !=(BigNumber lhs, int rhs)
     {
-        float tmp = (float)rhs / Mathf.Pow(10, lhs.mZeroNumber);
+        float tmp = rhs / Mathf.Pow(10, lhs.mZeroNumber);
 
         return lhs.mHeadNumber != tmp;
     }
