@@ -106,8 +106,8 @@ public class Serialize :MonoBehaviour{
         // packing, and the checksum covers everything before them.
         byte[] retVal = md5Hasher.ComputeHash(tempBuffer, 0, www.bytes.Length - 35);
         StringBuilder sb = new StringBuilder();
-        for (int i2 = 0; i2 < retVal.Length; i2++) {
-            sb.Append(retVal[i2].ToString("x2"));
+        for (int i = 0; i < retVal.Length; i++) {
+            sb.Append(retVal[i].ToString("x2"));
         }
         string md5Str = sb.ToString();
         GMsgBase msg = new GMsgBase(tempBuffer, www.bytes.Length, false);
@@ -178,7 +178,7 @@ public class Serialize :MonoBehaviour{
     //把BigNumber写到Hashtable
     public static void setBigNumberToHashtable(Hashtable ht, object key, BigNumber v) {
         ArrayList array = new ArrayList();
-        array.Add((int)(Mathf.FloorToInt(v.mHeadNumber * 100)));
+        array.Add(Mathf.FloorToInt(v.mHeadNumber * 100));
         array.Add(v.mZeroNumber);
         ht.Add(key, array);
     }
@@ -186,7 +186,7 @@ public class Serialize :MonoBehaviour{
 	//把BigNumber写到Hashtable
 	public static void setBigNumberFromHashtable(Hashtable ht,string key, BigNumber v) {
 		ArrayList array = new ArrayList();
-		array.Add((int)(Mathf.FloorToInt(v.mHeadNumber * 100)));
+		array.Add(Mathf.FloorToInt(v.mHeadNumber * 100));
 		array.Add(v.mZeroNumber);
 		ht.Add(key, array);
 	}
