@@ -174,11 +174,11 @@ public class Gamedata {
     //金币
     public BigNumber Money {
         get {
-            int arg0 = GetInt(52);
-            int arg1 = GetInt(56);
+            int head = GetInt(52);
+            int zero = GetInt(56);
             // Stored as head times 100 plus the zero count, e.g. head 1.23, zeros 5 is stored as
             // 123 and 5, and read back as 1.23 with 5 zeros.
-            return new BigNumber(arg0 * 1f / 100, arg1);
+            return new BigNumber(head * 1f / 100, zero);
         }
         set {
             WriteInt(Mathf.FloorToInt((value.mHeadNumber * 100)), 52);
@@ -189,9 +189,9 @@ public class Gamedata {
     //圣物金币
     public BigNumber ShengWuMoney {
         get {
-            int arg0 = GetInt(60);
-            int arg1 = GetInt(64);
-            return new BigNumber(arg0 * 1f / 100, arg1);
+            int head = GetInt(60);
+            int zero = GetInt(64);
+            return new BigNumber(head * 1f / 100, zero);
         }
         set {
             WriteInt(Mathf.FloorToInt((value.mHeadNumber * 100)), 60);
@@ -202,9 +202,9 @@ public class Gamedata {
     //转生石
     public BigNumber ZhuanShiMoney {
         get {
-            int arg0 = GetInt(68);
-            int arg1 = GetInt(72);
-            return new BigNumber(arg0 * 1f / 100, arg1);
+            int head = GetInt(68);
+            int zero = GetInt(72);
+            return new BigNumber(head * 1f / 100, zero);
         }
         set {
             WriteInt(Mathf.FloorToInt((value.mHeadNumber * 100)), 68);
