@@ -243,24 +243,24 @@ public class CheckpointProperty
 
     public BigNumber getMonsterMoney()
     {
-        BigNumber m = null;
+        BigNumber money = null;
         if (this.State == TYPE.TYPE_CHONGGUAN)
         {
             if (mCurSmallGuanKa >= this.GuanKaScale)
             {
-                m = getBossLevelMoney(mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[21] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
+                money = getBossLevelMoney(mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[21] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
                     (1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F);
             }
             else
             {
-                m = getLevelMoney(this.mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
+                money = getLevelMoney(this.mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
                     (1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F);
             }
 
         }
         else
         {
-            m = getLevelMoney(this.mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
+            money = getLevelMoney(this.mCurBigGuanKa) * (1 + Role.Instance.getAllEffectProperty().mPro[20] / 1000F) * (1 + Role.Instance.getAllEffectProperty().mPro[16] / 1000F) *
                     (1 + Role.Instance.getAllEffectProperty().mPro[36] / 1000F);
         }
 
@@ -268,10 +268,10 @@ public class CheckpointProperty
         int randNumber = UnityEngine.Random.Range(1, 1000);
         if (randNumber <= Role.Instance.getAllEffectProperty().mPro[19])
         {
-            m = m * 10;
+            money = money * 10;
         }
 
-        return m;
+        return money;
     }
 
     public BigNumber getLevelHP(int level)
