@@ -134,17 +134,17 @@ public class SkillRole {
 	/// cd*0.8. Values summing past 1000 make it negative.
 	/// </summary>
 	public float getCD(){
-		float prop = 1f;
+		float scale = 1f;
 		
 		EffectProperty allProp = Role.Instance.getAllEffectProperty();
 				
 		foreach(KeyValuePair<int,Dictionary<int,int>> it in allProp.mCDPro){
 			if(it.Key == (int)EffectDataType.MyCool && it.Value.ContainsKey(ID)){
-				prop = prop - it.Value[ID] * 1f/1000;
+				scale = scale - it.Value[ID] * 1f/1000;
 			}
 		}
 		
-		return float.Parse(mDict["cd"]) * prop;
+		return float.Parse(mDict["cd"]) * scale;
 	}
 	
 	/// <summary>
@@ -163,16 +163,16 @@ public class SkillRole {
 	/// Each entry keyed 27 holding this ID lengthens the duration by value/1000.
 	/// </summary>
 	public float getTime(){
-		float prop = 1f;
+		float scale = 1f;
 		EffectProperty allProp = Role.Instance.getAllEffectProperty();
 				
 		foreach(KeyValuePair<int,Dictionary<int,int>> it in allProp.mCDPro){
 			if(it.Key == (int)EffectDataType.OtherCool && it.Value.ContainsKey(ID)){
-				prop = prop + it.Value[ID] * 1f/1000;
+				scale = scale + it.Value[ID] * 1f/1000;
 			}
 		}
 		
-		return float.Parse(mDict["time"]) * prop;
+		return float.Parse(mDict["time"]) * scale;
 	}
 	
 	public float getRunTime(){
