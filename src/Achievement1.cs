@@ -21,14 +21,14 @@ public class Achievement1
 
         // The award field is a colon-separated list of reward IDs; each must parse as an int or
         // construction throws.
-        string temp = this.getAward();
-        string[] jlarry = temp.Split(new char[]{':'});
-        for (int i = 0; i < jlarry.Length; i++)
+        string award = this.getAward();
+        string[] awardIds = award.Split(new char[]{':'});
+        for (int i = 0; i < awardIds.Length; i++)
         {
             // Each reward looks up its own table row, so an unknown ID fails here rather than
             // later.
-            Jiangli li = new Jiangli(int.Parse(jlarry[i]), this);
-            jianglilist.Add(li);
+            Jiangli jiangli = new Jiangli(int.Parse(awardIds[i]), this);
+            jianglilist.Add(jiangli);
         }
     }
 
@@ -64,10 +64,10 @@ public class Achievement1
         {
             n = 4;
         }
-        string temp = dic["stage"];
-        string[] te = temp.Split(new char[] { ':' });
+        string stage = dic["stage"];
+        string[] stages = stage.Split(new char[] { ':' });
         // Each entry uses the "head,zeros" form that the BigNumber string constructor expects.
-        return new BigNumber(te[n]);
+        return new BigNumber(stages[n]);
     }
 
     private string getAward()
@@ -112,11 +112,11 @@ public class Achievement1
             this.dic = GameConfig.Instance.getJianglibyId(id);
 
             this.ac1 = ac1;
-            string temp = this.dic["award"];
+            string typeAmount = this.dic["award"];
             // The reward field is "type-amount", for example "1-5" gives type 1 and amount 5.
-            string[] te = temp.Split(new char[] { '-' });
-            this.type = int.Parse(te[0]);
-            this.award = int.Parse(te[1]);
+            string[] parts = typeAmount.Split(new char[] { '-' });
+            this.type = int.Parse(parts[0]);
+            this.award = int.Parse(parts[1]);
         }
 
         public void Setjiangliitem(JiangliItem jiangliitem)
