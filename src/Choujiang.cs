@@ -12,9 +12,9 @@ public class Choujiang
     {
         this.mdic = mdic;
         // The get field is "proId-value", for example "3-50"; it throws without a dash.
-        string[] arry = mdic["get"].Split(new char[] { '-' });//pro1-获得属性数值（ID-数值）
-        this.proNum = int.Parse(arry[1]);
-        this.proId = int.Parse(arry[0]);
+        string[] parts = mdic["get"].Split(new char[] { '-' });//pro1-获得属性数值（ID-数值）
+        this.proNum = int.Parse(parts[1]);
+        this.proId = int.Parse(parts[0]);
     }
 
     public int getproNum()

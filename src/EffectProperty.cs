@@ -29,16 +29,16 @@ public class EffectProperty
     public void Parse(string str){
         string[] strs = str.Split(',');
         foreach(string s in strs){
-            string[] sl = s.Split('=');
-            int key = int.Parse(sl[0]);
+            string[] parts = s.Split('=');
+            int key = int.Parse(parts[0]);
             if(key == (int)EffectDataType.MyCool || key == (int)EffectDataType.OtherCool){
                 if(!mCDPro.ContainsKey(key)){
                     mCDPro.Add(key, new Dictionary<int, int>());
                 }
-                mCDPro[key].Add(int.Parse(sl[1]), int.Parse(sl[2]));
+                mCDPro[key].Add(int.Parse(parts[1]), int.Parse(parts[2]));
             }
             else{
-                mPro[int.Parse (sl [0])] = int.Parse (sl [1]);
+                mPro[int.Parse (parts [0])] = int.Parse (parts [1]);
             }
         }
         
