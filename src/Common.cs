@@ -118,12 +118,12 @@ public class Common  {
    /// </summary>
    public static IEnumerable<T> Unique<T>(IEnumerable<T> items)
    {
-       Dictionary<T, T> dics = new Dictionary<T, T>();
+       Dictionary<T, T> seen = new Dictionary<T, T>();
        foreach (var item in items)
        {
-           if (!dics.ContainsKey(item))
+           if (!seen.ContainsKey(item))
            {
-               dics.Add(item, item);
+               seen.Add(item, item);
                yield return item;
            }
        }
