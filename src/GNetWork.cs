@@ -365,8 +365,8 @@ public class GNetWork
                 try
                 {
                     Debug.Log("TryConnect");
-                    IPAddress ips = IPAddress.Parse(mIp);
-                    IPEndPoint endPoint = new IPEndPoint(ips, mPort);
+                    IPAddress address = IPAddress.Parse(mIp);
+                    IPEndPoint endPoint = new IPEndPoint(address, mPort);
                     ClientSocket.Connect(endPoint);
                     connectState = true;
                     ArrayList version = new ArrayList();
@@ -467,8 +467,8 @@ public class GNetWork
 
     void sendBack(IAsyncResult ar)
     {
-        Socket tempsocket = (Socket)ar.AsyncState;
-        int sent = tempsocket.EndSend(ar);
+        Socket socket = (Socket)ar.AsyncState;
+        int sent = socket.EndSend(ar);
         Debug.Log("sendEnd Out:" + sent);
     }
     /// <summary>
