@@ -53,9 +53,9 @@ public class EffectProperty
         List<int> pros = new List<int>();
         foreach (KeyValuePair<int, Dictionary<int, int>> pair in mCDPro)
         {
-            foreach (KeyValuePair<int, int> pair2 in pair.Value)
+            foreach (KeyValuePair<int, int> entry in pair.Value)
             {
-                pros.Add(pair2.Value);
+                pros.Add(entry.Value);
             }
         }
 
@@ -81,9 +81,9 @@ public class EffectProperty
         }
         foreach (KeyValuePair<int, Dictionary<int, int>> pair in mCDPro)
         {
-            foreach (KeyValuePair<int, int> pair2 in pair.Value)
+            foreach (KeyValuePair<int, int> entry in pair.Value)
             {
-                return pair2.Value;
+                return entry.Value;
             }
         }
         return 0;
@@ -114,39 +114,39 @@ public class EffectProperty
 		for (int i = 0; i < max; i++) {
 			newp.mPro [i] = lhs.mPro [i] + rhs.mPro [i];
 		}
-        foreach (KeyValuePair<int, Dictionary<int, int>> l in lhs.mCDPro)
+        foreach (KeyValuePair<int, Dictionary<int, int>> pair in lhs.mCDPro)
         {
-            if (!newp.mCDPro.ContainsKey(l.Key))
+            if (!newp.mCDPro.ContainsKey(pair.Key))
             {
-                newp.mCDPro.Add(l.Key, new Dictionary<int,int>());
+                newp.mCDPro.Add(pair.Key, new Dictionary<int,int>());
             }
-            foreach (KeyValuePair<int,int> ll in l.Value)
+            foreach (KeyValuePair<int,int> entry in pair.Value)
             {
-                if (newp.mCDPro[l.Key].ContainsKey(ll.Key))
+                if (newp.mCDPro[pair.Key].ContainsKey(entry.Key))
                 {
-                    newp.mCDPro[l.Key][ll.Key] += ll.Value;
+                    newp.mCDPro[pair.Key][entry.Key] += entry.Value;
                 }
                 else
                 {
-                    newp.mCDPro[l.Key].Add(ll.Key, ll.Value);
+                    newp.mCDPro[pair.Key].Add(entry.Key, entry.Value);
                 }
             }
         }
-        foreach (KeyValuePair<int, Dictionary<int, int>> l in rhs.mCDPro)
+        foreach (KeyValuePair<int, Dictionary<int, int>> pair in rhs.mCDPro)
         {
-            if (!newp.mCDPro.ContainsKey(l.Key))
+            if (!newp.mCDPro.ContainsKey(pair.Key))
             {
-                newp.mCDPro.Add(l.Key, new Dictionary<int, int>());
+                newp.mCDPro.Add(pair.Key, new Dictionary<int, int>());
             }
-            foreach (KeyValuePair<int, int> ll in l.Value)
+            foreach (KeyValuePair<int, int> entry in pair.Value)
             {
-                if (newp.mCDPro[l.Key].ContainsKey(ll.Key))
+                if (newp.mCDPro[pair.Key].ContainsKey(entry.Key))
                 {
-                    newp.mCDPro[l.Key][ll.Key] += ll.Value;
+                    newp.mCDPro[pair.Key][entry.Key] += entry.Value;
                 }
                 else
                 {
-                    newp.mCDPro[l.Key].Add(ll.Key, ll.Value);
+                    newp.mCDPro[pair.Key].Add(entry.Key, entry.Value);
                 }
             }
         }
@@ -164,23 +164,23 @@ public class EffectProperty
 			newp.mPro [i] = lhs.mPro [i] * rhs;
 		}
 
-        foreach (KeyValuePair<int, Dictionary<int, int>> l in lhs.mCDPro)
+        foreach (KeyValuePair<int, Dictionary<int, int>> pair in lhs.mCDPro)
         {
-            foreach (KeyValuePair<int, int> ll in l.Value)
+            foreach (KeyValuePair<int, int> entry in pair.Value)
             {
                 Dictionary<int, int> d = null;
-                if (newp.mCDPro.ContainsKey(l.Key))
+                if (newp.mCDPro.ContainsKey(pair.Key))
                 {
-                    d = newp.mCDPro[l.Key];
+                    d = newp.mCDPro[pair.Key];
                 }
                 else
                 {
                     d = new Dictionary<int, int>();
-                    newp.mCDPro.Add(l.Key, d);
+                    newp.mCDPro.Add(pair.Key, d);
                 }
                 // The source dictionary has unique sub-keys and newp starts empty, so this Add
                 // cannot meet a duplicate.
-                d.Add(ll.Key, ll.Value * rhs);
+                d.Add(entry.Key, entry.Value * rhs);
             }
         }
 
