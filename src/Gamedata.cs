@@ -101,16 +101,14 @@ public class Gamedata {
         byte i6 = _buffer[curPos + 1];
         byte i7 = _buffer[curPos];
         // i0 is shifted without a mask, but it is a byte, so the result is the same.
-        Int64 l0 = ((Int64)i0 << 56) + ((Int64)(i1 & 0xFF) << 48) + ((Int64)(i2 & 0xFF) << 40) + ((Int64)(i3 & 0xFF) << 32) + ((Int64)(i4 & 0xFF) << 24)
+        return ((Int64)i0 << 56) + ((Int64)(i1 & 0xFF) << 48) + ((Int64)(i2 & 0xFF) << 40) + ((Int64)(i3 & 0xFF) << 32) + ((Int64)(i4 & 0xFF) << 24)
                 + ((Int64)(i5 & 0xFF) << 16) + ((Int64)(i6 & 0xFF) << 8) + ((Int64)(i7 & 0xFF));
-        return l0;
     }
 
     public String GetString(int len, int curPos) {
         byte[] buffer = new byte[len];
         Array.Copy(_buffer, curPos, buffer, 0, len);
-        String result = UTF8Encoding.UTF8.GetString(buffer);
-        return result;
+        return UTF8Encoding.UTF8.GetString(buffer);
     }
 
 
