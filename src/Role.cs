@@ -401,16 +401,16 @@ public class Role : BaseProperty
         }
         effectPro = sum;
         //点击伤害计算公式
-        BigNumber v = getAllHeroAttack();
+        BigNumber heroAttack = getAllHeroAttack();
 
         // The hero total enters click damage only through mPro[5]. With mPro[5] = 100, heroes add
         // 10% of their summed attack; at 0 they add nothing.
         float silushuanghui = effectPro.mPro[5] / 1000f;
-        v *= silushuanghui;
+        heroAttack *= silushuanghui;
 
         // All bonuses are per-mille. If ChongFeng = 300 and ChongFengHuiChen = 500, that factor is
         // 1 + 0.3 × 1.5 = 1.45.
-        mAttack = (getAllLevelAttack(Level) + v) * (1 + mExtraAtttackScale / 1000f)
+        mAttack = (getAllLevelAttack(Level) + heroAttack) * (1 + mExtraAtttackScale / 1000f)
                 * (1 + effectPro.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + effectPro.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
                 * (1 + effectPro.mPro[(int)EffectDataType.RelicAttack] / 1000f)
                 * (1 + effectPro.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
@@ -422,12 +422,12 @@ public class Role : BaseProperty
         if (mAttack == -1)
         {
             EffectProperty sum = getAllEffectProperty();
-            BigNumber v = getAllHeroAttack();
+            BigNumber heroAttack = getAllHeroAttack();
 
             float silushuanghui = sum.mPro[5] / 1000f;
-            v *= silushuanghui;
+            heroAttack *= silushuanghui;
 
-            mAttack = (getAllLevelAttack(Level) + v) * (1 + mExtraAtttackScale / 1000f)
+            mAttack = (getAllLevelAttack(Level) + heroAttack) * (1 + mExtraAtttackScale / 1000f)
                     * (1 + sum.mPro[(int)EffectDataType.ChongFeng] / 1000f * (1 + sum.mPro[(int)EffectDataType.ChongFengHuiChen] / 1000f))
                     * (1 + sum.mPro[(int)EffectDataType.RelicAttack] / 1000f)
                     * (1 + sum.mPro[(int)EffectDataType.PlayerAttackInt] / 1000f);
