@@ -83,10 +83,10 @@ public class Achievement
             return "max";
         }
         string stated = dic["stage"];
-        string[] st = stated.Split('-');
-        string[] st1 = st[stage].Split(':');
-        zhuanshi = st1[1];
-        return st1[0];
+        string[] stages = stated.Split('-');
+        string[] parts = stages[stage].Split(':');
+        zhuanshi = parts[1];
+        return parts[0];
     }
 
     /// <summary>
