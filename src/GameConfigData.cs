@@ -42,14 +42,14 @@ public class  GameConfigData
 			}
 
 			int v_count = values.Length;
-			Dictionary<string, string> d = new Dictionary<string, string>();
+			Dictionary<string, string> row = new Dictionary<string, string>();
 			for(int j=0; j<v_count; j++)
 			{
 				// A header name that appears twice throws here.
-				d.Add(keys[j], values[j]);	
+				row.Add(keys[j], values[j]);	
 			}
 
-			m_data.Add(d);	
+			m_data.Add(row);	
 				
 		}		
 
@@ -112,7 +112,7 @@ public class  GameConfigData
 	public List<Dictionary<string, string>> findAll(Dictionary<string, string> dict)
 	{	
 		int l_count = m_data.Count; 
-		List<Dictionary<string, string>> ls = new List<Dictionary<string, string>>();
+		List<Dictionary<string, string>> matches = new List<Dictionary<string, string>>();
 		for(int i=0; i<l_count; i++)
 		{
 			Dictionary<string, string> line = m_data[i];
@@ -128,11 +128,11 @@ public class  GameConfigData
 			}
 			
 			if(isMatch){
-				ls.Add(line);
+				matches.Add(line);
 			}
 		}
 		
-		return ls;
+		return matches;
 	}
 
 
