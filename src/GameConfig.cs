@@ -138,11 +138,9 @@ public class GameConfig
     /// </summary>
     public string getChongZhiTxt(string id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mCongzhi.findOne(dict);
-        return ret["dec"];
+        return mCongzhi.findOne(dict)["dec"];
     }
 
     /// <summary>
@@ -151,21 +149,17 @@ public class GameConfig
     /// </summary>
     public Dictionary<string, string> getHero(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mHero.findOne(dict);
-        return ret;
+        return mHero.findOne(dict);
     }
 
     public Dictionary<string, string> getHeroSkill(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
 
         dict.Add("ID", id.ToString());
-        ret = mHeroSkill.findOne(dict);
-        return ret;
+        return mHeroSkill.findOne(dict);
     }
 
     /// <summary>
@@ -178,11 +172,9 @@ public class GameConfig
 
     public Dictionary<string, string> getShengWu(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mShengWU.findOne(dict);
-        return ret;
+        return mShengWU.findOne(dict);
     }
 
     /// <summary>
@@ -195,29 +187,23 @@ public class GameConfig
 
     public Dictionary<string, string> getGuaiwu(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mGuaiwu.findOne(dict);
-        return ret;
+        return mGuaiwu.findOne(dict);
     }
 
     public Dictionary<string, string> getProp(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mShop.findOne(dict);
-        return ret;
+        return mShop.findOne(dict);
     }
 
     public Dictionary<string, string> getChengjiu(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mChengjiu.findOne(dict);
-        return ret;
+        return mChengjiu.findOne(dict);
     }
 
 
@@ -231,20 +217,16 @@ public class GameConfig
 
     public Dictionary<string, string> getVip(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mVip.findOne(dict);
-        return ret;
+        return mVip.findOne(dict);
     }
 
     public Dictionary<string, string> getRoleSkillbyId(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mRoleSkill.findOne(dict);
-        return ret;
+        return mRoleSkill.findOne(dict);
     }
 
     /// <summary>
@@ -253,11 +235,9 @@ public class GameConfig
     /// </summary>
     public Dictionary<string, string> getLossSkill(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mLossSKill.findOne(dict);
-        return ret;
+        return mLossSKill.findOne(dict);
     }
 
     /// <summary>
@@ -271,74 +251,58 @@ public class GameConfig
 
     public Dictionary<string, string> getJianglibyId(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mJiangli.findOne(dict);
-        return ret;
+        return mJiangli.findOne(dict);
     }
 
     public Dictionary<string, string> getHuodongByID(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mHuodong.findOne(dict);
-        return ret;
+        return mHuodong.findOne(dict);
     }
 
     public Dictionary<string, string> getSpecialPropById(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mSpecialProp.findOne(dict);
-        return ret;
+        return mSpecialProp.findOne(dict);
     }
 
 	public Dictionary<string, string> getIntegralShopById(int id){
-		Dictionary<string, string> ret = new Dictionary<string, string>();
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add("ID", id.ToString());
-		ret = mIntegralShop.findOne(dict);
-		return ret;
+		return mIntegralShop.findOne(dict);
 	}
 
 
     public Dictionary<string, string> getTequanVipByID(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mVipprivilege.findOne(dict);
-        return ret;
+        return mVipprivilege.findOne(dict);
     }
 
     public Dictionary<string, string> getYuanhunbyId(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mYuanhun.findOne(dict);
-        return ret;
+        return mYuanhun.findOne(dict);
     }
 
     public Dictionary<string, string> getQiandaoById(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mQiandao.findOne(dict);
-        return ret;
+        return mQiandao.findOne(dict);
     }
 
     public Dictionary<string, string> getChoujiangbyId(int id)
     {
-        Dictionary<string, string> ret = new Dictionary<string, string>();
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("ID", id.ToString());
-        ret = mChoujiang.findOne(dict);
-        return ret;
+        return mChoujiang.findOne(dict);
     }
 
 }
