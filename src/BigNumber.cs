@@ -15,7 +15,7 @@ public class BigNumber
     /// The leading tab makes index 0 an empty suffix. The index is mZeroNumber / 3, so 3 maps to k
     /// and 6 maps to m.
     /// </summary>
-    static string[] FLAG = "	k	m	b	t	aa	bb	cc	dd	ee	ff	gg	hh	ii	jj	kk	ll	mm	nn	oo	pp	qq	rr	ss	tt	uu	vv	ww	xx	yy	zz".Split('\t');
+    static string[] SUFFIXES = "	k	m	b	t	aa	bb	cc	dd	ee	ff	gg	hh	ii	jj	kk	ll	mm	nn	oo	pp	qq	rr	ss	tt	uu	vv	ww	xx	yy	zz".Split('\t');
 
     public BigNumber(float v1, int v2)
     {
@@ -59,8 +59,8 @@ public class BigNumber
         {
             string s = string.Empty;
 			// Exponents past the suffix table are shown as "E+n".
-			if (Mathf.FloorToInt(mZeroNumber / 3) < FLAG.Length) {
-				s = FLAG[Mathf.FloorToInt(mZeroNumber / 3)];
+			if (Mathf.FloorToInt(mZeroNumber / 3) < SUFFIXES.Length) {
+				s = SUFFIXES[Mathf.FloorToInt(mZeroNumber / 3)];
 			}else {
 				s = "E+"+mZeroNumber.ToString();
 			}
