@@ -187,12 +187,12 @@ public class AchievementData {
         ht.Add ("2", bossCount);
         // BigNumber values are saved as a two-item list (head times 100, floored, then the zero
         // count), so only two decimals of the head survive.
-        Serialize.setBigNumberFromHashtable (ht, "3", getMonery);
+        Serialize.setBigNumberToHashtable (ht, "3", getMonery);
         ht.Add ("4", guankaCount);
         ht.Add ("5", shengwuCount);
         ht.Add ("6", shenqiCount);
-        Serialize.setBigNumberFromHashtable (ht, "7", getAllHeroAttack);
-        Serialize.setBigNumberFromHashtable (ht, "8", getAllLevelAttack);
+        Serialize.setBigNumberToHashtable (ht, "7", getAllHeroAttack);
+        Serialize.setBigNumberToHashtable (ht, "8", getAllLevelAttack);
         ht.Add ("9", zhuanshenCount);
         ht.Add ("10", levelCount);
         ht.Add ("11", useSkillcount);

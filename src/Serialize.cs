@@ -184,7 +184,7 @@ public class Serialize :MonoBehaviour{
     }
 
 	//把BigNumber写到Hashtable
-	public static void setBigNumberFromHashtable(Hashtable ht,string key, BigNumber v) {
+	public static void setBigNumberToHashtable(Hashtable ht,string key, BigNumber v) {
 		ArrayList array = new ArrayList();
 		array.Add(Mathf.FloorToInt(v.mHeadNumber * 100));
 		array.Add(v.mZeroNumber);
