@@ -13,13 +13,13 @@ public class poolManger : MonoBehaviour {
 
     public Object  Get(string prefabName,string path)
     {
-        string nameww = prefabName + "(Clone)";
+        string cloneName = prefabName + "(Clone)";
         Object result;
-        if (pool.ContainsKey(nameww) && pool[nameww].Count>0)
+        if (pool.ContainsKey(cloneName) && pool[cloneName].Count>0)
         {
-            var temp = pool[nameww];
-            result= temp[0] as Object;
-            temp.RemoveAt(0);
+            var pooled = pool[cloneName];
+            result= pooled[0] as Object;
+            pooled.RemoveAt(0);
         }
         else
         {
@@ -30,13 +30,13 @@ public class poolManger : MonoBehaviour {
 
     public Object Get(GameObject preobj)
     {
-        string nameww = preobj.name + "(Clone)";
+        string cloneName = preobj.name + "(Clone)";
         Object result;
-        if (pool.ContainsKey(nameww) && pool[nameww].Count > 0)
+        if (pool.ContainsKey(cloneName) && pool[cloneName].Count > 0)
         {
-            var temp = pool[nameww];
-            result = temp[0] as Object;
-            temp.RemoveAt(0);
+            var pooled = pool[cloneName];
+            result = pooled[0] as Object;
+            pooled.RemoveAt(0);
           
         }
         else
@@ -48,17 +48,17 @@ public class poolManger : MonoBehaviour {
 
     public Object Reture(GameObject g)
     {
-        string nameww = g.name;
-        if (pool.ContainsKey(nameww))
+        string cloneName = g.name;
+        if (pool.ContainsKey(cloneName))
         {
-            var a = pool[nameww];
-            a.Add(g);
+            var pooled = pool[cloneName];
+            pooled.Add(g);
         }
         else 
         {
             var list= new ArrayList();
             list.Add(g);
-            pool[nameww]=list;
+            pool[cloneName]=list;
         }
         g.SetActive(false);
         return g;
