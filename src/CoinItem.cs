@@ -40,7 +40,7 @@ public class CoinItem : UIBase
             maxy = transform.localPosition.y + 100;
             xSpeed = Random.Range(-150, 150);
             ySpeed = Random.Range(145, 155);
-            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, (int)Random.Range(0, 359));
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, Random.Range(0, 359));
             paths = new Transform[2];
             middlepath = mBind.getObject<GameObject>(0).transform.GetChild(Random.Range(0, 3)).gameObject;
             mubiaopath = mBind.getObject<GameObject>(1);
@@ -49,7 +49,7 @@ public class CoinItem : UIBase
             timer = new GameTimer();
             timerBack = timer.register(5, new CallBack0(() =>
             {
-                GameObject[] golist = GameObject.FindGameObjectsWithTag("Coin");
+                GameObject[] golist = GameObject.FindGameObjectsWithTag(Tags.Coin);
                 // With 20 or more coins out, a coin left for 5 seconds pays out at once and goes
                 // back to the pool without flying or showing the amount.
                 if (golist.Length >= 20)
@@ -82,7 +82,7 @@ public class CoinItem : UIBase
             return;
         }
         ZhujiemianUI.Instance.OnClick();
-        GameObject[] glist = GameObject.FindGameObjectsWithTag("Coin");
+        GameObject[] glist = GameObject.FindGameObjectsWithTag(Tags.Coin);
         for (int i = 0; i < glist.Length; i++)
         {
             if (Vector3.Distance(transform.localPosition, glist[i].transform.localPosition) < 30)
@@ -99,19 +99,19 @@ public class CoinItem : UIBase
     //设置落点位置
     Vector3 GetRandomVector3()
     {
-        Vector3 v1 = new Vector3();
+        Vector3 point = new Vector3();
         //设置落点位置
         if (transform.position.x > mubiaopath.transform.position.x)
         {
-            v1.x = Random.Range(mubiaopath.transform.localPosition.x, transform.localPosition.x);
+            point.x = Random.Range(mubiaopath.transform.localPosition.x, transform.localPosition.x);
         }
         else
         {
-            v1.x = Random.Range((transform.transform).transform.localPosition.x, mubiaopath.transform.localPosition.x);
+            point.x = Random.Range(transform.localPosition.x, mubiaopath.transform.localPosition.x);
         }
-        v1.y = Random.Range(transform.localPosition.y + 50, transform.localPosition.y + 100);
-        v1.z = 0;
-        return v1;
+        point.y = Random.Range(transform.localPosition.y + 50, transform.localPosition.y + 100);
+        point.z = 0;
+        return point;
     }
 
     void Update()
