@@ -94,19 +94,19 @@ public class ChengjiuItem : UIBase {
         // OverflowException.
         if(shuzi is BigNumber)
         {
-            BigNumber dangqian = achievement.getShuzi() as BigNumber;
+            BigNumber mubiao = achievement.getShuzi() as BigNumber;
             BigNumber shuju = shuzi as BigNumber;
-            if (shuju >= dangqian)
+            if (shuju >= mubiao)
             {
                 return true;
             }
             return false;
         }
 
-        int effect_shuzi = int.Parse(achievement.getShuzi().ToString());
+        int mubiao_shuzi = int.Parse(achievement.getShuzi().ToString());
         int shuju_shuzi = int.Parse(shuzi.ToString());
 
-        if(shuju_shuzi >= effect_shuzi)
+        if(shuju_shuzi >= mubiao_shuzi)
             {
                 return true;
             }
