@@ -45,9 +45,9 @@ public class JiangliItem : UIBase {
 		if(mBind)
 		{
 			shumu_sprite.gameObject.SetActive(true);
-			BigNumber start = jiangli.ac1.getTiaojian(jiangli.ac1.State);
+			BigNumber target = jiangli.ac1.getTiaojian(jiangli.ac1.State);
 			BigNumber current = AchievementData1.Instance.getValueByAcID(jiangli.ac1.getID());
-			if(current >= start)
+			if(current >= target)
 			{
 				yilingqu_sprite.gameObject.SetActive(true);
 			}
@@ -94,9 +94,9 @@ public class JiangliItem : UIBase {
 		//条件
 		if(jiangli.ac1.State < stage && mBind.getUI<UISprite>(2).enabled)
 		{
-			BigNumber start = jiangli.ac1.getTiaojian(stage-1);
+			BigNumber target = jiangli.ac1.getTiaojian(stage-1);
 			BigNumber current = AchievementData1.Instance.getValueByAcID(jiangli.ac1.getID());
-			if(current >= start)
+			if(current >= target)
 			{
 				switch(jiangli.type)
 				{
