@@ -68,7 +68,7 @@ public class BaoxiangItem : UIBase
             Invoke("SetActive", 1);
             onlyone = false;
             ZhujiemianUI.Instance.OnClick();
-            Test();
+            GiveRandomReward();
 
         }
        
@@ -110,10 +110,10 @@ public class BaoxiangItem : UIBase
         }
     }
     
-    private void Test()
+    private void GiveRandomReward()
     {
         int rNumber = 3;
-        List<int> sidelist = new List<int>();
+        List<int> skillIds = new List<int>();
         // Candidate skills have a nonzero level, an ID other than 11007, a zero getRunTime, and
         // must not be in current use.
         List<SkillRole> skills=Role.Instance.mSkill.FindAll(c=>c.Level!=0&&c.ID!=11007&&c.getRunTime()==0);
@@ -127,23 +127,23 @@ public class BaoxiangItem : UIBase
             }
             else
             {
-                sidelist.Add(item.ID);
+                skillIds.Add(item.ID);
             }
         }
-        Debug.Log("技能個數"+ sidelist.Count);
-        if (sidelist.Count == 0)
+        Debug.Log("技能個數"+ skillIds.Count);
+        if (skillIds.Count == 0)
         {
             Debug.Log("沒有技能了");
             rNumber = 2;
         }
         // Random.Range on ints excludes the top value, so 3 picks any of the three rewards and 2
-        // leaves out RoleSkill when there are no candidates. This keeps sidelist non-empty where
+        // leaves out RoleSkill when there are no candidates. This keeps skillIds non-empty where
         // it is indexed.
         baoxiangtype = (BaoxiangEnum)Random.Range(0, rNumber);
         
         int lv;
         Dictionary<string, string> dic;
-        SkillRole s1;
+        SkillRole skill;
         switch (baoxiangtype)
         { 
             case BaoxiangEnum.Diamond:
@@ -159,19 +159,19 @@ public class BaoxiangItem : UIBase
                 Debug.Log("金币");
                 break;
             case BaoxiangEnum.RoleSkill:
-                int randomID = sidelist[Random.Range(0, sidelist.Count)];
+                int randomID = skillIds[Random.Range(0, skillIds.Count)];
                 lv = Role.Instance.mSkill.Find(c => c.ID == randomID).Level;
                 dic = GameConfig.Instance.getRoleSkillbyId(randomID);
-                s1 = new SkillRole(dic, lv);
+                skill = new SkillRole(dic, lv);
                 // With no bottle skill yet, the skill is offered through ShenfuUI; otherwise it
                 // goes to the state item.
                 if (Role.Instance.bottleSkillrole == null)
               {
-                    MainUIGameObjectManage.Instance.ShowUI<ShenfuUI>(ShenfuUI.uiname).GetComponent<ShenfuUI>().Init(s1);
+                    MainUIGameObjectManage.Instance.ShowUI<ShenfuUI>(ShenfuUI.uiname).GetComponent<ShenfuUI>().Init(skill);
                 }
               else
               {
-                    BaoxiangStateItem.Instance.CreateSkill(s1);
+                    BaoxiangStateItem.Instance.CreateSkill(skill);
                 }
                 break;
             default:
