@@ -66,9 +66,9 @@ public class BaoxiangStateItem :UIBase {
 	}
 
 	public void CreateJinbiState(BigNumber num){
-		GameObject io = UnityEngine.Object.Instantiate (jinbistate) as GameObject;
-		SetObj (io);
-		io.AddComponent<DesStateItem> ().Init (num,1);
+		GameObject stateObj = UnityEngine.Object.Instantiate (jinbistate) as GameObject;
+		SetObj (stateObj);
+		stateObj.AddComponent<DesStateItem> ().Init (num,1);
 		// Reposition is needed after each new child, or the grid keeps the old layout.
 		grid.Reposition ();
 		
@@ -76,17 +76,17 @@ public class BaoxiangStateItem :UIBase {
 	}
 	public void CreateZhuanshiState(int num){
 		
-		GameObject io = UnityEngine.Object.Instantiate (zhuanshistate) as GameObject;
-		SetObj (io);
-		io.AddComponent<DesStateItem> ().Init (num,2);
+		GameObject stateObj = UnityEngine.Object.Instantiate (zhuanshistate) as GameObject;
+		SetObj (stateObj);
+		stateObj.AddComponent<DesStateItem> ().Init (num,2);
 		grid.Reposition ();
 	}
 
 	public void CreateSkill(SkillRole skillrole){
 		
-		GameObject io = UnityEngine.Object.Instantiate (skillstate) as GameObject;
-		SetObj (io);
-		io.AddComponent<DesStateItem> ().Init (skillrole, 3);
+		GameObject stateObj = UnityEngine.Object.Instantiate (skillstate) as GameObject;
+		SetObj (stateObj);
+		stateObj.AddComponent<DesStateItem> ().Init (skillrole, 3);
 		// A skill is tracked here so that IsUserCurrentSkill can see it.
 		mskillrole.Add (skillrole);
 		grid.Reposition ();
