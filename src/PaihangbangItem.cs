@@ -2,17 +2,17 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// One ranking row; list holds [?, name, value] and num is the zero-based rank.
+/// One ranking row; list holds [?, name, value] and rank is the zero-based rank.
 /// </summary>
 public class PaihangbangItem : UIBase {
 
 	ArrayList list;
-	int num;
+	int rank;
 
-	public void Init(ArrayList list,int num)
+	public void Init(ArrayList list,int rank)
 	{
 		this.list = list;
-		this.num = num;
+		this.rank = rank;
 		RefreshData();
 		
 	}
@@ -26,20 +26,20 @@ public class PaihangbangItem : UIBase {
     {
 		if(mBind)
 		{
-			// Rank is shown one-based, e.g. num 0 shows "1".
-			mBind.getUI<UILabel>(0).text = (num +1).ToString();
+			// Rank is shown one-based, e.g. rank 0 shows "1".
+			mBind.getUI<UILabel>(0).text = (rank +1).ToString();
 			mBind.getUI<UILabel>(1).text = list[1].ToString();
 			mBind.getUI<UILabel>(2).text = list[2].ToString();
 			// Ranks 1 to 3 get their own background, all others share the fourth.
-			if(num+1 ==1)
+			if(rank+1 ==1)
 			{
 				mBind.getUI<UISprite>(3).spriteName = "panghangbangdise1";
 			}
-			else if(num +1 == 2)
+			else if(rank +1 == 2)
 			{
 				mBind.getUI<UISprite>(3).spriteName = "panghangbangdise2";
 			}
-			else if(num +1 == 3)
+			else if(rank +1 == 3)
 			{
 				mBind.getUI<UISprite>(3).spriteName = "panghangbangdise3";
 			}
