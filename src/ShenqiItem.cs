@@ -149,7 +149,7 @@ public class ShenqiItem : UIBase
     }
     void OnClick()
     {
-        ShenqiTipsUI ui = MainUIGameObjectManage.Instance.ShowUI<ShenqiTipsUI>(ShenqiTipsUI.uiname) as ShenqiTipsUI;
+        ShenqiTipsUI ui = MainUIGameObjectManage.Instance.ShowUI<ShenqiTipsUI>(ShenqiTipsUI.uiname);
       
 
         ui.GetComponent<ShenqiTipsUI>().Init(shengwu, base.gameObject);//注意this 自己
