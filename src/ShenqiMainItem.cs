@@ -98,13 +98,13 @@ public class ShenqiMainItem : UIBase
                 if (int.Parse(d["ID"]) == id)
                 {
 
-                    ShengWu sh = new ShengWu(d);
-                    sh.CurrentShengwu = Role.Instance.getNextShengWuMoney();
+                    ShengWu shengwu = new ShengWu(d);
+                    shengwu.CurrentShengwu = Role.Instance.getNextShengWuMoney();
                     
-                    Role.Instance.mShengWu.Add(sh);
+                    Role.Instance.mShengWu.Add(shengwu);
                     ///从圣物池子删除这个
                     Role.Instance.mRemaindShengWu.Remove(d);
-                    shenqi.init(sh);
+                    shenqi.init(shengwu);
                     break;
                 }
             }
