@@ -59,7 +59,7 @@ public class BitSpirit : UIBase
             myTimer -= Time.deltaTime;
             if (myTimer <= 0)
             {
-                myTimer = 12; ;
+                myTimer = 12;
                 // Cleared as a tap clears it, so the exit runs once and a tap during it opens no chest.
                 isEnable = false;
                 MoveOut();
