@@ -77,7 +77,7 @@ public class HeroItem : UIBase {
 	}
 	
 	// Update is called once per frame
-    bool one=true;
+    bool revealPending=true;
     /// <summary>
     /// True while the death layout has not been applied yet; UpdatebgColor clears it so the death
     /// setup runs once per death, and FuHuo sets it again.
@@ -157,11 +157,11 @@ public class HeroItem : UIBase {
         }
         // One-time reveal: the first affordable click brightens the portrait and shows the locked
         // skill icon.
-        if(one&&Role.Instance.Money>=hero.getNextLevelMoney())
+        if(revealPending&&Role.Instance.Money>=hero.getNextLevelMoney())
         {
             heroHead.color=new Color(1f,1f,1f);
             currskillobj.SetActive(true);
-            one=false;
+            revealPending=false;
         }
         // Unlocking a skill needs both the required hero level and enough money for the skill.
         if(currentSkill!=null&&currentSkill.getNeedLevel()<=hero.Level&&Role.Instance.Money>=currentSkill.getMoney() )
