@@ -178,14 +178,14 @@ public class CoinItem : UIBase
 
     void MakeCionFonts()
     {
-        GameObject obj = poolManger.instance.Get(shuziobj) as GameObject;
-        obj.transform.parent = transform.parent;
-        obj.transform.localPosition = transform.localPosition;
-        obj.transform.localScale = Vector3.one;
-        obj.SetActive(true);
+        GameObject fontobj = poolManger.instance.Get(shuziobj) as GameObject;
+        fontobj.transform.parent = transform.parent;
+        fontobj.transform.localPosition = transform.localPosition;
+        fontobj.transform.localScale = Vector3.one;
+        fontobj.SetActive(true);
         // Kept so the label can be returned to the pool when the coin is collected.
-        shuzi_obj = obj;
-        flyNum(obj);
+        shuzi_obj = fontobj;
+        flyNum(fontobj);
         GameObject texiaoobj = poolManger.instance.Get("qianbi_texiao", Common.SkillEffect) as GameObject;
         texiaoobj.transform.parent = transform.parent;
         texiaoobj.transform.localScale = Vector3.one;
@@ -201,12 +201,12 @@ public class CoinItem : UIBase
         effect.time = 1.5f;
     }
 
-    void flyNum(GameObject obj)
+    void flyNum(GameObject fontobj)
     {
-        obj.GetComponent<UILabel>().text = mMoney.ToString();
-        TweenAlpha.Begin(obj, 0, 1);
-        TweenPosition.Begin(obj, 0.5f, new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y + 30, obj.transform.localPosition.z));
-        TweenAlpha.Begin(obj, 0.5f, 0);
+        fontobj.GetComponent<UILabel>().text = mMoney.ToString();
+        TweenAlpha.Begin(fontobj, 0, 1);
+        TweenPosition.Begin(fontobj, 0.5f, new Vector3(fontobj.transform.localPosition.x, fontobj.transform.localPosition.y + 30, fontobj.transform.localPosition.z));
+        TweenAlpha.Begin(fontobj, 0.5f, 0);
     }
 
     #region  没用
