@@ -9,27 +9,27 @@ public class ShezhiUI : UIBase {
 	
 	private UILabel music_label;
 	private UILabel sound_label;
-	private UISprite sprite1;
-	private UISprite sprite2;
+	private UISprite newhero_sprite;
+	private UISprite fuhuo_sprite;
 	
 	protected override void OnStart ()
 	{
 		Debug.Log("进入游戏设置界面");
 		music_label = mBind.getUI<UILabel>(0);
 		sound_label = mBind.getUI<UILabel>(1);
-		sprite1 = mBind.getUI<UISprite>(2);
-		sprite2 = mBind.getUI<UISprite>(3);
+		newhero_sprite = mBind.getUI<UISprite>(2);
+		fuhuo_sprite = mBind.getUI<UISprite>(3);
 		if(Common.isShowFuhuoHero)
 		{
-			sprite2.enabled = true;
+			fuhuo_sprite.enabled = true;
 		}else{
-			sprite2.enabled = false;
+			fuhuo_sprite.enabled = false;
 		}
 		if(Common.isShowNewHero)
 		{
-			sprite1.enabled = true;
+			newhero_sprite.enabled = true;
 		}else{
-			sprite1.enabled = false;
+			newhero_sprite.enabled = false;
 		}
 	}
 	
@@ -87,10 +87,10 @@ public class ShezhiUI : UIBase {
 		if(Common.isShowNewHero)
 		{
 			Common.isShowNewHero = false;
-			sprite1.enabled = false;
+			newhero_sprite.enabled = false;
 		}else{
 			Common.isShowNewHero = true;
-			sprite1.enabled = true;
+			newhero_sprite.enabled = true;
 		}
 	}
 	
@@ -99,10 +99,10 @@ public class ShezhiUI : UIBase {
 		if(Common.isShowFuhuoHero)
 		{
 			Common.isShowFuhuoHero = false;
-			sprite2.enabled = false;
+			fuhuo_sprite.enabled = false;
 		}else{
 			Common.isShowFuhuoHero = true;
-			sprite2.enabled = true;
+			fuhuo_sprite.enabled = true;
 		}
 	}
 }
