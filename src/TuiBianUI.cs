@@ -16,17 +16,17 @@ public class TuiBianUI : UIBase {
 		foreach(Hero hero in Role.Instance.mHeroList){
 			heros_level += hero.Level;
 		}
-		EffectProperty Effect = Role.Instance.getAllEffectProperty();
+		EffectProperty effect = Role.Instance.getAllEffectProperty();
 		// Gold multiplier from total hero levels and effect 14, both per mille; e.g. 2000 hero
 		// levels and 100 give floor(3 * 1.1) = 3.
-		int jinbi = Mathf.FloorToInt((1f + (heros_level*1f/1000f))*(1f+((Effect.mPro[14]*1f)/1000f)));
+		int jinbi = Mathf.FloorToInt((1f + (heros_level/1000f))*(1f+(effect.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower]/1000f)));
 		int shenqi = 0;
 		if( ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa > 75 )
 		{
 			// Each 15 stages past stage 75 adds a step; the triangular sum (1+ii)*ii/2 is
 			// integer-divided first, e.g. ii = 3 gives 6.
 			int ii = (ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa - 75)/15;
-			shenqi = Mathf.FloorToInt((1+ii)*ii/2*(1f+((Effect.mPro[14]*1f)/1000f)));
+			shenqi = Mathf.FloorToInt((1+ii)*ii/2*(1f+(effect.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower]/1000f)));
 		}
 		mBind.getUI<UILabel>(3).text = shenqi.ToString();
 		mBind.getUI<UILabel>(4).text = (shenqi + jinbi).ToString();
@@ -44,14 +44,14 @@ public class TuiBianUI : UIBase {
 		// Blocks repeat rebirth requests while one is pending.
 		if(timerData == null)
 		{
-			GNetWork.Instance.sendMsg(8010,ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa,new CallBack0_Arg2 <object, int>(PaihangePang));
-			timerData = mTimer.register(5, new CallBack0(OnBuyTimeOut));
+			GNetWork.Instance.sendMsg(8010,ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa,new CallBack0_Arg2 <object, int>(TuiBianBack));
+			timerData = mTimer.register(5, new CallBack0(OnTuiBianTimeOut));
 			// The rebirth count rises when the request is sent, before any reply.
 			AchievementData1.Instance.ZhuanshenCount += new BigNumber(1f, 0);
 		}
 	}
 	
-	private void OnBuyTimeOut()
+	private void OnTuiBianTimeOut()
 	{
 		GNetWork.Instance.DisConnect();
 		timerData = null;
@@ -62,7 +62,7 @@ public class TuiBianUI : UIBase {
 		mTimer.update(Time.deltaTime);
 	}
 	
-	private void PaihangePang(object msg ,int backID)
+	private void TuiBianBack(object msg ,int backID)
 	{
 		if(timerData != null)
 		{
