@@ -18,34 +18,34 @@ public class BiSaiTuiBianUI : UIBase
         }
 
         EffectProperty ep = Role.Instance.getAllEffectProperty();
-        int p = Mathf.FloorToInt((1f + herolv * 1f / 1000f) * (1f + ep.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower] * 1f / 1000f));
+        int jinbi = Mathf.FloorToInt((1f + herolv / 1000f) * (1f + ep.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower] / 1000f));
         
-        int add = 0;
+        int shenqi = 0;
         if (ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa > 75)
         {
             int n = (ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa - 75) / 15;
-            add = Mathf.FloorToInt((1 + n) * n / 2 * (1f + ep.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower] * 1f / 1000f));
+            shenqi = Mathf.FloorToInt((1 + n) * n / 2 * (1f + ep.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower] / 1000f));
         }
 
 
 
-        mBind.getUI<UILabel>(3).text = add.ToString();
-        mBind.getUI<UILabel>(4).text = (add + p).ToString();
+        mBind.getUI<UILabel>(3).text = shenqi.ToString();
+        mBind.getUI<UILabel>(4).text = (shenqi + jinbi).ToString();
 
-        mBind.getUI<UILabel>(5).text = p.ToString();
-        mBind.getUI<UILabel>(6).text = (add + p + (add + p)).ToString();
+        mBind.getUI<UILabel>(5).text = jinbi.ToString();
+        mBind.getUI<UILabel>(6).text = (shenqi + jinbi + (shenqi + jinbi)).ToString();
     }
 
     public void OnOK()
     {
         if (timerData == null)
         {
-            GNetWork.Instance.sendMsg(8011,ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa, new CallBack0_Arg2<object, int>(PaihangePang));
-            timerData = mTimer.register(5, new CallBack0(OnBuyTimeOut));
+            GNetWork.Instance.sendMsg(8011,ZhujiemianUI.Instance.mGuanKaPro.mCurBigGuanKa, new CallBack0_Arg2<object, int>(TuiBianBack));
+            timerData = mTimer.register(5, new CallBack0(OnTuiBianTimeOut));
         }
     }
 
-    void OnBuyTimeOut()
+    void OnTuiBianTimeOut()
     { 
 		GNetWork.Instance.DisConnect();
         timerData = null;
@@ -56,7 +56,7 @@ public class BiSaiTuiBianUI : UIBase
         mTimer.update(Time.deltaTime);
     }
 
-    void PaihangePang(object msg,int backID)
+    void TuiBianBack(object msg,int backID)
     {
         if (timerData != null)
         {
