@@ -19,9 +19,9 @@ public class zhuanzhuanzhongjiangUI : UIBase
     List<ChoujiangItem> middle_list;
     List<ChoujiangItem> right_list;
 
-    float time1;
-    float time2;
-    float time3;
+    float time_Left;
+    float time_Right;
+    float time_Middle;
 
     bool isMove_Left = false;
     bool isMove_Middle = false;
@@ -35,7 +35,7 @@ public class zhuanzhuanzhongjiangUI : UIBase
 
     zhuanzhuanzhongjiangjiesuanUI ui;
 
-    Choujiang ccc;
+    Choujiang zhongjiang;
 
     protected override void OnStart()
     {
@@ -60,8 +60,8 @@ public class zhuanzhuanzhongjiangUI : UIBase
 
     void CreateLine(List<ChoujiangItem> list, Transform tr)
     {
-        List<Dictionary<string, string>> mlist = GameConfig.Instance.mChoujiang.getLines();
-        foreach (Dictionary<string, string> item in mlist)
+        List<Dictionary<string, string>> lines = GameConfig.Instance.mChoujiang.getLines();
+        foreach (Dictionary<string, string> item in lines)
         {
             Choujiang choujiang = new Choujiang(item);
             GameObject itemobj = Common.CreateObjByUItem<ChoujiangItem, Choujiang>(tr, obj, choujiang);
@@ -97,33 +97,33 @@ public class zhuanzhuanzhongjiangUI : UIBase
 
             if (lastbool)
             {
-                foreach (ChoujiangItem item2 in list)
+                foreach (ChoujiangItem targetItem in list)
                 {
-                    if (item2.choujiang.getID() == id)
+                    if (targetItem.choujiang.getID() == id)
                     {
-                        if (item2.transform.localPosition.y > -100)//在中间向下浮动
+                        if (targetItem.transform.localPosition.y > -100)//在中间向下浮动
                         {
-                            if (item2.transform.localPosition.y < 0)//在中间向下浮动
+                            if (targetItem.transform.localPosition.y < 0)//在中间向下浮动
                             {
-                                item2.gameObject.transform.localPosition = new Vector3(0f, -100f, 0f);
-                                List<ChoujiangItem> item3list = list.FindAll(c => !(c.choujiang.getID() == id));
-                                foreach (ChoujiangItem item3 in item3list)
+                                targetItem.gameObject.transform.localPosition = new Vector3(0f, -100f, 0f);
+                                List<ChoujiangItem> otherItemList = list.FindAll(c => !(c.choujiang.getID() == id));
+                                foreach (ChoujiangItem otherItem in otherItemList)
                                 {
-                                    if (item3.choujiang.getID() > item2.choujiang.getID())
+                                    if (otherItem.choujiang.getID() > targetItem.choujiang.getID())
                                     {
-                                        item3.gameObject.transform.localPosition = new Vector3(0, (item3.choujiang.getID() - item2.choujiang.getID()) * -100 + (-100), 0);
+                                        otherItem.gameObject.transform.localPosition = new Vector3(0, (otherItem.choujiang.getID() - targetItem.choujiang.getID()) * -100 + (-100), 0);
                                     }
-                                    else if (item2.choujiang.getID() - item3.choujiang.getID() == 1)
+                                    else if (targetItem.choujiang.getID() - otherItem.choujiang.getID() == 1)
                                     {
-                                        item3.gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
+                                        otherItem.gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
                                     }
                                     else
                                     {
-                                        item3.gameObject.transform.localPosition = new Vector3(0, -2900 + (item2.choujiang.getID() - item3.choujiang.getID() - 2) * 100, 0);
+                                        otherItem.gameObject.transform.localPosition = new Vector3(0, -2900 + (targetItem.choujiang.getID() - otherItem.choujiang.getID() - 2) * 100, 0);
                                     }
                                 }
 
-                                if (item2.choujiang.getID() == 1)
+                                if (targetItem.choujiang.getID() == 1)
                                 {
                                     list[list.Count - 1].gameObject.transform.localPosition = new Vector3(0, 0, 0);//原来数据的错乱
                                 }
@@ -144,9 +144,9 @@ public class zhuanzhuanzhongjiangUI : UIBase
     void Update()
     {
         //积累时间
-        Move(left_list, ref time1, ref isMove_Left, id1, 1f, true, null);
-        Move(middle_list, ref time3, ref isMove_Middle, id2, 2.5f, !isMove_Left, null);
-        Move(right_list, ref time2, ref isMove_Right, id3, 4f, !isMove_Middle, new CallBack0(Showhuode));//right结束
+        Move(left_list, ref time_Left, ref isMove_Left, id1, 1f, true, null);
+        Move(middle_list, ref time_Middle, ref isMove_Middle, id2, 2.5f, !isMove_Left, null);
+        Move(right_list, ref time_Right, ref isMove_Right, id3, 4f, !isMove_Middle, new CallBack0(Showhuode));//right结束
     }
 
     public override void RefreshData()
@@ -167,7 +167,7 @@ public class zhuanzhuanzhongjiangUI : UIBase
             ui = MainUIGameObjectManage.Instance.ShowUI<zhuanzhuanzhongjiangjiesuanUI>(zhuanzhuanzhongjiangjiesuanUI.uiname);
         }
         ui.gameObject.SetActive(true);
-        ui.Init(ccc);
+        ui.Init(zhongjiang);
     }
 
     void OnZhuandong()
@@ -175,28 +175,28 @@ public class zhuanzhuanzhongjiangUI : UIBase
         if (!isMove_Left && !isMove_Middle && !isMove_Right)
         {
             //生成随机数
-            int num = UnityEngine.Random.Range(1, 31);
-            Dictionary<string, string> item = GameConfig.Instance.getChoujiangbyId(num);
-            ccc = new Choujiang(item);
-            Debug.Log("连续的图片数" + ccc.getNum() + "获取id：" + ccc.getID());
-            int mm = ccc.getNum();//图片个数
-            if (mm == 1)
+            int randomId = UnityEngine.Random.Range(1, 31);
+            Dictionary<string, string> item = GameConfig.Instance.getChoujiangbyId(randomId);
+            zhongjiang = new Choujiang(item);
+            Debug.Log("连续的图片数" + zhongjiang.getNum() + "获取id：" + zhongjiang.getID());
+            int tupianNum = zhongjiang.getNum();//图片个数
+            if (tupianNum == 1)
             {
-                id1 = ccc.getID();
+                id1 = zhongjiang.getID();
                 id2 = GetRandomNum(id1);
                 id3 = GetRandomNum(id1, id2);
             }
-            else if (mm == 2)
+            else if (tupianNum == 2)
             {
-                id1 = ccc.getID();
-                id2 = ccc.getID();
+                id1 = zhongjiang.getID();
+                id2 = zhongjiang.getID();
                 id3 = GetRandomNum(id1);
             }
-            else if (mm == 3)
+            else if (tupianNum == 3)
             {
-                id1 = ccc.getID();
-                id2 = ccc.getID();
-                id3 = ccc.getID();
+                id1 = zhongjiang.getID();
+                id2 = zhongjiang.getID();
+                id3 = zhongjiang.getID();
             }
             isMove_Left = true;
             isMove_Middle = true;
@@ -219,12 +219,12 @@ public class zhuanzhuanzhongjiangUI : UIBase
     /// 得到随机数
     /// </summary>
     /// <returns></returns>
-    int GetRandomNum(int num)
+    int GetRandomNum(int excludeId)
     {
         int ran = UnityEngine.Random.Range(1, 31);
-        if (ran == num)
+        if (ran == excludeId)
         {
-            return GetRandomNum(num);
+            return GetRandomNum(excludeId);
         }
         else
         {
@@ -236,12 +236,12 @@ public class zhuanzhuanzhongjiangUI : UIBase
     /// 得到随机数
     /// </summary>
     /// <returns></returns>
-    int GetRandomNum(int num, int num2)
+    int GetRandomNum(int excludeId1, int excludeId2)
     {
         int ran = UnityEngine.Random.Range(1, 31);
-        if (ran == num || ran == num2)
+        if (ran == excludeId1 || ran == excludeId2)
         {
-            return GetRandomNum(num, num2);
+            return GetRandomNum(excludeId1, excludeId2);
         }
         else
         {
