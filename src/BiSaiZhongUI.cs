@@ -119,39 +119,39 @@ public class BiSaiZhongUI : UIBase {
             for (; curType < 11; curType++) {
                 string[] rangAry = dataList[curType]["rang"].Split(',');
                 if (int.Parse(rangAry[0]) <= mySelfMingci && int.Parse(rangAry[1]) >= mySelfMingci) {
-                    UISprite label = mBind.getUI<UISprite>(9);
-                    label.gameObject.SetActive(true);
+                    UISprite sprite = mBind.getUI<UISprite>(9);
+                    sprite.gameObject.SetActive(true);
                     if (rangAry[0] == rangAry[1]) {
-                        label.transform.FindChild("Label5").GetComponent<UILabel>().text = "第" + rangAry[0] + "名";
+                        sprite.transform.FindChild("Label5").GetComponent<UILabel>().text = "第" + rangAry[0] + "名";
                     }
                     else {
-                        label.transform.FindChild("Label5").GetComponent<UILabel>().text = "第" + rangAry[0] + "-" + rangAry[1] + "名";
+                        sprite.transform.FindChild("Label5").GetComponent<UILabel>().text = "第" + rangAry[0] + "-" + rangAry[1] + "名";
                     }
-                    label.transform.FindChild("Label1").GetComponent<UILabel>().text = string.Empty;
-                    label.transform.FindChild("Label2").GetComponent<UILabel>().text = getJianLi(dataList[curType]["get"]).ToString();
+                    sprite.transform.FindChild("Label1").GetComponent<UILabel>().text = string.Empty;
+                    sprite.transform.FindChild("Label2").GetComponent<UILabel>().text = getJianLi(dataList[curType]["get"]).ToString();
                     // The first bracket is paired with the row after it; every other bracket is
                     // paired with the row before it.
                     if (curType == 0) {
                         string[] nextRang = dataList[curType + 1]["rang"].Split(',');
                         if (nextRang[0] == nextRang[1]) {
-                            label.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "名";
+                            sprite.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "名";
                         }
                         else {
-                            label.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "-" + nextRang[1] + "名";
+                            sprite.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "-" + nextRang[1] + "名";
                         }
-                        label.transform.FindChild("Label3").GetComponent<UILabel>().text = string.Empty;
-                        label.transform.FindChild("Label4").GetComponent<UILabel>().text = getJianLi(dataList[curType + 1]["get"]).ToString();
+                        sprite.transform.FindChild("Label3").GetComponent<UILabel>().text = string.Empty;
+                        sprite.transform.FindChild("Label4").GetComponent<UILabel>().text = getJianLi(dataList[curType + 1]["get"]).ToString();
                     }
                     else {
                         string[] nextRang = dataList[curType - 1]["rang"].Split(',');
                         if (nextRang[0] == nextRang[1]) {
-                            label.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "名";
+                            sprite.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "名";
                         }
                         else {
-                            label.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "-" + nextRang[1] + "名";
+                            sprite.transform.FindChild("Label6").GetComponent<UILabel>().text = "第" + nextRang[0] + "-" + nextRang[1] + "名";
                         }
-                        label.transform.FindChild("Label3").GetComponent<UILabel>().text = string.Empty;
-                        label.transform.FindChild("Label4").GetComponent<UILabel>().text = getJianLi(dataList[curType - 1]["get"]).ToString();
+                        sprite.transform.FindChild("Label3").GetComponent<UILabel>().text = string.Empty;
+                        sprite.transform.FindChild("Label4").GetComponent<UILabel>().text = getJianLi(dataList[curType - 1]["get"]).ToString();
                     }
                     // Stops at the first matching bracket.
                     break;
@@ -186,7 +186,7 @@ public class BiSaiZhongUI : UIBase {
         DateTime dEnd = Common.ToLocalTime(iEnd);
         // Seconds left until 24 hours after the end stamp in the "bisai" data; for example, if
         // that stamp was one hour ago, iSpan is 82800 and the label shows 23:00:00.
-        int iSpan = 24 * 60 * 60+(iEnd - (int)GameTime.Instance.GetTime());
+        int iSpan = 24 * 60 * 60+(iEnd - GameTime.Instance.GetTime());
         mBind.getUI<UILabel>(0).text = string.Format("{0:D2}:{1:D2}:{2:D2}", iSpan / 3600, (iSpan % 3600) / 60, iSpan % 60);
 
         // The tick re-registers itself each second only while time remains, so the countdown stops
