@@ -45,21 +45,21 @@ public class BiSaiLingJIangUI : UIBase
     void OnMsgBack(ArrayList arr)
     {
         int paiming = 0;
-        ArrayList rechargePlayerRank = arr[2] as ArrayList;
+        ArrayList playerRank = arr[2] as ArrayList;
         int counts = 0;
         for(;counts < 5;counts++)
         {
-            if (counts < rechargePlayerRank.Count)
+            if (counts < playerRank.Count)
             {
-                ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
+                ArrayList player = playerRank[counts] as ArrayList;
 				UILabel label = mBind.getUI<UILabel> (counts);
 				label.gameObject.SetActive (true);
 				label.text = "第" + (counts + 1) + "名";
 				Transform labelTf = label.transform;
-				labelTf.GetChild (0).GetComponent<UILabel> ().text = tmp [1] as string;
-				labelTf.GetChild (1).GetComponent<UILabel> ().text = "第" + System.Convert.ToInt32 (tmp [2]).ToString() + "关";
+				labelTf.GetChild (0).GetComponent<UILabel> ().text = player [1] as string;
+				labelTf.GetChild (1).GetComponent<UILabel> ().text = "第" + System.Convert.ToInt32 (player [2]).ToString() + "关";
 
-                if (Role.Instance.DBID == System.Convert.ToInt32(tmp[0]))
+                if (Role.Instance.DBID == System.Convert.ToInt32(player[0]))
                 {
                     paiming = counts + 1;
                 }
@@ -73,10 +73,10 @@ public class BiSaiLingJIangUI : UIBase
         else
         {
             counts = 5;
-            for (; counts < rechargePlayerRank.Count; counts++)
+            for (; counts < playerRank.Count; counts++)
             {
-                ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
-                if (Role.Instance.DBID == System.Convert.ToInt32(tmp[0]))
+                ArrayList player = playerRank[counts] as ArrayList;
+                if (Role.Instance.DBID == System.Convert.ToInt32(player[0]))
                 {
                     paiming = counts + 1;
                 }
@@ -84,31 +84,31 @@ public class BiSaiLingJIangUI : UIBase
             if (paiming == 0)  // 不在排行中 则显示前8名
             {
                 counts = 5;
-                int num = rechargePlayerRank.Count > 8 ? 8 : rechargePlayerRank.Count;
-                for (; counts < num; counts++)
+                int end = playerRank.Count > 8 ? 8 : playerRank.Count;
+                for (; counts < end; counts++)
                 {
-                    ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
+                    ArrayList player = playerRank[counts] as ArrayList;
                     UILabel label = mBind.getUI<UILabel>(counts);
                     label.gameObject.SetActive(true);
                     label.text = "第" + (counts + 1) + "名";
                     Transform labelTf = label.transform;
-                    labelTf.GetChild(0).GetComponent<UILabel>().text = tmp[1] as string;
-                    labelTf.GetChild(1).GetComponent<UILabel>().text = "第" + System.Convert.ToInt32(tmp[2]).ToString() + "关";
+                    labelTf.GetChild(0).GetComponent<UILabel>().text = player[1] as string;
+                    labelTf.GetChild(1).GetComponent<UILabel>().text = "第" + System.Convert.ToInt32(player[2]).ToString() + "关";
                 }
             }
             else
             {
                 counts = paiming - 1;
-                int num = rechargePlayerRank.Count > (counts + 3) ? (counts + 3) : rechargePlayerRank.Count;
-                for (; counts < num; counts++)
+                int end = playerRank.Count > (counts + 3) ? (counts + 3) : playerRank.Count;
+                for (; counts < end; counts++)
                 {
-                    ArrayList tmp = rechargePlayerRank[counts] as ArrayList;
+                    ArrayList player = playerRank[counts] as ArrayList;
                     UILabel label = mBind.getUI<UILabel>(counts - paiming + 6);  // 第6到8个名次栏
                     label.gameObject.SetActive(true);
                     label.text = "第" + (counts + 1) + "名";
                     Transform labelTf = label.transform;
-                    labelTf.GetChild(0).GetComponent<UILabel>().text = tmp[1] as string;
-                    labelTf.GetChild(1).GetComponent<UILabel>().text = "第" + System.Convert.ToInt32(tmp[2]).ToString() + "关";
+                    labelTf.GetChild(0).GetComponent<UILabel>().text = player[1] as string;
+                    labelTf.GetChild(1).GetComponent<UILabel>().text = "第" + System.Convert.ToInt32(player[2]).ToString() + "关";
                 }
             }
         }
@@ -120,8 +120,8 @@ public class BiSaiLingJIangUI : UIBase
         counts = 0;
         for (; counts < 11; counts++)
         {
-            string[] str1 = data[counts]["rang"].Split(',');
-            if (int.Parse(str1[0]) <= paiming && int.Parse(str1[1]) >= paiming)
+            string[] rangAry = data[counts]["rang"].Split(',');
+            if (int.Parse(rangAry[0]) <= paiming && int.Parse(rangAry[1]) >= paiming)
             {
                 sprite.transform.GetChild(1).GetComponent<UILabel>().text = string.Empty;
                 jiangLi = getJianLi(data[counts]["get"]);
