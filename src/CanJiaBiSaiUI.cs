@@ -20,10 +20,10 @@ public class CanJiaBiSaiUI : UIBase
     void OnTimer()
     {
         System.DateTime time = GameTime.Instance.Now;
-        System.DateTime timeEnd = new System.DateTime(time.Year, time.Month, time.Day, 23, 59, 59); ;
-        int num = System.Convert.ToInt32((timeEnd.Ticks - time.Ticks) / 10000000);
-        mBind.getUI<UILabel>(11).text = string.Format("{0:D2}:{1:D2}:{2:D2}",num/3600,num%3600/60,num%60);
-        if (num > 0)
+        System.DateTime timeEnd = new System.DateTime(time.Year, time.Month, time.Day, 23, 59, 59);
+        int leftSeconds = System.Convert.ToInt32((timeEnd.Ticks - time.Ticks) / System.TimeSpan.TicksPerSecond);
+        mBind.getUI<UILabel>(11).text = string.Format("{0:D2}:{1:D2}:{2:D2}",leftSeconds/3600,leftSeconds%3600/60,leftSeconds%60);
+        if (leftSeconds > 0)
         {
             mTimer.register(1, new CallBack0(OnTimer));
         }
