@@ -6,14 +6,14 @@ using System;
 /// </summary>
 public class FuliyulanUI : UIBase {
     
-    private Prop p;
+    private Prop prop;
     private UIGrid grid;
-    private GameObject obj;
+    private GameObject itemobj;
     public static readonly string uiname = "fuliyulanjiemian";
     protected override void OnStart()
     {
         grid = mBind.getUI<UIGrid>(0);
-        obj = mBind.getObject<GameObject>(0);
+        itemobj = mBind.getObject<GameObject>(0);
         RefreshData();
 
     }
@@ -21,25 +21,25 @@ public class FuliyulanUI : UIBase {
     /// <summary>
     /// Builds the rows here; the rows are destroyed only in OnQueding.
     /// </summary>
-    public void Init(Prop p)
+    public void Init(Prop prop)
     {
         this.gameObject.SetActive(true);
-        this.p = p;
+        this.prop = prop;
         RefreshData();
     }
 
     /// <summary>
-    /// Before Init, p is null; this then throws if mBind is already set.
+    /// Before Init, prop is null; this then throws if mBind is already set.
     /// </summary>
     public override void RefreshData()
     {
         if(mBind)
         {
-            string[] strs = p.getlibaostr().Split('-');
+            string[] strs = prop.getlibaostr().Split('-');
 
             foreach (string str in strs)
             {
-                GameObject obj = Instantiate(this.obj) as GameObject;
+                GameObject obj = Instantiate(itemobj) as GameObject;
                 obj.transform.parent = grid.transform;
                 obj.SetActive(true);
                 obj.transform.localScale = Vector3.one;
