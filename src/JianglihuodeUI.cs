@@ -66,11 +66,11 @@ public class JianglihuodeUI : UIBase {
 						zuanshi_label.gameObject.SetActive(false);
 						Dictionary<string,string> dic =GameConfig.Instance.getShengWu(jiangli.award);
 						
-						ShengWu s = new ShengWu(dic);
-						shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ s.getIcon()) as Texture;
-						shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = s.getName();
-						shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = s.getNextProDec1();
-						shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = s.getNextProDec2();
+						ShengWu shengwu = new ShengWu(dic);
+						shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ shengwu.getIcon()) as Texture;
+						shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = shengwu.getName();
+						shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = shengwu.getNextProDec1();
+						shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = shengwu.getNextProDec2();
 						mBind.getObject<GameObject>(1).SetActive(true);
 						break;
 					}
@@ -103,11 +103,11 @@ public class JianglihuodeUI : UIBase {
 			return;
 		}
 		Dictionary<string,string> dic =GameConfig.Instance.getShengWu(yaosong);
-		ShengWu s = new ShengWu(dic);
-		shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ s.getIcon()) as Texture;
-		shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = s.getName();
-		shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = s.getNextProDec1();
-		shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = s.getNextProDec2();
+		ShengWu shengwu = new ShengWu(dic);
+		shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ shengwu.getIcon()) as Texture;
+		shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = shengwu.getName();
+		shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = shengwu.getNextProDec1();
+		shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = shengwu.getNextProDec2();
 		mBind.getObject<GameObject>(1).SetActive(false);
 		
 		// Moves the granted artifact from the remaining pool into the owned list; break is needed
