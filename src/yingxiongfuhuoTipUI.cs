@@ -77,9 +77,9 @@ public class yingxiongfuhuoTipUI : UIBase
             allattackobj.SetActive(true);
             allattackobj.GetComponent<UILabel>().text = string.Format("英雄DPS：-{0}", hero.dieAllAttack);
             EffectProperty pro = hero.dieEffectPro;
-            List<Dictionary<string, string>> mList = GameConfig.Instance.getLossSkillData();
+            List<Dictionary<string, string>> lossSkillList = GameConfig.Instance.getLossSkillData();
             int listcount = 0;
-            foreach (Dictionary<string, string> item in mList)
+            foreach (Dictionary<string, string> item in lossSkillList)
             {
                 int litterlossnum = pro.getProFromID(int.Parse(item["ID"]));
                 if (litterlossnum != 0)
@@ -90,7 +90,7 @@ public class yingxiongfuhuoTipUI : UIBase
                     litterobj.transform.localPosition = Vector3.zero;
                     litterobj.transform.localScale = Vector3.one;
                     litterobj.SetActive(true);
-                    litterobj.GetComponent<UILabel>().text = string.Format(item["Dec"].ToString(), litterlossnum / 10);
+                    litterobj.GetComponent<UILabel>().text = string.Format(item["Dec"], litterlossnum / 10);
                 }
                 if (listcount == 2)
                 {
