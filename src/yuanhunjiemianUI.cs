@@ -92,17 +92,17 @@ public class yuanhunjiemianUI : UIBase
         {
             Role.Instance.Zhuanshi -= 100;
             currentyuanhun.Yuanhun_num--;
-            List<Yuanhun> mlist = Role.Instance.mYuanhunList.FindAll(c => !(c.getId() == currentyuanhun.getId()));
+            List<Yuanhun> otherList = Role.Instance.mYuanhunList.FindAll(c => !(c.getId() == currentyuanhun.getId()));
 
-            int ran = Random.Range(0,mlist.Count);
-            mlist[ran].Yuanhun_num++;
+            int ran = Random.Range(0,otherList.Count);
+            otherList[ran].Yuanhun_num++;
             if (ui == null)
             {
                ui = MainUIGameObjectManage.Instance.ShowUI<yuanfenhuodeUI>(yuanfenhuodeUI.uiname);
             }
             ui.gameObject.SetActive(true);
-            ui.Init(mlist[ran]);
-            Debug.Log("洗脸冤魂" + mlist[ran].getName());
+            ui.Init(otherList[ran]);
+            Debug.Log("洗脸冤魂" + otherList[ran].getName());
         }
         else
         {
