@@ -27,9 +27,9 @@ public class RoleControlUI : UIBase {
        
         for (int i = 0; i < 6; i++)
         {
-            RoleSkillItem role = mBind.getObject<GameObject>(i).AddComponent<RoleSkillItem>();
-            role.Init(Role.Instance.mSkill[i]);
-            mSkillList.Add(role);
+            RoleSkillItem skillItem = mBind.getObject<GameObject>(i).AddComponent<RoleSkillItem>();
+            skillItem.Init(Role.Instance.mSkill[i]);
+            mSkillList.Add(skillItem);
         }
 
 		
@@ -53,7 +53,6 @@ public class RoleControlUI : UIBase {
             else
                 mCurDPS.text = curDPS.ToString();
             mHeroDPS.text = herodps.ToString();
-            BigNumber roleAllAttack = Role.Instance.getAllLevelAttack();
             mRoleDps.text=Role.Instance.getAllLevelAttack().ToString();
         }
 
