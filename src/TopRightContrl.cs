@@ -85,13 +85,13 @@ public class TopRightContrl : UIBase
         }
     }
 
-    public void ShowGuanKa(int b, int s)
+    public void ShowGuanKa(int smallGuanKa, int guanKaScale)
     {
         if (mBind)
         {
             mBind.getUI<UISprite>(0).gameObject.SetActive(true);
             mBind.getUI<UIButton>(1).gameObject.SetActive(false);
-            mBind.getUI<UILabel>(2).text = b.ToString() + "/" + s.ToString();
+            mBind.getUI<UILabel>(2).text = smallGuanKa.ToString() + "/" + guanKaScale.ToString();
         }
     }
 
