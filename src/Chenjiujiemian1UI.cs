@@ -31,7 +31,7 @@ public class Chenjiujiemian1UI : UIBase {
     {
         if(mBind)
         {
-            foreach (Achievement1 item in Role.Instance.mChengjiu1)
+            foreach (Achievement1 ac1 in Role.Instance.mChengjiu1)
             {
                 GameObject obj = Instantiate(chegjiuobj) as GameObject;
                 obj.transform.parent = grid.transform;
@@ -41,7 +41,7 @@ public class Chenjiujiemian1UI : UIBase {
 
                 Chengjiu1Item itme = obj.AddComponent<Chengjiu1Item>();
                 // Every row reports back to Cretejiangli, which rebuilds the reward preview.
-                itme.Init(item,new CallBack0_Arg1<Achievement1>(Cretejiangli));
+                itme.Init(ac1,new CallBack0_Arg1<Achievement1>(Cretejiangli));
                 chengjiuItemList.Add(itme);
                
             }
