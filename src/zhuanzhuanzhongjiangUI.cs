@@ -8,7 +8,7 @@ public class zhuanzhuanzhongjiangUI : UIBase
     public static readonly string uiname = "zhuanzhuanzhongjiang";
 
 
-    GameObject obj;
+    GameObject choujiangobj;
 
     UIGrid grid;
     UIGrid grid2;
@@ -43,7 +43,7 @@ public class zhuanzhuanzhongjiangUI : UIBase
         middle_list = new List<ChoujiangItem>();
         right_list = new List<ChoujiangItem>();
 
-        obj = mBind.getObject<GameObject>(0);
+        choujiangobj = mBind.getObject<GameObject>(0);
         grid = mBind.getUI<UIGrid>(0);
         grid2 = mBind.getUI<UIGrid>(1);
         grid3 = mBind.getUI<UIGrid>(2);
@@ -64,7 +64,7 @@ public class zhuanzhuanzhongjiangUI : UIBase
         foreach (Dictionary<string, string> item in lines)
         {
             Choujiang choujiang = new Choujiang(item);
-            GameObject itemobj = Common.CreateObjByUItem<ChoujiangItem, Choujiang>(tr, obj, choujiang);
+            GameObject itemobj = Common.CreateObjByUItem<ChoujiangItem, Choujiang>(tr, choujiangobj, choujiang);
             list.Add(itemobj.GetComponent<ChoujiangItem>());
         }
     }
