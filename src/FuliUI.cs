@@ -11,13 +11,13 @@ public class FuliUI : UIBase {
             "tianjianghengcai","hongzhang","zidongdianji"
         };
 	private UIGrid grid;
-	private GameObject obj;
+	private GameObject itemobj;
 	private Prop prop;
 	public static readonly string uiname = "fulijiemian";
 	protected override void OnStart()
 	{
 		grid = mBind.getUI<UIGrid>(2);
-		obj = mBind.getObject<GameObject>(0);
+		itemobj = mBind.getObject<GameObject>(0);
 		RefreshData();
 	}
 
@@ -57,7 +57,7 @@ public class FuliUI : UIBase {
             int id = Convert.ToInt32(pstrs[0]);
             int num = Convert.ToInt32(pstrs[1]);
             string icon = pstrs[2];
-            GameObject g = poolManger.instance.Get(obj) as GameObject;
+            GameObject g = poolManger.instance.Get(itemobj) as GameObject;
             g.transform.parent = grid.transform;
             g.transform.localPosition = Vector3.one;
             g.transform.localScale = Vector3.one;
@@ -87,7 +87,7 @@ public class FuliUI : UIBase {
             int pronum = vipPro.getProFromID(i);
             if (pronum != 0)
             {
-                GameObject g = poolManger.instance.Get(obj) as GameObject;
+                GameObject g = poolManger.instance.Get(itemobj) as GameObject;
                 g.transform.parent = grid.transform;
                 g.transform.localPosition = Vector3.one;
                 g.transform.localScale = Vector3.one;
