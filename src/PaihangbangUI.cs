@@ -151,7 +151,7 @@ public class PaihangbangUI : UIBase {
 	{
 		for(int i =0 ;i<list.Count;i++)
 		{
-			ArrayList list1 = list[i] as ArrayList;
+			ArrayList row = list[i] as ArrayList;
 			//生成item
 			GameObject obj = poolManger.instance.Get(itemobj) as GameObject;
 			switch(id)
@@ -175,7 +175,7 @@ public class PaihangbangUI : UIBase {
 				item = obj.AddComponent<PaihangbangItem>();
 			}
 			// The row's position in its list is its rank.
-			item.Init(list1,i);
+			item.Init(row,i);
 		}
 	}
 }
