@@ -112,19 +112,19 @@ public class JianglihuodeUI : UIBase {
 		
 		// Moves the granted artifact from the remaining pool into the owned list; break is needed
 		// because the list is changed during the loop.
-		foreach(Dictionary<string, string> st in Role.Instance.mRemaindShengWu)
+		foreach(Dictionary<string, string> shengwuRow in Role.Instance.mRemaindShengWu)
 		{
-			if(int.Parse(st["ID"])== yaosong)
+			if(int.Parse(shengwuRow["ID"])== yaosong)
 			{
-				ShengWu st1 = new ShengWu(st);
-				st1.CurrentShengwu = Role.Instance.getNextShengWuMoney();
-				Role.Instance.mShengWu.Add(st1);
-				Role.Instance.mRemaindShengWu.Remove(st);
+				ShengWu ownShengwu = new ShengWu(shengwuRow);
+				ownShengwu.CurrentShengwu = Role.Instance.getNextShengWuMoney();
+				Role.Instance.mShengWu.Add(ownShengwu);
+				Role.Instance.mRemaindShengWu.Remove(shengwuRow);
 				ShenqiMainItem shenqiItem =ShenqiMainItem.Instance;
 				// The artifact main item may not exist yet, so it is only updated when present.
 				if(shenqiItem != null)
 				{
-					ShenqiMainItem.Instance.AddShengwuobj(st1);
+					ShenqiMainItem.Instance.AddShengwuobj(ownShengwu);
 				}
 				//拿到这个神物去修改添加到神器的1里面去
 				break;
