@@ -66,11 +66,11 @@ public class JianglihuodeUI : UIBase {
 						zuanshi_label.gameObject.SetActive(false);
 						Dictionary<string,string> dic =GameConfig.Instance.getShengWu(jiangli.award);
 						
-						ShengWu s = new ShengWu(dic);
-						shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ s.getIcon()) as Texture;
-						shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = s.getName();
-						shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = s.getNextProDec1();
-						shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = s.getNextProDec2();
+						ShengWu shengwu = new ShengWu(dic);
+						shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ shengwu.getIcon()) as Texture;
+						shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = shengwu.getName();
+						shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = shengwu.getNextProDec1();
+						shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = shengwu.getNextProDec2();
 						mBind.getObject<GameObject>(1).SetActive(true);
 						break;
 					}
@@ -103,28 +103,28 @@ public class JianglihuodeUI : UIBase {
 			return;
 		}
 		Dictionary<string,string> dic =GameConfig.Instance.getShengWu(yaosong);
-		ShengWu s = new ShengWu(dic);
-		shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ s.getIcon()) as Texture;
-		shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = s.getName();
-		shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = s.getNextProDec1();
-		shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = s.getNextProDec2();
+		ShengWu shengwu = new ShengWu(dic);
+		shenqi_obj.GetComponent<UITexture>().mainTexture =Resources.Load("Artifact/"+ shengwu.getIcon()) as Texture;
+		shenqi_obj.transform.GetChild(0).GetComponent<UILabel>().text = shengwu.getName();
+		shenqi_obj.transform.GetChild(1).GetComponent<UILabel>().text = shengwu.getNextProDec1();
+		shenqi_obj.transform.GetChild(2).GetComponent<UILabel>().text = shengwu.getNextProDec2();
 		mBind.getObject<GameObject>(1).SetActive(false);
 		
 		// Moves the granted artifact from the remaining pool into the owned list; break is needed
 		// because the list is changed during the loop.
-		foreach(Dictionary<string, string> st in Role.Instance.mRemaindShengWu)
+		foreach(Dictionary<string, string> shengwuRow in Role.Instance.mRemaindShengWu)
 		{
-			if(int.Parse(st["ID"])== yaosong)
+			if(int.Parse(shengwuRow["ID"])== yaosong)
 			{
-				ShengWu st1 = new ShengWu(st);
-				st1.CurrentShengwu = Role.Instance.getNextShengWuMoney();
-				Role.Instance.mShengWu.Add(st1);
-				Role.Instance.mRemaindShengWu.Remove(st);
+				ShengWu ownShengwu = new ShengWu(shengwuRow);
+				ownShengwu.CurrentShengwu = Role.Instance.getNextShengWuMoney();
+				Role.Instance.mShengWu.Add(ownShengwu);
+				Role.Instance.mRemaindShengWu.Remove(shengwuRow);
 				ShenqiMainItem shenqiItem =ShenqiMainItem.Instance;
 				// The artifact main item may not exist yet, so it is only updated when present.
 				if(shenqiItem != null)
 				{
-					ShenqiMainItem.Instance.AddShengwuobj(st1);
+					ShenqiMainItem.Instance.AddShengwuobj(ownShengwu);
 				}
 				//拿到这个神物去修改添加到神器的1里面去
 				break;
