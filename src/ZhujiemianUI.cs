@@ -233,55 +233,55 @@ public class ZhujiemianUI : UIBase
 		Role.Instance.mServerVar = Serialize.getHashtableFromHashtable(hashtable, "var");
 		// Server var "250" holds achievement states joined by '-', one per mChengjiu1 entry in
 		// list order.
-		string text = Convert.ToString(Role.Instance.getServerVarObj("250"));
-		if (!string.IsNullOrEmpty(text))
+		string chengjiuText = Convert.ToString(Role.Instance.getServerVarObj("250"));
+		if (!string.IsNullOrEmpty(chengjiuText))
 		{
-			string[] array = text.Split(new char[]
+			string[] chengjiuStates = chengjiuText.Split(new char[]
 			{
 				'-'
 			});
 			for (int i = 0; i < Role.Instance.mChengjiu1.Count; i++)
 			{
-				Role.Instance.mChengjiu1[i].State = int.Parse(array[i]);
+				Role.Instance.mChengjiu1[i].State = int.Parse(chengjiuStates[i]);
 			}
 		}
 		GameTime.Instance.SetTime(Serialize.getIntFromHashtable(hashtable, "time"));
 		AchievementData1.Instance.Init(hashtable);
-		ArrayList arrayList = hashtable["skill"] as ArrayList;
-		if (arrayList != null)
+		ArrayList skillList = hashtable["skill"] as ArrayList;
+		if (skillList != null)
 		{
 			// A skill entry is [id, level, fire time]. Ids with no matching skill are skipped.
-			foreach (ArrayList arrayList2 in arrayList)
+			foreach (ArrayList skillData in skillList)
 			{
-				int id = Convert.ToInt32(arrayList2[0]);
-				int level = Convert.ToInt32(arrayList2[1]);
-				int mFireSkillTime = Convert.ToInt32(arrayList2[2]);
-				foreach (SkillRole current in Role.Instance.mSkill)
+				int id = Convert.ToInt32(skillData[0]);
+				int level = Convert.ToInt32(skillData[1]);
+				int mFireSkillTime = Convert.ToInt32(skillData[2]);
+				foreach (SkillRole skillRole in Role.Instance.mSkill)
 				{
-					if (current.ID == id)
+					if (skillRole.ID == id)
 					{
-						current.Level = level;
-						current.mFireSkillTime = mFireSkillTime;
+						skillRole.Level = level;
+						skillRole.mFireSkillTime = mFireSkillTime;
 						break;
 					}
 				}
 			}
 		}
-		ArrayList arrayList3 = hashtable["hero"] as ArrayList;
-		if (arrayList3 != null)
+		ArrayList heroList = hashtable["hero"] as ArrayList;
+		if (heroList != null)
 		{
-			foreach (ArrayList arrayList4 in arrayList3)
+			foreach (ArrayList heroData in heroList)
 			{
 				// A hero entry is [id, level, unlocked skill count, dead, run time, attack at
 				// death].
-				int id2 = Convert.ToInt32(arrayList4[0]);
-				int level2 = Convert.ToInt32(arrayList4[1]);
-				int num = Convert.ToInt32(arrayList4[2]);
-				bool isDead = Convert.ToBoolean(arrayList4[3]);
-				long runRetime = Convert.ToInt64(arrayList4[4]);
-				string dieAllAttack = Convert.ToString(arrayList4[5]);
-				Hero herobyId = Role.Instance.getHerobyId(id2);
-				herobyId.Level = level2;
+				int heroId = Convert.ToInt32(heroData[0]);
+				int heroLevel = Convert.ToInt32(heroData[1]);
+				int skillCount = Convert.ToInt32(heroData[2]);
+				bool isDead = Convert.ToBoolean(heroData[3]);
+				long runRetime = Convert.ToInt64(heroData[4]);
+				string dieAllAttack = Convert.ToString(heroData[5]);
+				Hero herobyId = Role.Instance.getHerobyId(heroId);
+				herobyId.Level = heroLevel;
 				herobyId.IsDead = isDead;
 				herobyId.dieAllAttack = dieAllAttack;
 				UnityEngine.Debug.Log("保存的攻击力" + dieAllAttack);
@@ -293,30 +293,30 @@ public class ZhujiemianUI : UIBase
 				}
 				// Save stores how many leading skills are unlocked. Loading unlocks that many from
 				// the first.
-				for (int j = 0; j < num; j++)
+				for (int j = 0; j < skillCount; j++)
 				{
 					herobyId.mSkill[j].Level = 1;
 				}
 				Role.Instance.AddHero(herobyId);
 			}
 		}
-		ArrayList arrayList5 = hashtable["shengwu"] as ArrayList;
-		if (arrayList5 != null)
+		ArrayList shengwuList = hashtable["shengwu"] as ArrayList;
+		if (shengwuList != null)
 		{
-			foreach (ArrayList arrayList6 in arrayList5)
+			foreach (ArrayList shengwuData in shengwuList)
 			{
-				int num2 = Convert.ToInt32(arrayList6[0]);
-				int level3 = Convert.ToInt32(arrayList6[1]);
-				int currentShengwu = Convert.ToInt32(arrayList6[2]);
+				int shengwuId = Convert.ToInt32(shengwuData[0]);
+				int shengwuLevel = Convert.ToInt32(shengwuData[1]);
+				int currentShengwu = Convert.ToInt32(shengwuData[2]);
 				// A saved artifact leaves the remaining pool and joins the owned list. The break
 				// matters because the pool is modified while enumerating it.
-				foreach (Dictionary<string, string> current2 in Role.Instance.mRemaindShengWu)
+				foreach (Dictionary<string, string> shengwuConfig in Role.Instance.mRemaindShengWu)
 				{
-					if (current2["ID"] == num2.ToString())
+					if (shengwuConfig["ID"] == shengwuId.ToString())
 					{
-						ShengWu shengWu = new ShengWu(current2);
-						Role.Instance.mRemaindShengWu.Remove(current2);
-						shengWu.Level = level3;
+						ShengWu shengWu = new ShengWu(shengwuConfig);
+						Role.Instance.mRemaindShengWu.Remove(shengwuConfig);
+						shengWu.Level = shengwuLevel;
 						shengWu.CurrentShengwu = currentShengwu;
 						Role.Instance.mShengWu.Add(shengWu);
 						break;
@@ -405,67 +405,67 @@ public class ZhujiemianUI : UIBase
 		hashtable.Add("ShengWuMoney", Role.Instance.ShengWuMoney);
 		hashtable.Add("Zhuanshi", Role.Instance.Zhuanshi);
 		hashtable.Add("BaoxiangNum", Role.Instance.BaoxiangguaiNum);
-		ArrayList arrayList = new ArrayList();
-		foreach (SkillRole current in Role.Instance.mSkill)
+		ArrayList skillList = new ArrayList();
+		foreach (SkillRole skillRole in Role.Instance.mSkill)
 		{
-			if (current.Level > 0)
+			if (skillRole.Level > 0)
 			{
-				ArrayList arrayList2 = new ArrayList();
-				arrayList2.Add(current.ID);
-				arrayList2.Add(current.Level);
-				arrayList2.Add(current.mFireSkillTime);
-				arrayList.Add(arrayList2);
+				ArrayList skillData = new ArrayList();
+				skillData.Add(skillRole.ID);
+				skillData.Add(skillRole.Level);
+				skillData.Add(skillRole.mFireSkillTime);
+				skillList.Add(skillData);
 			}
 		}
-		hashtable.Add("skill", arrayList);
-		ArrayList arrayList3 = new ArrayList();
+		hashtable.Add("skill", skillList);
+		ArrayList heroList = new ArrayList();
 		// Counts leading unlocked skills and stops at the first locked one, matching how Init
 		// restores them.
-		foreach (Hero current2 in Role.Instance.mHeroList)
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			int num = 0;
-			foreach (SkillHero skillHero in current2.mSkill)
+			int skillCount = 0;
+			foreach (SkillHero skillHero in hero.mSkill)
 			{
 				if (skillHero.Level > 0)
 				{
-					num++;
+					skillCount++;
 				}
 				else
 				{
 					break;
 				}
 			}
-			ArrayList arrayList4 = new ArrayList();
-			arrayList4.Add(current2.ID);
-			arrayList4.Add(current2.Level);
-			arrayList4.Add(num);
-			arrayList4.Add(current2.IsDead);
+			ArrayList heroData = new ArrayList();
+			heroData.Add(hero.ID);
+			heroData.Add(hero.Level);
+			heroData.Add(skillCount);
+			heroData.Add(hero.IsDead);
 			// Time values are written as strings; Init converts them back with Convert.
-			arrayList4.Add(current2.RunRetime.ToString());
-			arrayList4.Add(current2.dieAllAttack);
-			arrayList3.Add(arrayList4);
+			heroData.Add(hero.RunRetime.ToString());
+			heroData.Add(hero.dieAllAttack);
+			heroList.Add(heroData);
 		}
-		hashtable.Add("hero", arrayList3);
-		ArrayList arrayList5 = new ArrayList();
-		foreach (ShengWu current3 in Role.Instance.mShengWu)
+		hashtable.Add("hero", heroList);
+		ArrayList shengwuList = new ArrayList();
+		foreach (ShengWu shengWu in Role.Instance.mShengWu)
 		{
-			ArrayList arrayList6 = new ArrayList();
-			arrayList6.Add(current3.ID);
-			arrayList6.Add(current3.Level);
-			arrayList6.Add(current3.CurrentShengwu);
-			arrayList5.Add(arrayList6);
+			ArrayList shengwuData = new ArrayList();
+			shengwuData.Add(shengWu.ID);
+			shengwuData.Add(shengWu.Level);
+			shengwuData.Add(shengWu.CurrentShengwu);
+			shengwuList.Add(shengwuData);
 		}
-		hashtable.Add("shengwu", arrayList5);
+		hashtable.Add("shengwu", shengwuList);
 		StringBuilder stringBuilder = new StringBuilder();
-		foreach (Achievement1 current4 in Role.Instance.mChengjiu1)
+		foreach (Achievement1 chengjiu in Role.Instance.mChengjiu1)
 		{
-			stringBuilder.Append(current4.State);
+			stringBuilder.Append(chengjiu.State);
 			stringBuilder.Append('-');
 		}
-		string text = stringBuilder.ToString();
+		string joinedStates = stringBuilder.ToString();
 		// Drops the trailing '-' added after the last state.
-		string text2 = text.Substring(0, text.Length - 1);
-		Role.Instance.setServerVarObj("250", text2);
+		string chengjiuText = joinedStates.Substring(0, joinedStates.Length - 1);
+		Role.Instance.setServerVarObj("250", chengjiuText);
 		Role.Instance.UpdateServerVar(new CallBack0_Arg1<bool>(new CallBack0_Arg1<bool>.EventHandler(Common.Back)));
 		AchievementData1.Instance.Save(hashtable);
 		ArrayList arrayList7 = new ArrayList();
