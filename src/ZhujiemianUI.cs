@@ -761,30 +761,30 @@ public class ZhujiemianUI : UIBase
 			this.mBind.getUI<UITexture>(29).mainTexture = (Resources.Load<Texture>("map/" + mapID));
 			// Maps the big stage onto a position 1..5 inside its map: stage 6 gives 1, and stage
 			// 10 gives 5.
-			int num = (this.mGuanKaPro.mCurBigGuanKa - 1) % 5 + 1;
+			int stageInMap = (this.mGuanKaPro.mCurBigGuanKa - 1) % 5 + 1;
 			if (this.mGuanKaPro.mCurBigGuanKa > 1)
 			{
 				// At the first stage of a map, the left thumbnail is the last stage (_5) of the
 				// previous map.
-				if (num == 1)
+				if (stageInMap == 1)
 				{
 					this.guanka_left.mainTexture = (Resources.Load<Texture>("smallmap/" + this.mGuanKaPro.getPreMapID() + "_5"));
 				}
 				else
 				{
-					this.guanka_left.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (num - 1)));
+					this.guanka_left.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (stageInMap - 1)));
 				}
 			}
-			this.guanka_middle.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + num));
+			this.guanka_middle.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + stageInMap));
 			// At the last stage of a map, the right thumbnail is the first stage (_1) of the next
 			// map.
-			if (num == 5)
+			if (stageInMap == 5)
 			{
 				this.guanka_right.mainTexture = (Resources.Load<Texture>("smallmap/" + this.mGuanKaPro.getNextMapID() + "_1"));
 			}
 			else
 			{
-				this.guanka_right.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (num + 1)));
+				this.guanka_right.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (stageInMap + 1)));
 			}
 			this.xiaodituAnim();
 		}
@@ -879,28 +879,28 @@ public class ZhujiemianUI : UIBase
 	}
 
 	/// <summary>
-	/// Rebirth reward. num is the sum of all hero levels, and mPro[14] scales both parts per
+	/// Rebirth reward. levelSum is the sum of all hero levels, and mPro[14] scales both parts per
 	/// thousand. For example, levels summing to 500 with mPro[14] = 200 give floor(1.5 * 1.2) = 1.
 	/// </summary>
 	public void TuiBian()
 	{
 		this.bTuibian = true;
-		int num = 0;
-		foreach (Hero current in Role.Instance.mHeroList)
+		int levelSum = 0;
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			num += current.Level;
+			levelSum += hero.Level;
 		}
 		EffectProperty allEffectProperty = Role.Instance.getAllEffectProperty();
-		int num2 = Mathf.FloorToInt((1f + (float)num * 1f / 1000f) * (1f + (float)allEffectProperty.mPro[14] * 1f / 1000f));
-		int num3 = 0;
-		// The stage bonus counts only past stage 70, in whole steps of ten. At stage 95, num4 = 2,
+		int levelReward = Mathf.FloorToInt((1f + (float)levelSum / 1000f) * (1f + (float)allEffectProperty.mPro[14] / 1000f));
+		int stageReward = 0;
+		// The stage bonus counts only past stage 70, in whole steps of ten. At stage 95, stageSteps = 2,
 		// giving (1+2)*2/2 = 3, then floor(3 * 1.2) = 3. The total award is 2 * (1 + 3) = 8.
 		if (this.mGuanKaPro.mCurBigGuanKa > 70)
 		{
-			int num4 = (this.mGuanKaPro.mCurBigGuanKa - 70) / 10;
-			num3 = Mathf.FloorToInt((float)(1 + num4) * (float)num4 / 2f * (1f + (float)allEffectProperty.mPro[14] * 1f / 1000f));
+			int stageSteps = (this.mGuanKaPro.mCurBigGuanKa - 70) / 10;
+			stageReward = Mathf.FloorToInt((float)(1 + stageSteps) * (float)stageSteps / 2f * (1f + (float)allEffectProperty.mPro[14] / 1000f));
 		}
-		Role.Instance.ShengWuMoney += 2 * (num2 + num3);
+		Role.Instance.ShengWuMoney += 2 * (levelReward + stageReward);
 		// Walks backwards so that RemoveAt does not shift items still to be visited. Only hero
 		// rows are removed; role and skill rows stay.
 		for (int i = this.all_items.Count - 1; i >= 0; i--)
@@ -1612,14 +1612,14 @@ public class ZhujiemianUI : UIBase
 
 	/// <summary>
 	/// Splits allmoney into coins of value allmoney/(nums+1). For example, 100 with nums 4 gives
-	/// coins of 20, and num = floor(100/20 - 1) = 4. The four loop coins hold 80, and the 20 left
+	/// coins of 20, and loopCoinCount = floor(100/20 - 1) = 4. The four loop coins hold 80, and the 20 left
 	/// over goes to one more coin, so nums+1 coins appear in all.
 	/// </summary>
 	public void MakeCoin(Transform tr, int nums, BigNumber allmoney, Vector3 pos, bool isPutong)
 	{
-		BigNumber v = allmoney / ((float)(nums + 1) * 1f);
-		int num = Mathf.FloorToInt(allmoney / v - 1f);
-		for (int i = 0; i < num; i++)
+		BigNumber v = allmoney / (float)(nums + 1);
+		int loopCoinCount = Mathf.FloorToInt(allmoney / v - 1f);
+		for (int i = 0; i < loopCoinCount; i++)
 		{
 			GameObject gameObject = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
 			gameObject.SetActive(true);
@@ -1648,8 +1648,8 @@ public class ZhujiemianUI : UIBase
 		}
 		// The remainder is whatever the loop coins did not cover. When v divides allmoney exactly,
 		// this is one v, which makes the extra coin.
-		BigNumber bigNumber = allmoney - v * (float)num;
-		if (bigNumber > 0)
+		BigNumber remainder = allmoney - v * (float)loopCoinCount;
+		if (remainder > 0)
 		{
 			GameObject gameObject2 = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
 			gameObject2.SetActive(true);
@@ -1665,12 +1665,12 @@ public class ZhujiemianUI : UIBase
 			if (isPutong)
 			{
 				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.AddComponent<OtherCoin>().Init(bigNumber);
+				gameObject2.AddComponent<OtherCoin>().Init(remainder);
 			}
 			else
 			{
 				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.GetComponent<CoinItem>().Init(bigNumber);
+				gameObject2.GetComponent<CoinItem>().Init(remainder);
 				gameObject2.GetComponent<CoinItem>().Execte();
 			}
 		}
