@@ -154,7 +154,7 @@ public class ZhujiemianUI : UIBase
 
 	private BigNumber mAllHurt = new BigNumber(0f, 0);
 
-	private int num = 1;
+	private int attackAnimIndex = 1;
 
 	private Hero currenthero;
 
@@ -969,12 +969,12 @@ public class ZhujiemianUI : UIBase
 			{
 				this.oncliktime -= this.attacktime;
 				this.FengshenAttack();
-				Role.Instance.roleController.GetAnimator().Play("gongji" + this.num);
+				Role.Instance.roleController.GetAnimator().Play("gongji" + this.attackAnimIndex);
 				// Attack animation index cycles 1..5.
-				this.num++;
-				if (this.num >= 6)
+				this.attackAnimIndex++;
+				if (this.attackAnimIndex >= 6)
 				{
-					this.num = 1;
+					this.attackAnimIndex = 1;
 				}
 			}
 		}
@@ -1012,31 +1012,31 @@ public class ZhujiemianUI : UIBase
 			{
 				this.fivetime -= 5f;
 				UnityEngine.Debug.Log("计算随机死亡概率");
-				float num = UnityEngine.Random.Range(0f, 1f);
+				float dieRoll = UnityEngine.Random.Range(0f, 1f);
 				float heroDieprobability = this.mGuanKaPro.getHeroDieprobability(Mathf.FloorToInt(this.fbossCD));
-				UnityEngine.Debug.Log(num);
+				UnityEngine.Debug.Log(dieRoll);
 				UnityEngine.Debug.Log(heroDieprobability);
 				// A protection prop, ids 10 or 11 when loaded, sets ProteceHero and skips the roll
 				// entirely.
 				if (!Role.Instance.ProteceHero)
 				{
-					if (num < heroDieprobability)
+					if (dieRoll < heroDieprobability)
 					{
 						UnityEngine.Debug.Log("英雄要死亡");
 						// Only living heroes can be picked. When all are dead, nothing happens.
-						List<Hero> list = Role.Instance.mHeroList.FindAll((Hero c) => !c.IsDead);
-						if (list.Count != 0)
+						List<Hero> aliveHeroes = Role.Instance.mHeroList.FindAll((Hero c) => !c.IsDead);
+						if (aliveHeroes.Count != 0)
 						{
-							int index = UnityEngine.Random.Range(0, list.Count);
-							Hero hero = list[index];
-							GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "BOSSshandian_texiao")) as GameObject;
-							gameObject.transform.parent = this.panel_dianji.transform;
-							gameObject.transform.localPosition = hero.getPositionVe3();
-							gameObject.AddComponent<EffectSpeedControl>();
-							GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "siwang_texiao")) as GameObject;
-							gameObject2.transform.parent = this.panel_dianji.transform;
-							gameObject2.transform.localPosition = hero.getPositionVe3();
-							gameObject2.AddComponent<EffectSpeedControl>();
+							int index = UnityEngine.Random.Range(0, aliveHeroes.Count);
+							Hero hero = aliveHeroes[index];
+							GameObject shandianEffect = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "BOSSshandian_texiao")) as GameObject;
+							shandianEffect.transform.parent = this.panel_dianji.transform;
+							shandianEffect.transform.localPosition = hero.getPositionVe3();
+							shandianEffect.AddComponent<EffectSpeedControl>();
+							GameObject siwangEffect = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "siwang_texiao")) as GameObject;
+							siwangEffect.transform.parent = this.panel_dianji.transform;
+							siwangEffect.transform.localPosition = hero.getPositionVe3();
+							siwangEffect.AddComponent<EffectSpeedControl>();
 							hero.IsDead = true;
 							// The dead hero is queued for the popup, and the boss name is kept for
 							// its text.
@@ -1077,20 +1077,20 @@ public class ZhujiemianUI : UIBase
 		{
 			this.mbDateChange = false;
 			Role.Instance.DataChange();
-			foreach (UIBase current in this.all_items)
+			foreach (UIBase item in this.all_items)
 			{
-				current.RefreshData();
+				item.RefreshData();
 			}
 			this.UpdateData();
 		}
-		foreach (Hero current2 in Role.Instance.mHeroList)
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			current2.Update(Time.deltaTime);
+			hero.Update(Time.deltaTime);
 			// Heroes hit only while a monster exists and still has health on the bar. This keeps
 			// damage off a dying monster.
-			if (this.enemy && this.guaiwu_xuetiao.value != 0f && !current2.IsDead && current2.canAttack(Time.deltaTime))
+			if (this.enemy && this.guaiwu_xuetiao.value != 0f && !hero.IsDead && hero.canAttack(Time.deltaTime))
 			{
-				this.MonsterHurt(current2.getAllLevelAttack());
+				this.MonsterHurt(hero.getAllLevelAttack());
 			}
 		}
 		Role.Instance.Update(Time.deltaTime);
@@ -1308,11 +1308,11 @@ public class ZhujiemianUI : UIBase
 		// this one.
 		this.inputtime = Time.time;
 		Role.Instance.roleController.UpdateSpeed(this.speedtime);
-		Role.Instance.roleController.GetAnimator().Play("gongji" + this.num);
-		this.num++;
-		if (this.num >= 6)
+		Role.Instance.roleController.GetAnimator().Play("gongji" + this.attackAnimIndex);
+		this.attackAnimIndex++;
+		if (this.attackAnimIndex >= 6)
 		{
-			this.num = 1;
+			this.attackAnimIndex = 1;
 		}
 		// A monster already playing its death animation takes no more tap damage.
 		if (this.enemy && !this.enemy.IsName("siwang"))
