@@ -559,54 +559,54 @@ public class ZhujiemianUI : UIBase
 		this.panel_Secen = this.mBind.getObject<GameObject>(8);
 		this.hud_text = this.makehanghai.GetComponent<HUDText>();
 		this.mbossCD = this.mBind.getUI<UILabel>(26);
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Model/zhujue01")) as GameObject;
-		gameObject.transform.parent = this.panel_dianji.transform;
-		gameObject.transform.localScale = new Vector3(80f, 80f, 80f);
-		gameObject.transform.localPosition = new Vector3(0f, 45f, 0f);
-		Role.Instance.SetController(gameObject.GetComponentInChildren<BaseController>());
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(this.zhujueobj) as GameObject;
-		gameObject2.transform.parent = this.mGrid_zhujue.transform;
-		gameObject2.transform.localPosition = Vector3.one;
-		gameObject2.transform.localScale = Vector3.one;
-		gameObject2.SetActive(true);
-		this.zhujueitem = gameObject2.AddComponent<RoleItem>();
+		GameObject zhujueModel = UnityEngine.Object.Instantiate(Resources.Load("Model/zhujue01")) as GameObject;
+		zhujueModel.transform.parent = this.panel_dianji.transform;
+		zhujueModel.transform.localScale = new Vector3(80f, 80f, 80f);
+		zhujueModel.transform.localPosition = new Vector3(0f, 45f, 0f);
+		Role.Instance.SetController(zhujueModel.GetComponentInChildren<BaseController>());
+		GameObject zhujueRow = UnityEngine.Object.Instantiate(this.zhujueobj) as GameObject;
+		zhujueRow.transform.parent = this.mGrid_zhujue.transform;
+		zhujueRow.transform.localPosition = Vector3.one;
+		zhujueRow.transform.localScale = Vector3.one;
+		zhujueRow.SetActive(true);
+		this.zhujueitem = zhujueRow.AddComponent<RoleItem>();
 		this.zhujueitem.Init(Role.Instance);
 		Role.Instance.MoneyEvent += new BaseProperty.MoneyEventHandler(this.MoneyEventHandler);
 		// Reassigning the same value raises MoneyEvent so the labels fill in at once.
 		Role.Instance.Money = Role.Instance.Money;
 		BaseProperty.GlobalPropEvent += new BaseProperty.GlobalProEventHandler(this.globalProChange);
 		this.all_items.Add(this.zhujueitem);
-		foreach (Hero current in Role.Instance.mHeroList)
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			GameObject gameObject3 = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
-			gameObject3.transform.parent = this.mGrid_yingxiong.transform;
-			gameObject3.transform.localPosition = Vector3.one;
-			gameObject3.transform.localScale = Vector3.one;
-			gameObject3.SetActive(true);
-			HeroItem heroItem = gameObject3.AddComponent<HeroItem>();
-			heroItem.Init(current, new CallBack0(new CallBack0.EventHandler(this.ShowNextHeroAndSHilihua)));
+			GameObject heroRow = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
+			heroRow.transform.parent = this.mGrid_yingxiong.transform;
+			heroRow.transform.localPosition = Vector3.one;
+			heroRow.transform.localScale = Vector3.one;
+			heroRow.SetActive(true);
+			HeroItem heroItem = heroRow.AddComponent<HeroItem>();
+			heroItem.Init(hero, new CallBack0(new CallBack0.EventHandler(this.ShowNextHeroAndSHilihua)));
 			this.all_items.Add(heroItem);
-			UnityEngine.Debug.Log("小伙伴资源" + current.getRes());
-			GameObject gameObject4 = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + current.getRes())) as GameObject;
-			gameObject4.transform.parent = this.panel_dianji.transform;
-			gameObject4.transform.localPosition = current.getPositionVe3();
-			gameObject4.transform.localScale = new Vector3(60f, 60f, 60f);
-			current.setControl(gameObject4.GetComponentInChildren<BaseController>());
+			UnityEngine.Debug.Log("小伙伴资源" + hero.getRes());
+			GameObject heroModel = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + hero.getRes())) as GameObject;
+			heroModel.transform.parent = this.panel_dianji.transform;
+			heroModel.transform.localPosition = hero.getPositionVe3();
+			heroModel.transform.localScale = new Vector3(60f, 60f, 60f);
+			hero.setControl(heroModel.GetComponentInChildren<BaseController>());
 			// Reassigning IsDead applies the dead state to the newly attached model.
-			current.IsDead = current.IsDead;
+			hero.IsDead = hero.IsDead;
 		}
 		// Adds the row for the next hero that can be recruited, after the owned heroes.
 		this.ShowNextHero();
 		this.CreateShop();
-		foreach (SkillRole current2 in Role.Instance.mSkill)
+		foreach (SkillRole skillRole in Role.Instance.mSkill)
 		{
-			GameObject gameObject5 = UnityEngine.Object.Instantiate(this.jinengobj) as GameObject;
-			gameObject5.transform.parent = this.mGrid_zhujue.transform;
-			gameObject5.transform.localPosition = Vector3.one;
-			gameObject5.transform.localScale = Vector3.one;
-			gameObject5.SetActive(true);
-			SkillItem skillItem = gameObject5.AddComponent<SkillItem>();
-			skillItem.Init(current2);
+			GameObject skillRow = UnityEngine.Object.Instantiate(this.jinengobj) as GameObject;
+			skillRow.transform.parent = this.mGrid_zhujue.transform;
+			skillRow.transform.localPosition = Vector3.one;
+			skillRow.transform.localScale = Vector3.one;
+			skillRow.SetActive(true);
+			SkillItem skillItem = skillRow.AddComponent<SkillItem>();
+			skillItem.Init(skillRole);
 			this.all_items.Add(skillItem);
 		}
 		this.mGrid_zhujue.Reposition();
