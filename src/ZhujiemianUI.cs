@@ -657,14 +657,14 @@ public class ZhujiemianUI : UIBase
 
 	public void ShowBisai()
 	{
-		ArrayList arrayList = null;
+		ArrayList bisai = null;
 		if (this.mData.ContainsKey("bisai"))
 		{
-			arrayList = (this.mData["bisai"] as ArrayList);
+			bisai = (this.mData["bisai"] as ArrayList);
 		}
 		// The contest button shows on Wednesdays and Saturdays, or whenever a contest entry
 		// exists.
-		if (GameTime.Instance.Now.DayOfWeek == DayOfWeek.Wednesday || GameTime.Instance.Now.DayOfWeek == DayOfWeek.Saturday || (arrayList != null && Convert.ToInt32(arrayList[0]) > 1))
+		if (GameTime.Instance.Now.DayOfWeek == DayOfWeek.Wednesday || GameTime.Instance.Now.DayOfWeek == DayOfWeek.Saturday || (bisai != null && Convert.ToInt32(bisai[0]) > 1))
 		{
 			this.mBind.getEventTarget<UIEventTrigger>(13).gameObject.SetActive(true);
 			return;
@@ -674,23 +674,23 @@ public class ZhujiemianUI : UIBase
 
 	public void OnBisai()
 	{
-		ArrayList arrayList = null;
+		ArrayList bisai = null;
 		if (this.mData.ContainsKey("bisai"))
 		{
-			arrayList = (this.mData["bisai"] as ArrayList);
+			bisai = (this.mData["bisai"] as ArrayList);
 		}
 		// A three-item entry means the contest has ended and shows the reward screen; otherwise
 		// the running-contest screen is shown.
-		if (arrayList != null && Convert.ToInt32(arrayList[0]) > 1)
+		if (bisai != null && Convert.ToInt32(bisai[0]) > 1)
 		{
-			if (arrayList.Count == 3)
+			if (bisai.Count == 3)
 			{
 				UnityEngine.Debug.Log("比赛已经结束");
 				MainUIGameObjectManage.Instance.ShowUI<BiSaiLingJIangUI>(BiSaiLingJIangUI.uiname);
 			}
 			else
 			{
-				UnityEngine.Debug.Log("比赛ＩＤ：" + Convert.ToInt32(arrayList[0]));
+				UnityEngine.Debug.Log("比赛ＩＤ：" + Convert.ToInt32(bisai[0]));
 				MainUIGameObjectManage.Instance.ShowUI<BiSaiZhongUI>(BiSaiZhongUI.uiname);
 			}
 		}
@@ -935,10 +935,10 @@ public class ZhujiemianUI : UIBase
 		this.bTuibian = false;
 		this.mCreateMonsterTimer = null;
 		this.mGuanKaPro.Reset();
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Coin");
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] coins = GameObject.FindGameObjectsWithTag("Coin");
+		for (int i = 0; i < coins.Length; i++)
 		{
-			UnityEngine.Object.Destroy(array[i]);
+			UnityEngine.Object.Destroy(coins[i]);
 		}
 		Role.Instance.Money = new BigNumber(0f, 0);
 	}
@@ -1167,19 +1167,19 @@ public class ZhujiemianUI : UIBase
 				{
 					AchievementData1.Instance.MonsterCount += new BigNumber(1f, 0);
 				}
-				float num = 1f;
+				float fadeTime = 1f;
 				// A map is unlocked by finishing the last small stage of a big stage that is a
 				// multiple of five, in the normal state.
 				if (this.mGuanKaPro.mCurSmallGuanKa >= this.mGuanKaPro.GuanKaScale && this.mGuanKaPro.mCurBigGuanKa > 1 && this.mGuanKaPro.mCurBigGuanKa % 5 == 0 && this.mGuanKaPro.State == CheckpointProperty.TYPE.TYPE_CHONGGUAN)
 				{
 					MainUIGameObjectManage.Instance.ShowUI<QiehuanUI>(QiehuanUI.uiname).GetComponent<QiehuanUI>().Init(string.Format(this.mGuanKaPro.mapNames[this.mGuanKaPro.getNextMapID()], Mathf.FloorToInt((float)(this.mGuanKaPro.mCurBigGuanKa / (5 * this.mGuanKaPro.maxMap)) + 1f)), "解锁");
-					ArrayList arrayList = null;
+					ArrayList bisai = null;
 					if (this.mData.ContainsKey("bisai"))
 					{
-						arrayList = (this.mData["bisai"] as ArrayList);
+						bisai = (this.mData["bisai"] as ArrayList);
 					}
 					// Progress is reported only while a contest entry exists with id above 1.
-					if (arrayList != null && Convert.ToInt32(arrayList[0]) > 1)
+					if (bisai != null && Convert.ToInt32(bisai[0]) > 1)
 					{
 						GNetWork.Instance.sendMsg(8013, this.mGuanKaPro.mCurBigGuanKa, new CallBack0_Arg2<object, int>(new CallBack0_Arg2<object, int>.EventHandler(this.OnMsgBack)));
 					}
@@ -1190,7 +1190,7 @@ public class ZhujiemianUI : UIBase
 						Role.Instance.ShengWuMoney += (this.mGuanKaPro.mCurBigGuanKa - 70) / 10;
 					}
 				}
-				TweenAlpha.Begin(this.enemy.gameObject, num, 0f);
+				TweenAlpha.Begin(this.enemy.gameObject, fadeTime, 0f);
 				if (this.enemy.name == "baoxiangguai")
 				{
 					this.MakeCoin(null, this.mGuanKaPro.getCoinCount() * 2, this.mGuanKaPro.getMonsterMoney() * 10f * (float)Role.Instance.doubleCoin, new Vector3(0f, 233f, -100f), false);
@@ -1199,9 +1199,9 @@ public class ZhujiemianUI : UIBase
 				{
 					this.MakeCoin(null, this.mGuanKaPro.getCoinCount(), this.mGuanKaPro.getMonsterMoney() * (float)Role.Instance.doubleCoin, new Vector3(0f, 233f, -100f), false);
 				}
-				// Death sequence: num seconds of fade, then the swap effect and removal, then 0.5
+				// Death sequence: fadeTime seconds of fade, then the swap effect and removal, then 0.5
 				// s before GuanKaWin moves on. mCreateMonsterTimer always holds the pending step.
-				this.mCreateMonsterTimer = this.timer.register(num, new CallBack0(delegate
+				this.mCreateMonsterTimer = this.timer.register(fadeTime, new CallBack0(delegate
 				{
 					GameObject gameObject = poolManger.instance.Get("guaiwugenghuan", "Effect/") as GameObject;
 					gameObject.transform.parent = base.transform;
@@ -1339,8 +1339,8 @@ public class ZhujiemianUI : UIBase
 		// even with no monster present.
 		if (Role.Instance.getExtraMoneyScale() > 0f)
 		{
-			BigNumber bigNumber = this.mGuanKaPro.getMonsterMoney() * Role.Instance.getExtraMoneyScale();
-			this.MakeCoin(null, 2, bigNumber, new Vector3(0f, 233f, -100f), false);
+			BigNumber extraMoney = this.mGuanKaPro.getMonsterMoney() * Role.Instance.getExtraMoneyScale();
+			this.MakeCoin(null, 2, extraMoney, new Vector3(0f, 233f, -100f), false);
 		}
 	}
 
@@ -1751,11 +1751,11 @@ public class ZhujiemianUI : UIBase
 		switch (this.mCurItemType)
 		{
 		case ZhujiemianUI.ItemType.zhujue:
-			foreach (UIBase current in this.all_items)
+			foreach (UIBase item in this.all_items)
 			{
-				if (current is RoleItem)
+				if (item is RoleItem)
 				{
-					current.IsShowSecondButton(this.ZhujueShow);
+					item.IsShowSecondButton(this.ZhujueShow);
 					this.ZhujueShow = !this.ZhujueShow;
 					this.SetBool(this.ZhujueShow);
 					break;
@@ -1763,11 +1763,11 @@ public class ZhujiemianUI : UIBase
 			}
 			break;
 		case ZhujiemianUI.ItemType.yingxiong:
-			foreach (UIBase current2 in this.all_items)
+			foreach (UIBase item in this.all_items)
 			{
-				if (current2 is HeroItem)
+				if (item is HeroItem)
 				{
-					current2.IsShowSecondButton(this.HeroShow);
+					item.IsShowSecondButton(this.HeroShow);
 				}
 			}
 			this.HeroShow = !this.HeroShow;
@@ -1866,29 +1866,29 @@ public class ZhujiemianUI : UIBase
 
 	public void SHowBossNameAnim()
 	{
-		GameObject gameObject = this.mBind.getObject<GameObject>(13);
-		for (int i = 0; i < gameObject.transform.childCount; i++)
+		GameObject bossMingzi = this.mBind.getObject<GameObject>(13);
+		for (int i = 0; i < bossMingzi.transform.childCount; i++)
 		{
 			// Integer division: only stages 1 to 4 give 0 and get the larger boss name.
 			if (this.mGuanKaPro.mCurBigGuanKa / 5 == 0)
 			{
-				gameObject.transform.GetChild(i).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+				bossMingzi.transform.GetChild(i).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 			}
 			else
 			{
-				gameObject.transform.GetChild(i).transform.localScale = new Vector3(1f, 1f, 1f);
+				bossMingzi.transform.GetChild(i).transform.localScale = new Vector3(1f, 1f, 1f);
 			}
 		}
-		gameObject.GetComponent<BossMingziUI>().PlayForward();
+		bossMingzi.GetComponent<BossMingziUI>().PlayForward();
 	}
 
 	public void PlayMusic(string musicname)
 	{
 		if (MusicManager.Instance.Isopensound)
 		{
-			AudioSource component = this.mBind.getObject<GameObject>(14).GetComponent<AudioSource>();
-			component.clip = (Resources.Load("Music/" + musicname) as AudioClip);
-			component.Play();
+			AudioSource audioSource = this.mBind.getObject<GameObject>(14).GetComponent<AudioSource>();
+			audioSource.clip = (Resources.Load("Music/" + musicname) as AudioClip);
+			audioSource.Play();
 		}
 	}
 
@@ -1928,20 +1928,20 @@ public class ZhujiemianUI : UIBase
 
 	public void IsHasJiangli()
 	{
-		bool flag = false;
-		foreach (Achievement1 current in Common.Unique<Achievement1>(Role.Instance.mChengjiu1))
+		bool hasJiangli = false;
+		foreach (Achievement1 chengjiu in Common.Unique<Achievement1>(Role.Instance.mChengjiu1))
 		{
-			BigNumber valueByAcID = AchievementData1.Instance.getValueByAcID(current.getID());
-			BigNumber tiaojian = current.getTiaojian(current.State);
+			BigNumber valueByAcID = AchievementData1.Instance.getValueByAcID(chengjiu.getID());
+			BigNumber tiaojian = chengjiu.getTiaojian(chengjiu.State);
 			// State 5 counts as fully claimed. Any other achievement meeting its condition lights
 			// the badge.
-			if (valueByAcID >= tiaojian && current.State != 5)
+			if (valueByAcID >= tiaojian && chengjiu.State != 5)
 			{
-				flag = true;
+				hasJiangli = true;
 				break;
 			}
 		}
-		if (flag)
+		if (hasJiangli)
 		{
 			this.chengjiuSprite.gameObject.SetActive(true);
 			return;
