@@ -715,12 +715,12 @@ public class ZhujiemianUI : UIBase
 		if (this.currenthero != null)
 		{
 			this.destroybutton();
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
-			gameObject.transform.parent = this.mGrid_yingxiong.transform;
-			gameObject.transform.localPosition = Vector3.one;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SetActive(true);
-			HeroItem heroItem = gameObject.AddComponent<HeroItem>();
+			GameObject heroRow = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
+			heroRow.transform.parent = this.mGrid_yingxiong.transform;
+			heroRow.transform.localPosition = Vector3.one;
+			heroRow.transform.localScale = Vector3.one;
+			heroRow.SetActive(true);
+			HeroItem heroItem = heroRow.AddComponent<HeroItem>();
 			heroItem.Init(this.currenthero, new CallBack0(new CallBack0.EventHandler(this.ShowNextHeroAndSHilihua)));
 			this.all_items.Add(heroItem);
 			this.mGrid_yingxiong.Reposition();
@@ -739,12 +739,12 @@ public class ZhujiemianUI : UIBase
 			UnityEngine.Debug.Log("没有英雄了");
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + this.currenthero.getRes())) as GameObject;
-		gameObject.transform.parent = this.panel_dianji.transform;
-		gameObject.transform.localPosition = this.currenthero.getPositionVe3();
-		gameObject.transform.localScale = new Vector3(60f, 60f, 60f);
-		gameObject.GetComponentInChildren<BaseController>().PlayEffect(Common.SkillEffect, "zhaohuan_texiao");
-		this.currenthero.setControl(gameObject.GetComponentInChildren<BaseController>());
+		GameObject heroModel = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + this.currenthero.getRes())) as GameObject;
+		heroModel.transform.parent = this.panel_dianji.transform;
+		heroModel.transform.localPosition = this.currenthero.getPositionVe3();
+		heroModel.transform.localScale = new Vector3(60f, 60f, 60f);
+		heroModel.GetComponentInChildren<BaseController>().PlayEffect(Common.SkillEffect, "zhaohuan_texiao");
+		this.currenthero.setControl(heroModel.GetComponentInChildren<BaseController>());
 		this.ShowNextHero();
 		this.UpdateData();
 	}
@@ -1203,15 +1203,15 @@ public class ZhujiemianUI : UIBase
 				// s before GuanKaWin moves on. mCreateMonsterTimer always holds the pending step.
 				this.mCreateMonsterTimer = this.timer.register(fadeTime, new CallBack0(delegate
 				{
-					GameObject gameObject = poolManger.instance.Get("guaiwugenghuan", "Effect/") as GameObject;
-					gameObject.transform.parent = base.transform;
-					gameObject.transform.localPosition = new Vector3(0f, 200f, 0f);
-					gameObject.transform.localScale = new Vector3(125f, 125f, 0f);
-					gameObject.SetActive(true);
-					EffectSpeedControl effectSpeedControl = gameObject.GetComponent<EffectSpeedControl>();
+					GameObject genghuanEffect = poolManger.instance.Get("guaiwugenghuan", "Effect/") as GameObject;
+					genghuanEffect.transform.parent = base.transform;
+					genghuanEffect.transform.localPosition = new Vector3(0f, 200f, 0f);
+					genghuanEffect.transform.localScale = new Vector3(125f, 125f, 0f);
+					genghuanEffect.SetActive(true);
+					EffectSpeedControl effectSpeedControl = genghuanEffect.GetComponent<EffectSpeedControl>();
 					if (effectSpeedControl == null)
 					{
-						effectSpeedControl = gameObject.AddComponent<EffectSpeedControl>();
+						effectSpeedControl = genghuanEffect.AddComponent<EffectSpeedControl>();
 					}
 					effectSpeedControl.Speed = 1.5f;
 					effectSpeedControl.time = 1.5f;
@@ -1621,29 +1621,29 @@ public class ZhujiemianUI : UIBase
 		int loopCoinCount = Mathf.FloorToInt(allmoney / v - 1f);
 		for (int i = 0; i < loopCoinCount; i++)
 		{
-			GameObject gameObject = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
-			gameObject.SetActive(true);
-			gameObject.transform.parent = this.makehanghai.transform;
+			GameObject coin = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
+			coin.SetActive(true);
+			coin.transform.parent = this.makehanghai.transform;
 			if (tr == null)
 			{
-				gameObject.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
+				coin.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
 			}
 			else
 			{
-				gameObject.transform.localPosition = tr.localPosition;
+				coin.transform.localPosition = tr.localPosition;
 			}
 			// isPutong coins get a fresh OtherCoin component. Other coins reuse the CoinItem
 			// already on the pooled object and are started with Execte.
 			if (isPutong)
 			{
-				gameObject.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject.AddComponent<OtherCoin>().Init(v);
+				coin.transform.localScale = new Vector3(1f, 1f, 20f);
+				coin.AddComponent<OtherCoin>().Init(v);
 			}
 			else
 			{
-				gameObject.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject.GetComponent<CoinItem>().Init(v);
-				gameObject.GetComponent<CoinItem>().Execte();
+				coin.transform.localScale = new Vector3(1f, 1f, 20f);
+				coin.GetComponent<CoinItem>().Init(v);
+				coin.GetComponent<CoinItem>().Execte();
 			}
 		}
 		// The remainder is whatever the loop coins did not cover. When v divides allmoney exactly,
@@ -1651,27 +1651,27 @@ public class ZhujiemianUI : UIBase
 		BigNumber remainder = allmoney - v * (float)loopCoinCount;
 		if (remainder > 0)
 		{
-			GameObject gameObject2 = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
-			gameObject2.SetActive(true);
-			gameObject2.transform.parent = this.makehanghai.transform;
+			GameObject remainderCoin = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
+			remainderCoin.SetActive(true);
+			remainderCoin.transform.parent = this.makehanghai.transform;
 			if (tr == null)
 			{
-				gameObject2.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
+				remainderCoin.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
 			}
 			else
 			{
-				gameObject2.transform.localPosition = tr.localPosition;
+				remainderCoin.transform.localPosition = tr.localPosition;
 			}
 			if (isPutong)
 			{
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.AddComponent<OtherCoin>().Init(remainder);
+				remainderCoin.transform.localScale = new Vector3(1f, 1f, 20f);
+				remainderCoin.AddComponent<OtherCoin>().Init(remainder);
 			}
 			else
 			{
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.GetComponent<CoinItem>().Init(remainder);
-				gameObject2.GetComponent<CoinItem>().Execte();
+				remainderCoin.transform.localScale = new Vector3(1f, 1f, 20f);
+				remainderCoin.GetComponent<CoinItem>().Init(remainder);
+				remainderCoin.GetComponent<CoinItem>().Execte();
 			}
 		}
 	}
@@ -1680,12 +1680,12 @@ public class ZhujiemianUI : UIBase
 	{
 		for (int i = 0; i < num; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.dongtaizhunshi.gameObject) as GameObject;
-			gameObject.transform.parent = this.makehanghai.transform;
-			gameObject.transform.localPosition = v3;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SetActive(true);
-			gameObject.AddComponent<ZhuanShiItem>();
+			GameObject zhuanshi = UnityEngine.Object.Instantiate(this.dongtaizhunshi.gameObject) as GameObject;
+			zhuanshi.transform.parent = this.makehanghai.transform;
+			zhuanshi.transform.localPosition = v3;
+			zhuanshi.transform.localScale = Vector3.one;
+			zhuanshi.SetActive(true);
+			zhuanshi.AddComponent<ZhuanShiItem>();
 		}
 	}
 
@@ -1718,11 +1718,11 @@ public class ZhujiemianUI : UIBase
 
 	public void ShowBaoxiang(Vector3 v)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.baoxiangobj) as GameObject;
-		gameObject.SetActive(true);
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = v;
+		GameObject baoxiang = UnityEngine.Object.Instantiate(this.baoxiangobj) as GameObject;
+		baoxiang.SetActive(true);
+		baoxiang.transform.parent = base.transform;
+		baoxiang.transform.localScale = Vector3.one;
+		baoxiang.transform.localPosition = v;
 	}
 
 	/// <summary>
