@@ -20,7 +20,7 @@ public class ZhujiemianUI : UIBase
 
 	private static ZhujiemianUI instance;
 
-	private GameObject newsprite1;
+	private GameObject yingxiongNewSprite;
 
 	public GameObject newsprite2;
 
@@ -511,7 +511,7 @@ public class ZhujiemianUI : UIBase
 		MusicManager.Instance.MyEventMusic += new MusicManager.MyDelegateMusic(this.MusicPlay);
 		AchievementData.Instance.Init();
 		ZhujiemianUI.instance = this;
-		this.newsprite1 = this.mBind.getObject<GameObject>(10);
+		this.yingxiongNewSprite = this.mBind.getObject<GameObject>(10);
 		this.newsprite2 = this.mBind.getObject<GameObject>(11);
 		this.dongdaijingbi = this.mBind.getUI<UISprite>(27);
 		this.dongtaizhunshi = this.mBind.getUI<UISprite>(31);
@@ -1117,19 +1117,19 @@ public class ZhujiemianUI : UIBase
 		this.xiala_zhuanshilable.text = Role.Instance.Zhuanshi.ToString();
 		if (Role.Instance.getNextShowHero() == null)
 		{
-			this.newsprite1.SetActive(false);
+			this.yingxiongNewSprite.SetActive(false);
 		}
 		else if (Role.Instance.Money >= Role.Instance.getNextShowHero().getNextLevelMoney())
 		{
-			this.newsprite1.SetActive(true);
+			this.yingxiongNewSprite.SetActive(true);
 		}
 		else
 		{
-			this.newsprite1.SetActive(false);
+			this.yingxiongNewSprite.SetActive(false);
 		}
 		if (!Common.isShowNewHero)
 		{
-			this.newsprite1.SetActive(false);
+			this.yingxiongNewSprite.SetActive(false);
 		}
 		this.IsShowNewSprite();
 	}
@@ -1530,7 +1530,7 @@ public class ZhujiemianUI : UIBase
 			this.xial_shenqilable.enabled = false;
 			this.mBind.getUI<UIDragScrollView>(25).scrollView = this.mScorl_zhujue;
 			this.mBind.getObject<GameObject>(7).SetActive(true);
-			this.SetBool(this.ZhujueShow);
+			this.SetAllArrow(this.ZhujueShow);
 			break;
 		case ZhujiemianUI.ItemType.yingxiong:
 			this.mScorl_zhujue.gameObject.SetActive(false);
@@ -1554,7 +1554,7 @@ public class ZhujiemianUI : UIBase
 				this.mScorl_yingxiong.ResetPosition();
 				this.mScorl_yingxiong.enabled = false;
 			}
-			this.SetBool(this.HeroShow);
+			this.SetAllArrow(this.HeroShow);
 			break;
 		case ZhujiemianUI.ItemType.shenqi:
 			this.mScorl_zhujue.gameObject.SetActive(false);
@@ -1757,7 +1757,7 @@ public class ZhujiemianUI : UIBase
 				{
 					item.IsShowSecondButton(this.ZhujueShow);
 					this.ZhujueShow = !this.ZhujueShow;
-					this.SetBool(this.ZhujueShow);
+					this.SetAllArrow(this.ZhujueShow);
 					break;
 				}
 			}
@@ -1771,7 +1771,7 @@ public class ZhujiemianUI : UIBase
 				}
 			}
 			this.HeroShow = !this.HeroShow;
-			this.SetBool(this.HeroShow);
+			this.SetAllArrow(this.HeroShow);
 			break;
 		}
 	}
@@ -1779,7 +1779,7 @@ public class ZhujiemianUI : UIBase
 	/// <summary>
 	/// The arrow is flipped 180° on Y to show the collapsed state.
 	/// </summary>
-	private void SetBool(bool isshow)
+	private void SetAllArrow(bool isshow)
 	{
 		if (isshow)
 		{
@@ -1991,9 +1991,9 @@ public class ZhujiemianUI : UIBase
 	{
 		if (this.yuanhunUIbutton == null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.wuqishengjiobj) as GameObject;
-			gameObject.AddComponent<WuqiShengjiItem>();
-			this.yuanhunUIbutton = gameObject;
+			GameObject yuanhunButton = UnityEngine.Object.Instantiate(this.wuqishengjiobj) as GameObject;
+			yuanhunButton.AddComponent<WuqiShengjiItem>();
+			this.yuanhunUIbutton = yuanhunButton;
 		}
 		this.yuanhunUIbutton.transform.parent = this.mGrid_yingxiong.transform;
 		this.yuanhunUIbutton.transform.localPosition = Vector3.zero;
