@@ -98,7 +98,7 @@ public class SkillItem : UIBase
                 if (skillrole.Level == 0)
                 {
                     mBind.getUI<UILabel>(7).text = "解锁技能";
-                    ZhujiemianUI.Instance.newsprite2.SetActive(true);
+                    ZhujiemianUI.Instance.zhujueNewSprite.SetActive(true);
                     skillnextdmg.enabled = false;
                     newsprite.SetActive(true);
                 }

@@ -22,7 +22,7 @@ public class ZhujiemianUI : UIBase
 
 	private GameObject yingxiongNewSprite;
 
-	public GameObject newsprite2;
+	public GameObject zhujueNewSprite;
 
 	public CheckpointProperty mGuanKaPro = new CheckpointProperty();
 
@@ -512,7 +512,7 @@ public class ZhujiemianUI : UIBase
 		AchievementData.Instance.Init();
 		ZhujiemianUI.instance = this;
 		this.yingxiongNewSprite = this.mBind.getObject<GameObject>(10);
-		this.newsprite2 = this.mBind.getObject<GameObject>(11);
+		this.zhujueNewSprite = this.mBind.getObject<GameObject>(11);
 		this.dongdaijingbi = this.mBind.getUI<UISprite>(27);
 		this.dongtaizhunshi = this.mBind.getUI<UISprite>(31);
 		this.zhujueobj = this.mBind.getObject<GameObject>(1);
@@ -1858,10 +1858,10 @@ public class ZhujiemianUI : UIBase
 		}
 		if (Role.Instance.Money >= skillRole.getMoney() && Role.Instance.Level >= skillRole.getNeedLevel() && skillRole.getName() != "蜕变")
 		{
-			this.newsprite2.SetActive(true);
+			this.zhujueNewSprite.SetActive(true);
 			return;
 		}
-		this.newsprite2.SetActive(false);
+		this.zhujueNewSprite.SetActive(false);
 	}
 
 	public void SHowBossNameAnim()
