@@ -20,9 +20,9 @@ public class ZhujiemianUI : UIBase
 
 	private static ZhujiemianUI instance;
 
-	private GameObject newsprite1;
+	private GameObject yingxiongNewSprite;
 
-	public GameObject newsprite2;
+	public GameObject zhujueNewSprite;
 
 	public CheckpointProperty mGuanKaPro = new CheckpointProperty();
 
@@ -154,7 +154,7 @@ public class ZhujiemianUI : UIBase
 
 	private BigNumber mAllHurt = new BigNumber(0f, 0);
 
-	private int num = 1;
+	private int attackAnimIndex = 1;
 
 	private Hero currenthero;
 
@@ -233,55 +233,55 @@ public class ZhujiemianUI : UIBase
 		Role.Instance.mServerVar = Serialize.getHashtableFromHashtable(hashtable, "var");
 		// Server var "250" holds achievement states joined by '-', one per mChengjiu1 entry in
 		// list order.
-		string text = Convert.ToString(Role.Instance.getServerVarObj("250"));
-		if (!string.IsNullOrEmpty(text))
+		string chengjiuText = Convert.ToString(Role.Instance.getServerVarObj("250"));
+		if (!string.IsNullOrEmpty(chengjiuText))
 		{
-			string[] array = text.Split(new char[]
+			string[] chengjiuStates = chengjiuText.Split(new char[]
 			{
 				'-'
 			});
 			for (int i = 0; i < Role.Instance.mChengjiu1.Count; i++)
 			{
-				Role.Instance.mChengjiu1[i].State = int.Parse(array[i]);
+				Role.Instance.mChengjiu1[i].State = int.Parse(chengjiuStates[i]);
 			}
 		}
 		GameTime.Instance.SetTime(Serialize.getIntFromHashtable(hashtable, "time"));
 		AchievementData1.Instance.Init(hashtable);
-		ArrayList arrayList = hashtable["skill"] as ArrayList;
-		if (arrayList != null)
+		ArrayList skillList = hashtable["skill"] as ArrayList;
+		if (skillList != null)
 		{
 			// A skill entry is [id, level, fire time]. Ids with no matching skill are skipped.
-			foreach (ArrayList arrayList2 in arrayList)
+			foreach (ArrayList skillData in skillList)
 			{
-				int id = Convert.ToInt32(arrayList2[0]);
-				int level = Convert.ToInt32(arrayList2[1]);
-				int mFireSkillTime = Convert.ToInt32(arrayList2[2]);
-				foreach (SkillRole current in Role.Instance.mSkill)
+				int id = Convert.ToInt32(skillData[0]);
+				int level = Convert.ToInt32(skillData[1]);
+				int mFireSkillTime = Convert.ToInt32(skillData[2]);
+				foreach (SkillRole skillRole in Role.Instance.mSkill)
 				{
-					if (current.ID == id)
+					if (skillRole.ID == id)
 					{
-						current.Level = level;
-						current.mFireSkillTime = mFireSkillTime;
+						skillRole.Level = level;
+						skillRole.mFireSkillTime = mFireSkillTime;
 						break;
 					}
 				}
 			}
 		}
-		ArrayList arrayList3 = hashtable["hero"] as ArrayList;
-		if (arrayList3 != null)
+		ArrayList heroList = hashtable["hero"] as ArrayList;
+		if (heroList != null)
 		{
-			foreach (ArrayList arrayList4 in arrayList3)
+			foreach (ArrayList heroData in heroList)
 			{
 				// A hero entry is [id, level, unlocked skill count, dead, run time, attack at
 				// death].
-				int id2 = Convert.ToInt32(arrayList4[0]);
-				int level2 = Convert.ToInt32(arrayList4[1]);
-				int num = Convert.ToInt32(arrayList4[2]);
-				bool isDead = Convert.ToBoolean(arrayList4[3]);
-				long runRetime = Convert.ToInt64(arrayList4[4]);
-				string dieAllAttack = Convert.ToString(arrayList4[5]);
-				Hero herobyId = Role.Instance.getHerobyId(id2);
-				herobyId.Level = level2;
+				int heroId = Convert.ToInt32(heroData[0]);
+				int heroLevel = Convert.ToInt32(heroData[1]);
+				int skillCount = Convert.ToInt32(heroData[2]);
+				bool isDead = Convert.ToBoolean(heroData[3]);
+				long runRetime = Convert.ToInt64(heroData[4]);
+				string dieAllAttack = Convert.ToString(heroData[5]);
+				Hero herobyId = Role.Instance.getHerobyId(heroId);
+				herobyId.Level = heroLevel;
 				herobyId.IsDead = isDead;
 				herobyId.dieAllAttack = dieAllAttack;
 				UnityEngine.Debug.Log("保存的攻击力" + dieAllAttack);
@@ -293,30 +293,30 @@ public class ZhujiemianUI : UIBase
 				}
 				// Save stores how many leading skills are unlocked. Loading unlocks that many from
 				// the first.
-				for (int j = 0; j < num; j++)
+				for (int j = 0; j < skillCount; j++)
 				{
 					herobyId.mSkill[j].Level = 1;
 				}
 				Role.Instance.AddHero(herobyId);
 			}
 		}
-		ArrayList arrayList5 = hashtable["shengwu"] as ArrayList;
-		if (arrayList5 != null)
+		ArrayList shengwuList = hashtable["shengwu"] as ArrayList;
+		if (shengwuList != null)
 		{
-			foreach (ArrayList arrayList6 in arrayList5)
+			foreach (ArrayList shengwuData in shengwuList)
 			{
-				int num2 = Convert.ToInt32(arrayList6[0]);
-				int level3 = Convert.ToInt32(arrayList6[1]);
-				int currentShengwu = Convert.ToInt32(arrayList6[2]);
+				int shengwuId = Convert.ToInt32(shengwuData[0]);
+				int shengwuLevel = Convert.ToInt32(shengwuData[1]);
+				int currentShengwu = Convert.ToInt32(shengwuData[2]);
 				// A saved artifact leaves the remaining pool and joins the owned list. The break
 				// matters because the pool is modified while enumerating it.
-				foreach (Dictionary<string, string> current2 in Role.Instance.mRemaindShengWu)
+				foreach (Dictionary<string, string> shengwuConfig in Role.Instance.mRemaindShengWu)
 				{
-					if (current2["ID"] == num2.ToString())
+					if (shengwuConfig["ID"] == shengwuId.ToString())
 					{
-						ShengWu shengWu = new ShengWu(current2);
-						Role.Instance.mRemaindShengWu.Remove(current2);
-						shengWu.Level = level3;
+						ShengWu shengWu = new ShengWu(shengwuConfig);
+						Role.Instance.mRemaindShengWu.Remove(shengwuConfig);
+						shengWu.Level = shengwuLevel;
 						shengWu.CurrentShengwu = currentShengwu;
 						Role.Instance.mShengWu.Add(shengWu);
 						break;
@@ -405,67 +405,67 @@ public class ZhujiemianUI : UIBase
 		hashtable.Add("ShengWuMoney", Role.Instance.ShengWuMoney);
 		hashtable.Add("Zhuanshi", Role.Instance.Zhuanshi);
 		hashtable.Add("BaoxiangNum", Role.Instance.BaoxiangguaiNum);
-		ArrayList arrayList = new ArrayList();
-		foreach (SkillRole current in Role.Instance.mSkill)
+		ArrayList skillList = new ArrayList();
+		foreach (SkillRole skillRole in Role.Instance.mSkill)
 		{
-			if (current.Level > 0)
+			if (skillRole.Level > 0)
 			{
-				ArrayList arrayList2 = new ArrayList();
-				arrayList2.Add(current.ID);
-				arrayList2.Add(current.Level);
-				arrayList2.Add(current.mFireSkillTime);
-				arrayList.Add(arrayList2);
+				ArrayList skillData = new ArrayList();
+				skillData.Add(skillRole.ID);
+				skillData.Add(skillRole.Level);
+				skillData.Add(skillRole.mFireSkillTime);
+				skillList.Add(skillData);
 			}
 		}
-		hashtable.Add("skill", arrayList);
-		ArrayList arrayList3 = new ArrayList();
+		hashtable.Add("skill", skillList);
+		ArrayList heroList = new ArrayList();
 		// Counts leading unlocked skills and stops at the first locked one, matching how Init
 		// restores them.
-		foreach (Hero current2 in Role.Instance.mHeroList)
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			int num = 0;
-			foreach (SkillHero skillHero in current2.mSkill)
+			int skillCount = 0;
+			foreach (SkillHero skillHero in hero.mSkill)
 			{
 				if (skillHero.Level > 0)
 				{
-					num++;
+					skillCount++;
 				}
 				else
 				{
 					break;
 				}
 			}
-			ArrayList arrayList4 = new ArrayList();
-			arrayList4.Add(current2.ID);
-			arrayList4.Add(current2.Level);
-			arrayList4.Add(num);
-			arrayList4.Add(current2.IsDead);
+			ArrayList heroData = new ArrayList();
+			heroData.Add(hero.ID);
+			heroData.Add(hero.Level);
+			heroData.Add(skillCount);
+			heroData.Add(hero.IsDead);
 			// Time values are written as strings; Init converts them back with Convert.
-			arrayList4.Add(current2.RunRetime.ToString());
-			arrayList4.Add(current2.dieAllAttack);
-			arrayList3.Add(arrayList4);
+			heroData.Add(hero.RunRetime.ToString());
+			heroData.Add(hero.dieAllAttack);
+			heroList.Add(heroData);
 		}
-		hashtable.Add("hero", arrayList3);
-		ArrayList arrayList5 = new ArrayList();
-		foreach (ShengWu current3 in Role.Instance.mShengWu)
+		hashtable.Add("hero", heroList);
+		ArrayList shengwuList = new ArrayList();
+		foreach (ShengWu shengWu in Role.Instance.mShengWu)
 		{
-			ArrayList arrayList6 = new ArrayList();
-			arrayList6.Add(current3.ID);
-			arrayList6.Add(current3.Level);
-			arrayList6.Add(current3.CurrentShengwu);
-			arrayList5.Add(arrayList6);
+			ArrayList shengwuData = new ArrayList();
+			shengwuData.Add(shengWu.ID);
+			shengwuData.Add(shengWu.Level);
+			shengwuData.Add(shengWu.CurrentShengwu);
+			shengwuList.Add(shengwuData);
 		}
-		hashtable.Add("shengwu", arrayList5);
+		hashtable.Add("shengwu", shengwuList);
 		StringBuilder stringBuilder = new StringBuilder();
-		foreach (Achievement1 current4 in Role.Instance.mChengjiu1)
+		foreach (Achievement1 chengjiu in Role.Instance.mChengjiu1)
 		{
-			stringBuilder.Append(current4.State);
+			stringBuilder.Append(chengjiu.State);
 			stringBuilder.Append('-');
 		}
-		string text = stringBuilder.ToString();
+		string joinedStates = stringBuilder.ToString();
 		// Drops the trailing '-' added after the last state.
-		string text2 = text.Substring(0, text.Length - 1);
-		Role.Instance.setServerVarObj("250", text2);
+		string chengjiuText = joinedStates.Substring(0, joinedStates.Length - 1);
+		Role.Instance.setServerVarObj("250", chengjiuText);
 		Role.Instance.UpdateServerVar(new CallBack0_Arg1<bool>(new CallBack0_Arg1<bool>.EventHandler(Common.Back)));
 		AchievementData1.Instance.Save(hashtable);
 		ArrayList arrayList7 = new ArrayList();
@@ -511,8 +511,8 @@ public class ZhujiemianUI : UIBase
 		MusicManager.Instance.MyEventMusic += new MusicManager.MyDelegateMusic(this.MusicPlay);
 		AchievementData.Instance.Init();
 		ZhujiemianUI.instance = this;
-		this.newsprite1 = this.mBind.getObject<GameObject>(10);
-		this.newsprite2 = this.mBind.getObject<GameObject>(11);
+		this.yingxiongNewSprite = this.mBind.getObject<GameObject>(10);
+		this.zhujueNewSprite = this.mBind.getObject<GameObject>(11);
 		this.dongdaijingbi = this.mBind.getUI<UISprite>(27);
 		this.dongtaizhunshi = this.mBind.getUI<UISprite>(31);
 		this.zhujueobj = this.mBind.getObject<GameObject>(1);
@@ -559,54 +559,54 @@ public class ZhujiemianUI : UIBase
 		this.panel_Secen = this.mBind.getObject<GameObject>(8);
 		this.hud_text = this.makehanghai.GetComponent<HUDText>();
 		this.mbossCD = this.mBind.getUI<UILabel>(26);
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Model/zhujue01")) as GameObject;
-		gameObject.transform.parent = this.panel_dianji.transform;
-		gameObject.transform.localScale = new Vector3(80f, 80f, 80f);
-		gameObject.transform.localPosition = new Vector3(0f, 45f, 0f);
-		Role.Instance.SetController(gameObject.GetComponentInChildren<BaseController>());
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(this.zhujueobj) as GameObject;
-		gameObject2.transform.parent = this.mGrid_zhujue.transform;
-		gameObject2.transform.localPosition = Vector3.one;
-		gameObject2.transform.localScale = Vector3.one;
-		gameObject2.SetActive(true);
-		this.zhujueitem = gameObject2.AddComponent<RoleItem>();
+		GameObject zhujueModel = UnityEngine.Object.Instantiate(Resources.Load("Model/zhujue01")) as GameObject;
+		zhujueModel.transform.parent = this.panel_dianji.transform;
+		zhujueModel.transform.localScale = new Vector3(80f, 80f, 80f);
+		zhujueModel.transform.localPosition = new Vector3(0f, 45f, 0f);
+		Role.Instance.SetController(zhujueModel.GetComponentInChildren<BaseController>());
+		GameObject zhujueRow = UnityEngine.Object.Instantiate(this.zhujueobj) as GameObject;
+		zhujueRow.transform.parent = this.mGrid_zhujue.transform;
+		zhujueRow.transform.localPosition = Vector3.one;
+		zhujueRow.transform.localScale = Vector3.one;
+		zhujueRow.SetActive(true);
+		this.zhujueitem = zhujueRow.AddComponent<RoleItem>();
 		this.zhujueitem.Init(Role.Instance);
 		Role.Instance.MoneyEvent += new BaseProperty.MoneyEventHandler(this.MoneyEventHandler);
 		// Reassigning the same value raises MoneyEvent so the labels fill in at once.
 		Role.Instance.Money = Role.Instance.Money;
 		BaseProperty.GlobalPropEvent += new BaseProperty.GlobalProEventHandler(this.globalProChange);
 		this.all_items.Add(this.zhujueitem);
-		foreach (Hero current in Role.Instance.mHeroList)
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			GameObject gameObject3 = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
-			gameObject3.transform.parent = this.mGrid_yingxiong.transform;
-			gameObject3.transform.localPosition = Vector3.one;
-			gameObject3.transform.localScale = Vector3.one;
-			gameObject3.SetActive(true);
-			HeroItem heroItem = gameObject3.AddComponent<HeroItem>();
-			heroItem.Init(current, new CallBack0(new CallBack0.EventHandler(this.ShowNextHeroAndSHilihua)));
+			GameObject heroRow = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
+			heroRow.transform.parent = this.mGrid_yingxiong.transform;
+			heroRow.transform.localPosition = Vector3.one;
+			heroRow.transform.localScale = Vector3.one;
+			heroRow.SetActive(true);
+			HeroItem heroItem = heroRow.AddComponent<HeroItem>();
+			heroItem.Init(hero, new CallBack0(new CallBack0.EventHandler(this.ShowNextHeroAndSHilihua)));
 			this.all_items.Add(heroItem);
-			UnityEngine.Debug.Log("小伙伴资源" + current.getRes());
-			GameObject gameObject4 = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + current.getRes())) as GameObject;
-			gameObject4.transform.parent = this.panel_dianji.transform;
-			gameObject4.transform.localPosition = current.getPositionVe3();
-			gameObject4.transform.localScale = new Vector3(60f, 60f, 60f);
-			current.setControl(gameObject4.GetComponentInChildren<BaseController>());
+			UnityEngine.Debug.Log("小伙伴资源" + hero.getRes());
+			GameObject heroModel = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + hero.getRes())) as GameObject;
+			heroModel.transform.parent = this.panel_dianji.transform;
+			heroModel.transform.localPosition = hero.getPositionVe3();
+			heroModel.transform.localScale = new Vector3(60f, 60f, 60f);
+			hero.setControl(heroModel.GetComponentInChildren<BaseController>());
 			// Reassigning IsDead applies the dead state to the newly attached model.
-			current.IsDead = current.IsDead;
+			hero.IsDead = hero.IsDead;
 		}
 		// Adds the row for the next hero that can be recruited, after the owned heroes.
 		this.ShowNextHero();
 		this.CreateShop();
-		foreach (SkillRole current2 in Role.Instance.mSkill)
+		foreach (SkillRole skillRole in Role.Instance.mSkill)
 		{
-			GameObject gameObject5 = UnityEngine.Object.Instantiate(this.jinengobj) as GameObject;
-			gameObject5.transform.parent = this.mGrid_zhujue.transform;
-			gameObject5.transform.localPosition = Vector3.one;
-			gameObject5.transform.localScale = Vector3.one;
-			gameObject5.SetActive(true);
-			SkillItem skillItem = gameObject5.AddComponent<SkillItem>();
-			skillItem.Init(current2);
+			GameObject skillRow = UnityEngine.Object.Instantiate(this.jinengobj) as GameObject;
+			skillRow.transform.parent = this.mGrid_zhujue.transform;
+			skillRow.transform.localPosition = Vector3.one;
+			skillRow.transform.localScale = Vector3.one;
+			skillRow.SetActive(true);
+			SkillItem skillItem = skillRow.AddComponent<SkillItem>();
+			skillItem.Init(skillRole);
 			this.all_items.Add(skillItem);
 		}
 		this.mGrid_zhujue.Reposition();
@@ -657,14 +657,14 @@ public class ZhujiemianUI : UIBase
 
 	public void ShowBisai()
 	{
-		ArrayList arrayList = null;
+		ArrayList bisai = null;
 		if (this.mData.ContainsKey("bisai"))
 		{
-			arrayList = (this.mData["bisai"] as ArrayList);
+			bisai = (this.mData["bisai"] as ArrayList);
 		}
 		// The contest button shows on Wednesdays and Saturdays, or whenever a contest entry
 		// exists.
-		if (GameTime.Instance.Now.DayOfWeek == DayOfWeek.Wednesday || GameTime.Instance.Now.DayOfWeek == DayOfWeek.Saturday || (arrayList != null && Convert.ToInt32(arrayList[0]) > 1))
+		if (GameTime.Instance.Now.DayOfWeek == DayOfWeek.Wednesday || GameTime.Instance.Now.DayOfWeek == DayOfWeek.Saturday || (bisai != null && Convert.ToInt32(bisai[0]) > 1))
 		{
 			this.mBind.getEventTarget<UIEventTrigger>(13).gameObject.SetActive(true);
 			return;
@@ -674,23 +674,23 @@ public class ZhujiemianUI : UIBase
 
 	public void OnBisai()
 	{
-		ArrayList arrayList = null;
+		ArrayList bisai = null;
 		if (this.mData.ContainsKey("bisai"))
 		{
-			arrayList = (this.mData["bisai"] as ArrayList);
+			bisai = (this.mData["bisai"] as ArrayList);
 		}
 		// A three-item entry means the contest has ended and shows the reward screen; otherwise
 		// the running-contest screen is shown.
-		if (arrayList != null && Convert.ToInt32(arrayList[0]) > 1)
+		if (bisai != null && Convert.ToInt32(bisai[0]) > 1)
 		{
-			if (arrayList.Count == 3)
+			if (bisai.Count == 3)
 			{
 				UnityEngine.Debug.Log("比赛已经结束");
 				MainUIGameObjectManage.Instance.ShowUI<BiSaiLingJIangUI>(BiSaiLingJIangUI.uiname);
 			}
 			else
 			{
-				UnityEngine.Debug.Log("比赛ＩＤ：" + Convert.ToInt32(arrayList[0]));
+				UnityEngine.Debug.Log("比赛ＩＤ：" + Convert.ToInt32(bisai[0]));
 				MainUIGameObjectManage.Instance.ShowUI<BiSaiZhongUI>(BiSaiZhongUI.uiname);
 			}
 		}
@@ -715,12 +715,12 @@ public class ZhujiemianUI : UIBase
 		if (this.currenthero != null)
 		{
 			this.destroybutton();
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
-			gameObject.transform.parent = this.mGrid_yingxiong.transform;
-			gameObject.transform.localPosition = Vector3.one;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SetActive(true);
-			HeroItem heroItem = gameObject.AddComponent<HeroItem>();
+			GameObject heroRow = UnityEngine.Object.Instantiate(this.heroobj) as GameObject;
+			heroRow.transform.parent = this.mGrid_yingxiong.transform;
+			heroRow.transform.localPosition = Vector3.one;
+			heroRow.transform.localScale = Vector3.one;
+			heroRow.SetActive(true);
+			HeroItem heroItem = heroRow.AddComponent<HeroItem>();
 			heroItem.Init(this.currenthero, new CallBack0(new CallBack0.EventHandler(this.ShowNextHeroAndSHilihua)));
 			this.all_items.Add(heroItem);
 			this.mGrid_yingxiong.Reposition();
@@ -739,12 +739,12 @@ public class ZhujiemianUI : UIBase
 			UnityEngine.Debug.Log("没有英雄了");
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + this.currenthero.getRes())) as GameObject;
-		gameObject.transform.parent = this.panel_dianji.transform;
-		gameObject.transform.localPosition = this.currenthero.getPositionVe3();
-		gameObject.transform.localScale = new Vector3(60f, 60f, 60f);
-		gameObject.GetComponentInChildren<BaseController>().PlayEffect(Common.SkillEffect, "zhaohuan_texiao");
-		this.currenthero.setControl(gameObject.GetComponentInChildren<BaseController>());
+		GameObject heroModel = UnityEngine.Object.Instantiate(Resources.Load("Model/xiaohuoban/" + this.currenthero.getRes())) as GameObject;
+		heroModel.transform.parent = this.panel_dianji.transform;
+		heroModel.transform.localPosition = this.currenthero.getPositionVe3();
+		heroModel.transform.localScale = new Vector3(60f, 60f, 60f);
+		heroModel.GetComponentInChildren<BaseController>().PlayEffect(Common.SkillEffect, "zhaohuan_texiao");
+		this.currenthero.setControl(heroModel.GetComponentInChildren<BaseController>());
 		this.ShowNextHero();
 		this.UpdateData();
 	}
@@ -761,30 +761,30 @@ public class ZhujiemianUI : UIBase
 			this.mBind.getUI<UITexture>(29).mainTexture = (Resources.Load<Texture>("map/" + mapID));
 			// Maps the big stage onto a position 1..5 inside its map: stage 6 gives 1, and stage
 			// 10 gives 5.
-			int num = (this.mGuanKaPro.mCurBigGuanKa - 1) % 5 + 1;
+			int stageInMap = (this.mGuanKaPro.mCurBigGuanKa - 1) % 5 + 1;
 			if (this.mGuanKaPro.mCurBigGuanKa > 1)
 			{
 				// At the first stage of a map, the left thumbnail is the last stage (_5) of the
 				// previous map.
-				if (num == 1)
+				if (stageInMap == 1)
 				{
 					this.guanka_left.mainTexture = (Resources.Load<Texture>("smallmap/" + this.mGuanKaPro.getPreMapID() + "_5"));
 				}
 				else
 				{
-					this.guanka_left.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (num - 1)));
+					this.guanka_left.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (stageInMap - 1)));
 				}
 			}
-			this.guanka_middle.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + num));
+			this.guanka_middle.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + stageInMap));
 			// At the last stage of a map, the right thumbnail is the first stage (_1) of the next
 			// map.
-			if (num == 5)
+			if (stageInMap == 5)
 			{
 				this.guanka_right.mainTexture = (Resources.Load<Texture>("smallmap/" + this.mGuanKaPro.getNextMapID() + "_1"));
 			}
 			else
 			{
-				this.guanka_right.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (num + 1)));
+				this.guanka_right.mainTexture = (Resources.Load<Texture>("smallmap/" + mapID + "_" + (stageInMap + 1)));
 			}
 			this.xiaodituAnim();
 		}
@@ -879,28 +879,28 @@ public class ZhujiemianUI : UIBase
 	}
 
 	/// <summary>
-	/// Rebirth reward. num is the sum of all hero levels, and mPro[14] scales both parts per
+	/// Rebirth reward. levelSum is the sum of all hero levels, and mPro[14] scales both parts per
 	/// thousand. For example, levels summing to 500 with mPro[14] = 200 give floor(1.5 * 1.2) = 1.
 	/// </summary>
 	public void TuiBian()
 	{
 		this.bTuibian = true;
-		int num = 0;
-		foreach (Hero current in Role.Instance.mHeroList)
+		int levelSum = 0;
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			num += current.Level;
+			levelSum += hero.Level;
 		}
 		EffectProperty allEffectProperty = Role.Instance.getAllEffectProperty();
-		int num2 = Mathf.FloorToInt((1f + (float)num * 1f / 1000f) * (1f + (float)allEffectProperty.mPro[14] * 1f / 1000f));
-		int num3 = 0;
-		// The stage bonus counts only past stage 70, in whole steps of ten. At stage 95, num4 = 2,
+		int levelReward = Mathf.FloorToInt((1f + (float)levelSum / 1000f) * (1f + (float)allEffectProperty.mPro[14] / 1000f));
+		int stageReward = 0;
+		// The stage bonus counts only past stage 70, in whole steps of ten. At stage 95, stageSteps = 2,
 		// giving (1+2)*2/2 = 3, then floor(3 * 1.2) = 3. The total award is 2 * (1 + 3) = 8.
 		if (this.mGuanKaPro.mCurBigGuanKa > 70)
 		{
-			int num4 = (this.mGuanKaPro.mCurBigGuanKa - 70) / 10;
-			num3 = Mathf.FloorToInt((float)(1 + num4) * (float)num4 / 2f * (1f + (float)allEffectProperty.mPro[14] * 1f / 1000f));
+			int stageSteps = (this.mGuanKaPro.mCurBigGuanKa - 70) / 10;
+			stageReward = Mathf.FloorToInt((float)(1 + stageSteps) * (float)stageSteps / 2f * (1f + (float)allEffectProperty.mPro[14] / 1000f));
 		}
-		Role.Instance.ShengWuMoney += 2 * (num2 + num3);
+		Role.Instance.ShengWuMoney += 2 * (levelReward + stageReward);
 		// Walks backwards so that RemoveAt does not shift items still to be visited. Only hero
 		// rows are removed; role and skill rows stay.
 		for (int i = this.all_items.Count - 1; i >= 0; i--)
@@ -935,10 +935,10 @@ public class ZhujiemianUI : UIBase
 		this.bTuibian = false;
 		this.mCreateMonsterTimer = null;
 		this.mGuanKaPro.Reset();
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Coin");
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] coins = GameObject.FindGameObjectsWithTag("Coin");
+		for (int i = 0; i < coins.Length; i++)
 		{
-			UnityEngine.Object.Destroy(array[i]);
+			UnityEngine.Object.Destroy(coins[i]);
 		}
 		Role.Instance.Money = new BigNumber(0f, 0);
 	}
@@ -969,12 +969,12 @@ public class ZhujiemianUI : UIBase
 			{
 				this.oncliktime -= this.attacktime;
 				this.FengshenAttack();
-				Role.Instance.roleController.GetAnimator().Play("gongji" + this.num);
+				Role.Instance.roleController.GetAnimator().Play("gongji" + this.attackAnimIndex);
 				// Attack animation index cycles 1..5.
-				this.num++;
-				if (this.num >= 6)
+				this.attackAnimIndex++;
+				if (this.attackAnimIndex >= 6)
 				{
-					this.num = 1;
+					this.attackAnimIndex = 1;
 				}
 			}
 		}
@@ -1012,31 +1012,31 @@ public class ZhujiemianUI : UIBase
 			{
 				this.fivetime -= 5f;
 				UnityEngine.Debug.Log("计算随机死亡概率");
-				float num = UnityEngine.Random.Range(0f, 1f);
+				float dieRoll = UnityEngine.Random.Range(0f, 1f);
 				float heroDieprobability = this.mGuanKaPro.getHeroDieprobability(Mathf.FloorToInt(this.fbossCD));
-				UnityEngine.Debug.Log(num);
+				UnityEngine.Debug.Log(dieRoll);
 				UnityEngine.Debug.Log(heroDieprobability);
 				// A protection prop, ids 10 or 11 when loaded, sets ProteceHero and skips the roll
 				// entirely.
 				if (!Role.Instance.ProteceHero)
 				{
-					if (num < heroDieprobability)
+					if (dieRoll < heroDieprobability)
 					{
 						UnityEngine.Debug.Log("英雄要死亡");
 						// Only living heroes can be picked. When all are dead, nothing happens.
-						List<Hero> list = Role.Instance.mHeroList.FindAll((Hero c) => !c.IsDead);
-						if (list.Count != 0)
+						List<Hero> aliveHeroes = Role.Instance.mHeroList.FindAll((Hero c) => !c.IsDead);
+						if (aliveHeroes.Count != 0)
 						{
-							int index = UnityEngine.Random.Range(0, list.Count);
-							Hero hero = list[index];
-							GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "BOSSshandian_texiao")) as GameObject;
-							gameObject.transform.parent = this.panel_dianji.transform;
-							gameObject.transform.localPosition = hero.getPositionVe3();
-							gameObject.AddComponent<EffectSpeedControl>();
-							GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "siwang_texiao")) as GameObject;
-							gameObject2.transform.parent = this.panel_dianji.transform;
-							gameObject2.transform.localPosition = hero.getPositionVe3();
-							gameObject2.AddComponent<EffectSpeedControl>();
+							int index = UnityEngine.Random.Range(0, aliveHeroes.Count);
+							Hero hero = aliveHeroes[index];
+							GameObject shandianEffect = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "BOSSshandian_texiao")) as GameObject;
+							shandianEffect.transform.parent = this.panel_dianji.transform;
+							shandianEffect.transform.localPosition = hero.getPositionVe3();
+							shandianEffect.AddComponent<EffectSpeedControl>();
+							GameObject siwangEffect = UnityEngine.Object.Instantiate(Resources.Load(Common.SkillEffect + "siwang_texiao")) as GameObject;
+							siwangEffect.transform.parent = this.panel_dianji.transform;
+							siwangEffect.transform.localPosition = hero.getPositionVe3();
+							siwangEffect.AddComponent<EffectSpeedControl>();
 							hero.IsDead = true;
 							// The dead hero is queued for the popup, and the boss name is kept for
 							// its text.
@@ -1077,20 +1077,20 @@ public class ZhujiemianUI : UIBase
 		{
 			this.mbDateChange = false;
 			Role.Instance.DataChange();
-			foreach (UIBase current in this.all_items)
+			foreach (UIBase item in this.all_items)
 			{
-				current.RefreshData();
+				item.RefreshData();
 			}
 			this.UpdateData();
 		}
-		foreach (Hero current2 in Role.Instance.mHeroList)
+		foreach (Hero hero in Role.Instance.mHeroList)
 		{
-			current2.Update(Time.deltaTime);
+			hero.Update(Time.deltaTime);
 			// Heroes hit only while a monster exists and still has health on the bar. This keeps
 			// damage off a dying monster.
-			if (this.enemy && this.guaiwu_xuetiao.value != 0f && !current2.IsDead && current2.canAttack(Time.deltaTime))
+			if (this.enemy && this.guaiwu_xuetiao.value != 0f && !hero.IsDead && hero.canAttack(Time.deltaTime))
 			{
-				this.MonsterHurt(current2.getAllLevelAttack());
+				this.MonsterHurt(hero.getAllLevelAttack());
 			}
 		}
 		Role.Instance.Update(Time.deltaTime);
@@ -1117,19 +1117,19 @@ public class ZhujiemianUI : UIBase
 		this.xiala_zhuanshilable.text = Role.Instance.Zhuanshi.ToString();
 		if (Role.Instance.getNextShowHero() == null)
 		{
-			this.newsprite1.SetActive(false);
+			this.yingxiongNewSprite.SetActive(false);
 		}
 		else if (Role.Instance.Money >= Role.Instance.getNextShowHero().getNextLevelMoney())
 		{
-			this.newsprite1.SetActive(true);
+			this.yingxiongNewSprite.SetActive(true);
 		}
 		else
 		{
-			this.newsprite1.SetActive(false);
+			this.yingxiongNewSprite.SetActive(false);
 		}
 		if (!Common.isShowNewHero)
 		{
-			this.newsprite1.SetActive(false);
+			this.yingxiongNewSprite.SetActive(false);
 		}
 		this.IsShowNewSprite();
 	}
@@ -1167,19 +1167,19 @@ public class ZhujiemianUI : UIBase
 				{
 					AchievementData1.Instance.MonsterCount += new BigNumber(1f, 0);
 				}
-				float num = 1f;
+				float fadeTime = 1f;
 				// A map is unlocked by finishing the last small stage of a big stage that is a
 				// multiple of five, in the normal state.
 				if (this.mGuanKaPro.mCurSmallGuanKa >= this.mGuanKaPro.GuanKaScale && this.mGuanKaPro.mCurBigGuanKa > 1 && this.mGuanKaPro.mCurBigGuanKa % 5 == 0 && this.mGuanKaPro.State == CheckpointProperty.TYPE.TYPE_CHONGGUAN)
 				{
 					MainUIGameObjectManage.Instance.ShowUI<QiehuanUI>(QiehuanUI.uiname).GetComponent<QiehuanUI>().Init(string.Format(this.mGuanKaPro.mapNames[this.mGuanKaPro.getNextMapID()], Mathf.FloorToInt((float)(this.mGuanKaPro.mCurBigGuanKa / (5 * this.mGuanKaPro.maxMap)) + 1f)), "解锁");
-					ArrayList arrayList = null;
+					ArrayList bisai = null;
 					if (this.mData.ContainsKey("bisai"))
 					{
-						arrayList = (this.mData["bisai"] as ArrayList);
+						bisai = (this.mData["bisai"] as ArrayList);
 					}
 					// Progress is reported only while a contest entry exists with id above 1.
-					if (arrayList != null && Convert.ToInt32(arrayList[0]) > 1)
+					if (bisai != null && Convert.ToInt32(bisai[0]) > 1)
 					{
 						GNetWork.Instance.sendMsg(8013, this.mGuanKaPro.mCurBigGuanKa, new CallBack0_Arg2<object, int>(new CallBack0_Arg2<object, int>.EventHandler(this.OnMsgBack)));
 					}
@@ -1190,7 +1190,7 @@ public class ZhujiemianUI : UIBase
 						Role.Instance.ShengWuMoney += (this.mGuanKaPro.mCurBigGuanKa - 70) / 10;
 					}
 				}
-				TweenAlpha.Begin(this.enemy.gameObject, num, 0f);
+				TweenAlpha.Begin(this.enemy.gameObject, fadeTime, 0f);
 				if (this.enemy.name == "baoxiangguai")
 				{
 					this.MakeCoin(null, this.mGuanKaPro.getCoinCount() * 2, this.mGuanKaPro.getMonsterMoney() * 10f * (float)Role.Instance.doubleCoin, new Vector3(0f, 233f, -100f), false);
@@ -1199,19 +1199,19 @@ public class ZhujiemianUI : UIBase
 				{
 					this.MakeCoin(null, this.mGuanKaPro.getCoinCount(), this.mGuanKaPro.getMonsterMoney() * (float)Role.Instance.doubleCoin, new Vector3(0f, 233f, -100f), false);
 				}
-				// Death sequence: num seconds of fade, then the swap effect and removal, then 0.5
+				// Death sequence: fadeTime seconds of fade, then the swap effect and removal, then 0.5
 				// s before GuanKaWin moves on. mCreateMonsterTimer always holds the pending step.
-				this.mCreateMonsterTimer = this.timer.register(num, new CallBack0(delegate
+				this.mCreateMonsterTimer = this.timer.register(fadeTime, new CallBack0(delegate
 				{
-					GameObject gameObject = poolManger.instance.Get("guaiwugenghuan", "Effect/") as GameObject;
-					gameObject.transform.parent = base.transform;
-					gameObject.transform.localPosition = new Vector3(0f, 200f, 0f);
-					gameObject.transform.localScale = new Vector3(125f, 125f, 0f);
-					gameObject.SetActive(true);
-					EffectSpeedControl effectSpeedControl = gameObject.GetComponent<EffectSpeedControl>();
+					GameObject genghuanEffect = poolManger.instance.Get("guaiwugenghuan", "Effect/") as GameObject;
+					genghuanEffect.transform.parent = base.transform;
+					genghuanEffect.transform.localPosition = new Vector3(0f, 200f, 0f);
+					genghuanEffect.transform.localScale = new Vector3(125f, 125f, 0f);
+					genghuanEffect.SetActive(true);
+					EffectSpeedControl effectSpeedControl = genghuanEffect.GetComponent<EffectSpeedControl>();
 					if (effectSpeedControl == null)
 					{
-						effectSpeedControl = gameObject.AddComponent<EffectSpeedControl>();
+						effectSpeedControl = genghuanEffect.AddComponent<EffectSpeedControl>();
 					}
 					effectSpeedControl.Speed = 1.5f;
 					effectSpeedControl.time = 1.5f;
@@ -1308,11 +1308,11 @@ public class ZhujiemianUI : UIBase
 		// this one.
 		this.inputtime = Time.time;
 		Role.Instance.roleController.UpdateSpeed(this.speedtime);
-		Role.Instance.roleController.GetAnimator().Play("gongji" + this.num);
-		this.num++;
-		if (this.num >= 6)
+		Role.Instance.roleController.GetAnimator().Play("gongji" + this.attackAnimIndex);
+		this.attackAnimIndex++;
+		if (this.attackAnimIndex >= 6)
 		{
-			this.num = 1;
+			this.attackAnimIndex = 1;
 		}
 		// A monster already playing its death animation takes no more tap damage.
 		if (this.enemy && !this.enemy.IsName("siwang"))
@@ -1339,8 +1339,8 @@ public class ZhujiemianUI : UIBase
 		// even with no monster present.
 		if (Role.Instance.getExtraMoneyScale() > 0f)
 		{
-			BigNumber bigNumber = this.mGuanKaPro.getMonsterMoney() * Role.Instance.getExtraMoneyScale();
-			this.MakeCoin(null, 2, bigNumber, new Vector3(0f, 233f, -100f), false);
+			BigNumber extraMoney = this.mGuanKaPro.getMonsterMoney() * Role.Instance.getExtraMoneyScale();
+			this.MakeCoin(null, 2, extraMoney, new Vector3(0f, 233f, -100f), false);
 		}
 	}
 
@@ -1530,7 +1530,7 @@ public class ZhujiemianUI : UIBase
 			this.xial_shenqilable.enabled = false;
 			this.mBind.getUI<UIDragScrollView>(25).scrollView = this.mScorl_zhujue;
 			this.mBind.getObject<GameObject>(7).SetActive(true);
-			this.SetBool(this.ZhujueShow);
+			this.SetAllArrow(this.ZhujueShow);
 			break;
 		case ZhujiemianUI.ItemType.yingxiong:
 			this.mScorl_zhujue.gameObject.SetActive(false);
@@ -1554,7 +1554,7 @@ public class ZhujiemianUI : UIBase
 				this.mScorl_yingxiong.ResetPosition();
 				this.mScorl_yingxiong.enabled = false;
 			}
-			this.SetBool(this.HeroShow);
+			this.SetAllArrow(this.HeroShow);
 			break;
 		case ZhujiemianUI.ItemType.shenqi:
 			this.mScorl_zhujue.gameObject.SetActive(false);
@@ -1612,66 +1612,66 @@ public class ZhujiemianUI : UIBase
 
 	/// <summary>
 	/// Splits allmoney into coins of value allmoney/(nums+1). For example, 100 with nums 4 gives
-	/// coins of 20, and num = floor(100/20 - 1) = 4. The four loop coins hold 80, and the 20 left
+	/// coins of 20, and loopCoinCount = floor(100/20 - 1) = 4. The four loop coins hold 80, and the 20 left
 	/// over goes to one more coin, so nums+1 coins appear in all.
 	/// </summary>
 	public void MakeCoin(Transform tr, int nums, BigNumber allmoney, Vector3 pos, bool isPutong)
 	{
-		BigNumber v = allmoney / ((float)(nums + 1) * 1f);
-		int num = Mathf.FloorToInt(allmoney / v - 1f);
-		for (int i = 0; i < num; i++)
+		BigNumber v = allmoney / (float)(nums + 1);
+		int loopCoinCount = Mathf.FloorToInt(allmoney / v - 1f);
+		for (int i = 0; i < loopCoinCount; i++)
 		{
-			GameObject gameObject = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
-			gameObject.SetActive(true);
-			gameObject.transform.parent = this.makehanghai.transform;
+			GameObject coin = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
+			coin.SetActive(true);
+			coin.transform.parent = this.makehanghai.transform;
 			if (tr == null)
 			{
-				gameObject.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
+				coin.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
 			}
 			else
 			{
-				gameObject.transform.localPosition = tr.localPosition;
+				coin.transform.localPosition = tr.localPosition;
 			}
 			// isPutong coins get a fresh OtherCoin component. Other coins reuse the CoinItem
 			// already on the pooled object and are started with Execte.
 			if (isPutong)
 			{
-				gameObject.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject.AddComponent<OtherCoin>().Init(v);
+				coin.transform.localScale = new Vector3(1f, 1f, 20f);
+				coin.AddComponent<OtherCoin>().Init(v);
 			}
 			else
 			{
-				gameObject.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject.GetComponent<CoinItem>().Init(v);
-				gameObject.GetComponent<CoinItem>().Execte();
+				coin.transform.localScale = new Vector3(1f, 1f, 20f);
+				coin.GetComponent<CoinItem>().Init(v);
+				coin.GetComponent<CoinItem>().Execte();
 			}
 		}
 		// The remainder is whatever the loop coins did not cover. When v divides allmoney exactly,
 		// this is one v, which makes the extra coin.
-		BigNumber bigNumber = allmoney - v * (float)num;
-		if (bigNumber > 0)
+		BigNumber remainder = allmoney - v * (float)loopCoinCount;
+		if (remainder > 0)
 		{
-			GameObject gameObject2 = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
-			gameObject2.SetActive(true);
-			gameObject2.transform.parent = this.makehanghai.transform;
+			GameObject remainderCoin = (poolManger.instance.Get(this.dongdaijingbi.gameObject) as GameObject);
+			remainderCoin.SetActive(true);
+			remainderCoin.transform.parent = this.makehanghai.transform;
 			if (tr == null)
 			{
-				gameObject2.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
+				remainderCoin.transform.localPosition = new Vector3(pos.x, pos.y - 100f, pos.z);
 			}
 			else
 			{
-				gameObject2.transform.localPosition = tr.localPosition;
+				remainderCoin.transform.localPosition = tr.localPosition;
 			}
 			if (isPutong)
 			{
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.AddComponent<OtherCoin>().Init(bigNumber);
+				remainderCoin.transform.localScale = new Vector3(1f, 1f, 20f);
+				remainderCoin.AddComponent<OtherCoin>().Init(remainder);
 			}
 			else
 			{
-				gameObject2.transform.localScale = new Vector3(1f, 1f, 20f);
-				gameObject2.GetComponent<CoinItem>().Init(bigNumber);
-				gameObject2.GetComponent<CoinItem>().Execte();
+				remainderCoin.transform.localScale = new Vector3(1f, 1f, 20f);
+				remainderCoin.GetComponent<CoinItem>().Init(remainder);
+				remainderCoin.GetComponent<CoinItem>().Execte();
 			}
 		}
 	}
@@ -1680,12 +1680,12 @@ public class ZhujiemianUI : UIBase
 	{
 		for (int i = 0; i < num; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.dongtaizhunshi.gameObject) as GameObject;
-			gameObject.transform.parent = this.makehanghai.transform;
-			gameObject.transform.localPosition = v3;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.SetActive(true);
-			gameObject.AddComponent<ZhuanShiItem>();
+			GameObject zhuanshi = UnityEngine.Object.Instantiate(this.dongtaizhunshi.gameObject) as GameObject;
+			zhuanshi.transform.parent = this.makehanghai.transform;
+			zhuanshi.transform.localPosition = v3;
+			zhuanshi.transform.localScale = Vector3.one;
+			zhuanshi.SetActive(true);
+			zhuanshi.AddComponent<ZhuanShiItem>();
 		}
 	}
 
@@ -1718,11 +1718,11 @@ public class ZhujiemianUI : UIBase
 
 	public void ShowBaoxiang(Vector3 v)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.baoxiangobj) as GameObject;
-		gameObject.SetActive(true);
-		gameObject.transform.parent = base.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.transform.localPosition = v;
+		GameObject baoxiang = UnityEngine.Object.Instantiate(this.baoxiangobj) as GameObject;
+		baoxiang.SetActive(true);
+		baoxiang.transform.parent = base.transform;
+		baoxiang.transform.localScale = Vector3.one;
+		baoxiang.transform.localPosition = v;
 	}
 
 	/// <summary>
@@ -1751,27 +1751,27 @@ public class ZhujiemianUI : UIBase
 		switch (this.mCurItemType)
 		{
 		case ZhujiemianUI.ItemType.zhujue:
-			foreach (UIBase current in this.all_items)
+			foreach (UIBase item in this.all_items)
 			{
-				if (current is RoleItem)
+				if (item is RoleItem)
 				{
-					current.IsShowSecondButton(this.ZhujueShow);
+					item.IsShowSecondButton(this.ZhujueShow);
 					this.ZhujueShow = !this.ZhujueShow;
-					this.SetBool(this.ZhujueShow);
+					this.SetAllArrow(this.ZhujueShow);
 					break;
 				}
 			}
 			break;
 		case ZhujiemianUI.ItemType.yingxiong:
-			foreach (UIBase current2 in this.all_items)
+			foreach (UIBase item in this.all_items)
 			{
-				if (current2 is HeroItem)
+				if (item is HeroItem)
 				{
-					current2.IsShowSecondButton(this.HeroShow);
+					item.IsShowSecondButton(this.HeroShow);
 				}
 			}
 			this.HeroShow = !this.HeroShow;
-			this.SetBool(this.HeroShow);
+			this.SetAllArrow(this.HeroShow);
 			break;
 		}
 	}
@@ -1779,7 +1779,7 @@ public class ZhujiemianUI : UIBase
 	/// <summary>
 	/// The arrow is flipped 180° on Y to show the collapsed state.
 	/// </summary>
-	private void SetBool(bool isshow)
+	private void SetAllArrow(bool isshow)
 	{
 		if (isshow)
 		{
@@ -1858,37 +1858,37 @@ public class ZhujiemianUI : UIBase
 		}
 		if (Role.Instance.Money >= skillRole.getMoney() && Role.Instance.Level >= skillRole.getNeedLevel() && skillRole.getName() != "蜕变")
 		{
-			this.newsprite2.SetActive(true);
+			this.zhujueNewSprite.SetActive(true);
 			return;
 		}
-		this.newsprite2.SetActive(false);
+		this.zhujueNewSprite.SetActive(false);
 	}
 
 	public void SHowBossNameAnim()
 	{
-		GameObject gameObject = this.mBind.getObject<GameObject>(13);
-		for (int i = 0; i < gameObject.transform.childCount; i++)
+		GameObject bossMingzi = this.mBind.getObject<GameObject>(13);
+		for (int i = 0; i < bossMingzi.transform.childCount; i++)
 		{
 			// Integer division: only stages 1 to 4 give 0 and get the larger boss name.
 			if (this.mGuanKaPro.mCurBigGuanKa / 5 == 0)
 			{
-				gameObject.transform.GetChild(i).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+				bossMingzi.transform.GetChild(i).transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 			}
 			else
 			{
-				gameObject.transform.GetChild(i).transform.localScale = new Vector3(1f, 1f, 1f);
+				bossMingzi.transform.GetChild(i).transform.localScale = new Vector3(1f, 1f, 1f);
 			}
 		}
-		gameObject.GetComponent<BossMingziUI>().PlayForward();
+		bossMingzi.GetComponent<BossMingziUI>().PlayForward();
 	}
 
 	public void PlayMusic(string musicname)
 	{
 		if (MusicManager.Instance.Isopensound)
 		{
-			AudioSource component = this.mBind.getObject<GameObject>(14).GetComponent<AudioSource>();
-			component.clip = (Resources.Load("Music/" + musicname) as AudioClip);
-			component.Play();
+			AudioSource audioSource = this.mBind.getObject<GameObject>(14).GetComponent<AudioSource>();
+			audioSource.clip = (Resources.Load("Music/" + musicname) as AudioClip);
+			audioSource.Play();
 		}
 	}
 
@@ -1928,20 +1928,20 @@ public class ZhujiemianUI : UIBase
 
 	public void IsHasJiangli()
 	{
-		bool flag = false;
-		foreach (Achievement1 current in Common.Unique<Achievement1>(Role.Instance.mChengjiu1))
+		bool hasJiangli = false;
+		foreach (Achievement1 chengjiu in Common.Unique<Achievement1>(Role.Instance.mChengjiu1))
 		{
-			BigNumber valueByAcID = AchievementData1.Instance.getValueByAcID(current.getID());
-			BigNumber tiaojian = current.getTiaojian(current.State);
+			BigNumber valueByAcID = AchievementData1.Instance.getValueByAcID(chengjiu.getID());
+			BigNumber tiaojian = chengjiu.getTiaojian(chengjiu.State);
 			// State 5 counts as fully claimed. Any other achievement meeting its condition lights
 			// the badge.
-			if (valueByAcID >= tiaojian && current.State != 5)
+			if (valueByAcID >= tiaojian && chengjiu.State != 5)
 			{
-				flag = true;
+				hasJiangli = true;
 				break;
 			}
 		}
-		if (flag)
+		if (hasJiangli)
 		{
 			this.chengjiuSprite.gameObject.SetActive(true);
 			return;
@@ -1991,9 +1991,9 @@ public class ZhujiemianUI : UIBase
 	{
 		if (this.yuanhunUIbutton == null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.wuqishengjiobj) as GameObject;
-			gameObject.AddComponent<WuqiShengjiItem>();
-			this.yuanhunUIbutton = gameObject;
+			GameObject yuanhunButton = UnityEngine.Object.Instantiate(this.wuqishengjiobj) as GameObject;
+			yuanhunButton.AddComponent<WuqiShengjiItem>();
+			this.yuanhunUIbutton = yuanhunButton;
 		}
 		this.yuanhunUIbutton.transform.parent = this.mGrid_yingxiong.transform;
 		this.yuanhunUIbutton.transform.localPosition = Vector3.zero;
