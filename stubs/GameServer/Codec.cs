@@ -1,5 +1,5 @@
 // Stands in for the game's server: the wire codec, the client's frames and tagged values
-// (GNetWork.PackOne / GMsgBase.getOne; shared/reference/protocol.md §1).
+// (as GNetWork.PackOne writes and GMsgBase.getOne reads them).
 using System;
 using System.Collections;
 using System.IO;

@@ -1,5 +1,5 @@
-// Stands in for the game's server (shared/reference/protocol.md): a plain console program on
-// 127.0.0.1 that answers every message the client sends from per-account state kept in memory.
+// Stands in for the game's server: a plain console program on 127.0.0.1 that answers every
+// message the client sends from per-account state kept in memory.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    /// <summary>What the server keeps per account (protocol.md §5 A1-A7).</summary>
+    /// <summary>What the server keeps per account.</summary>
     public class Account
     {
         public string Acc;
@@ -160,7 +160,7 @@ namespace GameServer
         }
 
         // One connection: frames in, one reply frame out per request. The connection is bound to an
-        // account by 8004 (C1); it stays open until the client closes it.
+        // account by 8004; it stays open until the client closes it.
         void Serve(TcpClient c)
         {
             Account account = null;
@@ -193,7 +193,7 @@ namespace GameServer
                         object body = Codec.Read(buf, ref pos);
                         if (type == 8004)
                         {
-                            // Bind first, then the type-0 frame that opens the client's send queue (R2).
+                            // Bind first, then the type-0 frame that opens the client's send queue.
                             string acc = (body as Hashtable)?["acc"] as string;
                             account = acc == null ? null : GetAccount(acc);
                             Console.WriteLine("8004 acc={0} -> {1}", acc, acc == null ? "no acc, no identity frame" : "identity frame, DBID " + account.DBID);
@@ -269,7 +269,7 @@ namespace GameServer
             return Clock() / 86400;
         }
 
-        /// <summary>The reply body for one request (protocol.md §2); type = message id.</summary>
+        /// <summary>The reply body for one request; type = message id.</summary>
         object Handle(int type, object body, Account a)
         {
             if (type == 6001)
@@ -361,7 +361,7 @@ namespace GameServer
         }
 
         // 8005: the uploaded record becomes the account's record, with the keys only the server
-        // writes laid over it (§3.2). A fresh-install upload (RoleName an int, no hero or skill)
+        // writes laid over it. A fresh-install upload (RoleName an int, no hero or skill)
         // for an account that already has a record gets the stored record back.
         Hashtable Login(Account a, Hashtable upload)
         {
