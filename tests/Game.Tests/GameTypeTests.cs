@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the four game types the drop lacked, through the game's own code on the main screen.</summary>
+/// <summary>Hero skill and artifact bonuses, the chest's skill card and a dying monster, through the game's own
+/// code on the main screen.</summary>
 [Collection("Game")]
 public class GameTypeTests
 {
@@ -51,7 +52,7 @@ public class GameTypeTests
             game.Until(() => Role.Instance.mShengWu.Count > count);
         }
         // Levelling on gives the hero the new role sum (right after a buy Role.DataChange still
-        // hands it the old one, see the report).
+        // hands it the old one).
         game.Player.Do("tap btn_yingxiong");
         game.Tap(row.FindChild("hero_btn10").gameObject);
         game.Player.Wait(0.1f);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 15: the lottery's reels stop and the result screen opens.</summary>
+/// <summary>The lottery's reels stop and the result screen opens.</summary>
 [Collection("Game")]
 public class LotteryTests
 {

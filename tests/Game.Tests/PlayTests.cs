@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 18: the play jobs (2, 4, 5, 8, 10) through taps on the live main screen.</summary>
+/// <summary>Play through taps on the live main screen: the monster and its coins, the instant kill, the main
+/// character's and a hero's level buys, a hero's death and revive.</summary>
 [Collection("Game")]
 public class PlayTests
 {

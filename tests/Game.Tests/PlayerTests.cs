@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 14: the Player's row taps, held button and typing, through the game's own screens.</summary>
+/// <summary>The Player's row taps, held button and typing, through the game's own screens.</summary>
 [Collection("Game")]
 public class PlayerTests
 {

@@ -4,8 +4,8 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 18: the reward jobs (12 VIP welfare, 13 weekly card, 14 gift packs, 17 artifacts, 19 sign-in)
-/// through their rows on the live main screen.</summary>
+/// <summary>The rewards (VIP welfare, weekly card, gift packs, artifacts, sign-in) through their rows on the
+/// live main screen.</summary>
 [Collection("Game")]
 public class RewardTests
 {

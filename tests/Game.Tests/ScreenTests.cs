@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 18: ranking, souls, offline earnings, navigation and exit on the live main screen.</summary>
+/// <summary>Ranking, souls, offline earnings, navigation and exit on the live main screen.</summary>
 [Collection("Game")]
 public class ScreenTests
 {
@@ -18,7 +18,7 @@ public class ScreenTests
     {
         Host.Errors.Clear();
         game.Ask("rank2", new Hashtable { { "RoleName", "对手" } }, 8009, 1);
-        // A pooled ranking panel reopens without asking the server (jobs.md 21), so this opens it first, as after a start.
+        // A pooled ranking panel reopens without asking the server, so this opens it first, as after a start.
         poolManger.pool.Remove("paihangbangjiemian(Clone)");
         game.Player.Do("tap btn_paihangbang");
         game.Until(() => GameFixture.Active("paihangbangjiemian_row_name") != null);

@@ -5,7 +5,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 11: the seven mended slips, each through its job on the live main screen.</summary>
+/// <summary>The boss button, a role skill's price, the double-coins prop, rebirth, the achievements and a
+/// contest's end, each through its job on the live main screen.</summary>
 [Collection("Game")]
 public class SlipTests
 {
