@@ -8,10 +8,10 @@ using Xunit;
 /// <summary>The boss button, a role skill's price, the double-coins prop, rebirth, the achievements and a
 /// contest's end, each through its job on the live main screen.</summary>
 [Collection("Game")]
-public class SlipTests
+public class ProgressTests
 {
     readonly GameFixture game;
-    public SlipTests(GameFixture game) { this.game = game; }
+    public ProgressTests(GameFixture game) { this.game = game; }
 
     static int ActiveChildren(GameObject go)
     {

@@ -5,10 +5,10 @@ using Xunit;
 /// <summary>Hero skill and artifact bonuses, the chest's skill card and a dying monster, through the game's own
 /// code on the main screen.</summary>
 [Collection("Game")]
-public class GameTypeTests
+public class CombatTests
 {
     readonly GameFixture game;
-    public GameTypeTests(GameFixture game) { this.game = game; }
+    public CombatTests(GameFixture game) { this.game = game; }
 
     /// <summary>The role's bonus to hero attack from its slots (per mille): ChongFeng 32 raised by
     /// ChongFengHuiChen 10, RelicAttack 9, PlayerAttackInt 6.</summary>
