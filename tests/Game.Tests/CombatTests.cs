@@ -10,11 +10,12 @@ public class CombatTests
     readonly GameFixture game;
     public CombatTests(GameFixture game) { this.game = game; }
 
-    /// <summary>The role's bonus to hero attack from its slots (per mille): ChongFeng 32 raised by
-    /// ChongFengHuiChen 10, RelicAttack 9, PlayerAttackInt 6.</summary>
+    /// <summary>The role's bonus to hero attack from its slots (per mille): ChongFeng raised by
+    /// ChongFengHuiChen, RelicAttack, PlayerAttackInt.</summary>
     static float RoleBonus(List<int> p)
     {
-        return (1 + p[32] / 1000f * (1 + p[10] / 1000f)) * (1 + p[9] / 1000f) * (1 + p[6] / 1000f);
+        return (1 + p[(int)EffectDataType.ChongFeng] / 1000f * (1 + p[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+            * (1 + p[(int)EffectDataType.RelicAttack] / 1000f) * (1 + p[(int)EffectDataType.PlayerAttackInt] / 1000f);
     }
 
     [Fact]
@@ -57,9 +58,9 @@ public class CombatTests
         game.Tap(row.FindChild("hero_btn10").gameObject);
         game.Player.Wait(0.1f);
         List<int> after = Role.Instance.getAllEffectProperty().mPro;
-        Assert.Equal(50, after[15] - before[15]);
+        Assert.Equal(50, after[(int)EffectDataType.NextLevelHeroPrice] - before[(int)EffectDataType.NextLevelHeroPrice]);
         Assert.Equal(attack * 1.5f * RoleBonus(after) / RoleBonus(before), hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
-        Assert.Equal(1 - after[15] / 1000f, hero.getNextLevelMoney() / hero.getLevelMoney(hero.Level), 3);
+        Assert.Equal(1 - after[(int)EffectDataType.NextLevelHeroPrice] / 1000f, hero.getNextLevelMoney() / hero.getLevelMoney(hero.Level), 3);
         Assert.Empty(Host.Errors);
 
         game.Player.Do("tap xiala_all");

@@ -23,7 +23,7 @@ public class PlayTests
     static BigNumber Price(BaseProperty p, int level, int n)
     {
         BigNumber sum = new BigNumber(0);
-        for (int i = 0; i < n; i++) sum = sum + p.getLevelMoney(level + i) * (1 - Role.Instance.getAllEffectProperty().mPro[15] / 1000f);
+        for (int i = 0; i < n; i++) sum = sum + p.getLevelMoney(level + i) * (1 - Role.Instance.getAllEffectProperty().mPro[(int)EffectDataType.NextLevelHeroPrice] / 1000f);
         return sum;
     }
 
