@@ -73,14 +73,14 @@ namespace UnityEngine
         static int frame;
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
-        internal static MethodInfo Find(Type t, string name, int args)
+        internal static MethodInfo Find(Type t, string name, int argCount)
         {
-            string key = t.FullName + "." + name + "/" + args;
+            string key = t.FullName + "." + name + "/" + argCount;
             MethodInfo m;
             if (methods.TryGetValue(key, out m)) return m;
             for (Type b = t; b != null && m == null; b = b.BaseType)
                 foreach (MethodInfo mi in b.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (mi.Name == name && mi.GetParameters().Length == args) { m = mi; break; }
+                    if (mi.Name == name && mi.GetParameters().Length == argCount) { m = mi; break; }
             return methods[key] = m;
         }
 
