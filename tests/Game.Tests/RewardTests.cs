@@ -19,7 +19,7 @@ public class RewardTests
 
     static int Stock(int id) { return Math.Max(0, Role.Instance.getmProVarInt(id)); }
 
-    /// <summary>On the open VIP screen, buys row i with a payment this test allows, then closes the screen.</summary>
+    /// <summary>On the open VIP screen, buys the VIP row at that index with a payment this test allows, then closes the screen.</summary>
     void PaidTopUp(int row)
     {
         int topUp = Role.Instance.Chongzhi;
