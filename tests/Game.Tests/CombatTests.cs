@@ -35,13 +35,13 @@ public class CombatTests
         game.Tap(row.FindChild("hero_btn100").gameObject);
         game.Tap(row.FindChild("hero_btn100").gameObject);
         List<int> before = new List<int>(Role.Instance.getAllEffectProperty().mPro);
-        float attack = hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level);
+        float attackFactor = hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level);
 
         // Skill 101 "2=500": CrorAttack, +500 per mille.
         game.Tap(row.FindChild("hero_btn").gameObject);
         game.Player.Wait(0.1f);
         Assert.Equal(1, hero.mSkill[0].Level);
-        Assert.Equal(attack * 1.5f, hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
+        Assert.Equal(attackFactor * 1.5f, hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
 
         // Artifacts from the server in table order up to 7 "32=100,15=50": ChongFeng +100 each, NextLevelHeroPrice 50.
         Role.Instance.ShengWuMoney = 100000;
@@ -59,7 +59,7 @@ public class CombatTests
         game.Player.Wait(0.1f);
         List<int> after = Role.Instance.getAllEffectProperty().mPro;
         Assert.Equal(50, after[(int)EffectDataType.NextLevelHeroPrice] - before[(int)EffectDataType.NextLevelHeroPrice]);
-        Assert.Equal(attack * 1.5f * RoleBonus(after) / RoleBonus(before), hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
+        Assert.Equal(attackFactor * 1.5f * RoleBonus(after) / RoleBonus(before), hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
         Assert.Equal(1 - after[(int)EffectDataType.NextLevelHeroPrice] / 1000f, hero.getNextLevelMoney() / hero.getLevelMoney(hero.Level), 3);
         Assert.Empty(Host.Errors);
 
