@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 18: the play jobs (2, 4, 5, 8, 10) through taps on the live main screen.</summary>
+/// <summary>Play through taps on the live main screen: the monster and its coins, the instant kill, the main
+/// character's and a hero's level buys, a hero's death and revive.</summary>
 [Collection("Game")]
 public class PlayTests
 {
@@ -22,7 +23,7 @@ public class PlayTests
     static BigNumber Price(BaseProperty p, int level, int n)
     {
         BigNumber sum = new BigNumber(0);
-        for (int i = 0; i < n; i++) sum = sum + p.getLevelMoney(level + i) * (1 - Role.Instance.getAllEffectProperty().mPro[15] / 1000f);
+        for (int i = 0; i < n; i++) sum = sum + p.getLevelMoney(level + i) * (1 - Role.Instance.getAllEffectProperty().mPro[(int)EffectDataType.NextLevelHeroPrice] / 1000f);
         return sum;
     }
 

@@ -4,8 +4,8 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 18: the reward jobs (12 VIP welfare, 13 weekly card, 14 gift packs, 17 artifacts, 19 sign-in)
-/// through their rows on the live main screen.</summary>
+/// <summary>The rewards (VIP welfare, weekly card, gift packs, artifacts, sign-in) through their rows on the
+/// live main screen.</summary>
 [Collection("Game")]
 public class RewardTests
 {
@@ -19,7 +19,7 @@ public class RewardTests
 
     static int Stock(int id) { return Math.Max(0, Role.Instance.getmProVarInt(id)); }
 
-    /// <summary>On the open VIP screen, buys row i with a payment this test allows, then closes the screen.</summary>
+    /// <summary>On the open VIP screen, buys the VIP row at that index with a payment this test allows, then closes the screen.</summary>
     void PaidTopUp(int row)
     {
         int topUp = Role.Instance.Chongzhi;

@@ -2,18 +2,20 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the four game types the drop lacked, through the game's own code on the main screen.</summary>
+/// <summary>Hero skill and artifact bonuses, the chest's skill card and a dying monster, through the game's own
+/// code on the main screen.</summary>
 [Collection("Game")]
-public class GameTypeTests
+public class CombatTests
 {
     readonly GameFixture game;
-    public GameTypeTests(GameFixture game) { this.game = game; }
+    public CombatTests(GameFixture game) { this.game = game; }
 
-    /// <summary>The role's bonus to hero attack from its slots (per mille): ChongFeng 32 raised by
-    /// ChongFengHuiChen 10, RelicAttack 9, PlayerAttackInt 6.</summary>
+    /// <summary>The role's bonus to hero attack from its slots (per mille): ChongFeng raised by
+    /// ChongFengHuiChen, RelicAttack, PlayerAttackInt.</summary>
     static float RoleBonus(List<int> p)
     {
-        return (1 + p[32] / 1000f * (1 + p[10] / 1000f)) * (1 + p[9] / 1000f) * (1 + p[6] / 1000f);
+        return (1 + p[(int)EffectDataType.ChongFeng] / 1000f * (1 + p[(int)EffectDataType.ChongFengHuiChen] / 1000f))
+            * (1 + p[(int)EffectDataType.RelicAttack] / 1000f) * (1 + p[(int)EffectDataType.PlayerAttackInt] / 1000f);
     }
 
     [Fact]
@@ -33,13 +35,13 @@ public class GameTypeTests
         game.Tap(row.FindChild("hero_btn100").gameObject);
         game.Tap(row.FindChild("hero_btn100").gameObject);
         List<int> before = new List<int>(Role.Instance.getAllEffectProperty().mPro);
-        float attack = hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level);
+        float attackFactor = hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level);
 
         // Skill 101 "2=500": CrorAttack, +500 per mille.
         game.Tap(row.FindChild("hero_btn").gameObject);
         game.Player.Wait(0.1f);
         Assert.Equal(1, hero.mSkill[0].Level);
-        Assert.Equal(attack * 1.5f, hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
+        Assert.Equal(attackFactor * 1.5f, hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
 
         // Artifacts from the server in table order up to 7 "32=100,15=50": ChongFeng +100 each, NextLevelHeroPrice 50.
         Role.Instance.ShengWuMoney = 100000;
@@ -51,14 +53,14 @@ public class GameTypeTests
             game.Until(() => Role.Instance.mShengWu.Count > count);
         }
         // Levelling on gives the hero the new role sum (right after a buy Role.DataChange still
-        // hands it the old one, see the report).
+        // hands it the old one).
         game.Player.Do("tap btn_yingxiong");
         game.Tap(row.FindChild("hero_btn10").gameObject);
         game.Player.Wait(0.1f);
         List<int> after = Role.Instance.getAllEffectProperty().mPro;
-        Assert.Equal(50, after[15] - before[15]);
-        Assert.Equal(attack * 1.5f * RoleBonus(after) / RoleBonus(before), hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
-        Assert.Equal(1 - after[15] / 1000f, hero.getNextLevelMoney() / hero.getLevelMoney(hero.Level), 3);
+        Assert.Equal(50, after[(int)EffectDataType.NextLevelHeroPrice] - before[(int)EffectDataType.NextLevelHeroPrice]);
+        Assert.Equal(attackFactor * 1.5f * RoleBonus(after) / RoleBonus(before), hero.getAllLevelAttack() / hero.getAllLevelAttack(hero.Level), 2);
+        Assert.Equal(1 - after[(int)EffectDataType.NextLevelHeroPrice] / 1000f, hero.getNextLevelMoney() / hero.getLevelMoney(hero.Level), 3);
         Assert.Empty(Host.Errors);
 
         game.Player.Do("tap xiala_all");
