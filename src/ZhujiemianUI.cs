@@ -879,8 +879,8 @@ public class ZhujiemianUI : UIBase
 	}
 
 	/// <summary>
-	/// Rebirth reward. levelSum is the sum of all hero levels, and mPro[14] scales both parts per
-	/// thousand. For example, levels summing to 500 with mPro[14] = 200 give floor(1.5 * 1.2) = 1.
+	/// Rebirth reward. levelSum is the sum of all hero levels, and MaxHP_Pro_AddPower scales both parts per
+	/// thousand. For example, levels summing to 500 with MaxHP_Pro_AddPower = 200 give floor(1.5 * 1.2) = 1.
 	/// </summary>
 	public void TuiBian()
 	{
@@ -891,14 +891,14 @@ public class ZhujiemianUI : UIBase
 			levelSum += hero.Level;
 		}
 		EffectProperty allEffectProperty = Role.Instance.getAllEffectProperty();
-		int levelReward = Mathf.FloorToInt((1f + (float)levelSum / 1000f) * (1f + (float)allEffectProperty.mPro[14] / 1000f));
+		int levelReward = Mathf.FloorToInt((1f + levelSum / 1000f) * (1f + allEffectProperty.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower] / 1000f));
 		int stageReward = 0;
 		// The stage bonus counts only past stage 70, in whole steps of ten. At stage 95, stageSteps = 2,
 		// giving (1+2)*2/2 = 3, then floor(3 * 1.2) = 3. The total award is 2 * (1 + 3) = 8.
 		if (this.mGuanKaPro.mCurBigGuanKa > 70)
 		{
 			int stageSteps = (this.mGuanKaPro.mCurBigGuanKa - 70) / 10;
-			stageReward = Mathf.FloorToInt((float)(1 + stageSteps) * (float)stageSteps / 2f * (1f + (float)allEffectProperty.mPro[14] / 1000f));
+			stageReward = Mathf.FloorToInt((float)(1 + stageSteps) * (float)stageSteps / 2f * (1f + allEffectProperty.mPro[(int)EffectPropertyType.MaxHP_Pro_AddPower] / 1000f));
 		}
 		Role.Instance.ShengWuMoney += 2 * (levelReward + stageReward);
 		// Walks backwards so that RemoveAt does not shift items still to be visited. Only hero
@@ -935,7 +935,7 @@ public class ZhujiemianUI : UIBase
 		this.bTuibian = false;
 		this.mCreateMonsterTimer = null;
 		this.mGuanKaPro.Reset();
-		GameObject[] coins = GameObject.FindGameObjectsWithTag("Coin");
+		GameObject[] coins = GameObject.FindGameObjectsWithTag(Tags.Coin);
 		for (int i = 0; i < coins.Length; i++)
 		{
 			UnityEngine.Object.Destroy(coins[i]);
